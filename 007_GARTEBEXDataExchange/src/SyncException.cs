@@ -1,0 +1,11 @@
+using System;
+
+namespace GARTEBEX.DataExchange
+{
+    public class SyncException : Exception
+    {
+        public SyncException(string message)
+           : base(message)
+        { }
+    }
+}
