@@ -248,7 +248,7 @@ namespace ObveDex.Mobile.App
             try
             {
                 // 測距中なら…
-                if (tsControl.MeasureDistStatus.Measuring == TSControl.MeasuringType.Dist)
+                if (tsControl.MeasureDistStatus.Measuring == TSControl.MeasuringType.MsrDistStatus)
                 {
                     // While a distance measurement runs, Cancel only stops it; a second press,
                     // once measuring has ended, leads to the exit confirmation.

@@ -1,0 +1,65 @@
+using System;
+using System.Globalization;
+
+namespace ObveDex.Mobile.Common
+{
+    /// <summary>
+    /// A distance in metres, or no value (DataEmpty). Arithmetic with an empty operand stays empty.
+    /// </summary>
+    public struct Distance
+    {
+        private readonly double m_Value;
+        private readonly bool m_HasValue;
+
+        private Distance(double value)
+        {
+            m_Value = value;
+            m_HasValue = !double.IsNaN(value);
+        }
+
+        /// <summary>No value.</summary>
+        public static Distance DataEmpty
+        {
+            get { return new Distance(); }
+        }
+
+        public bool HasValue
+        {
+            get { return m_HasValue; }
+        }
+
+        public static implicit operator Distance(double value)
+        {
+            return new Distance(value);
+        }
+
+        public static explicit operator double(Distance distance)
+        {
+            return distance.m_HasValue ? distance.m_Value : double.NaN;
+        }
+
+        public static Distance operator +(Distance a, Distance b)
+        {
+            return (a.m_HasValue && b.m_HasValue) ? new Distance(a.m_Value + b.m_Value) : DataEmpty;
+        }
+
+        public static Distance operator *(Distance a, Distance b)
+        {
+            return (a.m_HasValue && b.m_HasValue) ? new Distance(a.m_Value * b.m_Value) : DataEmpty;
+        }
+
+        /// <summary>
+        /// "M" followed by the number of decimals gives the value in metres, e.g. "M4" gives 3.0000;
+        /// other formats are those of double. No value gives an empty string.
+        /// </summary>
+        public string ToString(string format)
+        {
+            if (!m_HasValue) return string.Empty;
+            if (!string.IsNullOrEmpty(format) && format[0] == 'M')
+            {
+                format = "F" + format.Substring(1);
+            }
+            return m_Value.ToString(format, CultureInfo.InvariantCulture);
+        }
+    }
+}

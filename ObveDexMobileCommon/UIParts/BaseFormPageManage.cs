@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace ObveDex.Mobile.UIParts
+{
+    /// <summary>
+    /// A window that runs a set of pages. The page manager is the window the program shows; each page
+    /// (itself a BaseFormPageManage) is added to it and shown inside it, one at a time. Page moves called
+    /// on a page go to its manager. The menu's End item calls the current page's OnMenuItemEndClick.
+    /// </summary>
+    public class BaseFormPageManage : Form
+    {
+        private readonly List<BaseFormPageManage> m_Pages = new List<BaseFormPageManage>();
+        private BaseFormPageManage m_Manager;
+        private BaseFormPageManage m_CurrentPage;
+        private BaseFormPageManage m_StartPage;
+        private MainMenu m_Menu;
+        private MenuItem m_MenuItemEnd;
+        private string m_MenuItemEndString = "End";
+        private bool m_MenuItemEndVisible;
+
+        public BaseFormPageManage()
+        {
+            KeyPreview = true;
+        }
+
+        /// <summary>The help topic of this window.</summary>
+        public string HelpContents { get; set; }
+
+        /// <summary>The text of the menu's End item.</summary>
+        public string MenuItemEndString
+        {
+            get { return m_MenuItemEndString; }
+            set
+            {
+                m_MenuItemEndString = value;
+                if (m_MenuItemEnd != null) m_MenuItemEnd.Text = value;
+            }
+        }
+
+        /// <summary>Whether the menu offers End while this window or page is shown.</summary>
+        public bool MenuItemEndVisible
+        {
+            get { return m_MenuItemEndVisible; }
+            set
+            {
+                m_MenuItemEndVisible = value;
+                if (m_Manager != null) m_Manager.UpdateMenu();
+                else if (Visible) UpdateMenu();
+            }
+        }
+
+        /// <summary>The window that runs this page: the manager it was added to, or itself.</summary>
+        private BaseFormPageManage Manager
+        {
+            get { return m_Manager ?? this; }
+        }
+
+        /// <summary>Adds a page to the manager, hidden until it is moved to.</summary>
+        public void Add(BaseFormPageManage page)
+        {
+            BaseFormPageManage manager = Manager;
+            page.m_Manager = manager;
+            page.TopLevel = false;
+            page.FormBorderStyle = FormBorderStyle.None;
+            page.Dock = DockStyle.Fill;
+            page.Visible = false;
+            manager.m_Pages.Add(page);
+            manager.Controls.Add(page);
+        }
+
+        /// <summary>Makes the page the first one shown; shows it at once when the manager is already up.</summary>
+        public void MoveToTheStartPage(BaseFormPageManage page)
+        {
+            BaseFormPageManage manager = Manager;
+            if (manager.Visible)
+            {
+                manager.ShowPage(page);
+            }
+            else
+            {
+                manager.m_StartPage = page;
+            }
+        }
+
+        /// <summary>Hides the current page and shows the given one, which then loads.</summary>
+        public void MoveToThePage(BaseFormPageManage page)
+        {
+            Manager.ShowPage(page);
+        }
+
+        /// <summary>Closes the manager and all its pages; true ends with OK, false with Cancel.</summary>
+        public void CloseAll(bool ok)
+        {
+            BaseFormPageManage manager = Manager;
+            manager.DialogResult = ok ? DialogResult.OK : DialogResult.Cancel;
+            manager.Close();
+        }
+
+        /// <summary>Called each time the page is shown.</summary>
+        protected virtual void OnPageLoad()
+        {
+        }
+
+        /// <summary>The menu's End item; by default it closes everything.</summary>
+        protected virtual void OnMenuItemEndClick(object sender, EventArgs e)
+        {
+            CloseAll(false);
+        }
+
+        /// <summary>The instrument's MSR1 key (F1 here) was pressed on this page.</summary>
+        protected virtual void OnMSR1KeyDown()
+        {
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (m_StartPage != null)
+            {
+                ShowPage(m_StartPage);
+                m_StartPage = null;
+            }
+            UpdateMenu();
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.F1 && m_CurrentPage != null)
+            {
+                m_CurrentPage.OnMSR1KeyDown();
+            }
+        }
+
+        private void ShowPage(BaseFormPageManage page)
+        {
+            if (m_CurrentPage != null && m_CurrentPage != page)
+            {
+                m_CurrentPage.Visible = false;
+            }
+            m_CurrentPage = page;
+            Text = page.Text;
+            page.Visible = true;
+            page.BringToFront();
+            UpdateMenu();
+            page.OnPageLoad();
+        }
+
+        private void UpdateMenu()
+        {
+            if (m_Manager != null) return;
+            bool visible = (m_CurrentPage != null) ? m_CurrentPage.MenuItemEndVisible : m_MenuItemEndVisible;
+            if (m_Menu == null)
+            {
+                if (!visible) return;
+                m_MenuItemEnd = new MenuItem(m_MenuItemEndString, MenuItemEnd_Click);
+                m_Menu = new MainMenu();
+                m_Menu.MenuItems.Add(new MenuItem("Menu", new MenuItem[] { m_MenuItemEnd }));
+                Menu = m_Menu;
+            }
+            m_MenuItemEnd.Visible = visible;
+        }
+
+        private void MenuItemEnd_Click(object sender, EventArgs e)
+        {
+            (m_CurrentPage ?? this).OnMenuItemEndClick(sender, e);
+        }
+    }
+}

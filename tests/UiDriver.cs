@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ObveDex.Mobile.UIParts;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ObveDex.Tests
+{
+    /// <summary>
+    /// Plays a user's steps on a program's windows: the program runs its own modal loop on the test's
+    /// thread, and a timer on that loop runs the steps in turn, each until it returns true.
+    /// </summary>
+    internal static class UiDriver
+    {
+        public static T Run<T>(Func<T> program, params Func<bool>[] steps)
+        {
+            Queue<Func<bool>> queue = new Queue<Func<bool>>(steps);
+            Exception failure = null;
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                try
+                {
+                    if (DateTime.Now > deadline) throw new TimeoutException("step " + (steps.Length - queue.Count) + " never completed");
+                    while (queue.Count > 0 && queue.Peek()()) queue.Dequeue();
+                }
+                catch (Exception e)
+                {
+                    failure = failure ?? e;
+                    queue.Clear();
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList()) form.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                T result = program();
+                if (failure != null) throw new Exception("UI step failed", failure);
+                Assert.Empty(queue);
+                return result;
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>Writes an observations file for the instrument stand-in and points it there.</summary>
+        public static void Observations(params string[] lines)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "obvedex-obs-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(file, lines);
+            Environment.SetEnvironmentVariable("OBVEDEX_TS_OBSERVATIONS", file);
+        }
+
+        /// <summary>The dialog on top, if one is open.</summary>
+        public static Form Dialog()
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !(f is BaseFormPageManage));
+        }
+
+        /// <summary>The page shown by the open page manager.</summary>
+        public static BaseFormPageManage Page()
+        {
+            Form manager = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is BaseFormPageManage);
+            return manager == null ? null : manager.Controls.OfType<BaseFormPageManage>().FirstOrDefault(p => p.Visible);
+        }
+
+        public static IEnumerable<Control> All(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (Control inner in All(child)) yield return inner;
+            }
+        }
+
+        public static Control Find(Control root, string text)
+        {
+            return All(root).FirstOrDefault(c => c.Visible && c.Text == text);
+        }
+
+        /// <summary>
+        /// Clicks the enabled button with this text, on the top dialog or else the current page. The click
+        /// is posted, so that a dialog it opens runs its loop outside the driver's timer.
+        /// </summary>
+        public static bool Click(string text)
+        {
+            Control root = (Control)Dialog() ?? Page();
+            Button button = root == null ? null : All(root).OfType<Button>().FirstOrDefault(b => b.Visible && b.Enabled && b.Text == text);
+            if (button == null) return false;
+            button.BeginInvoke((MethodInvoker)button.PerformClick);
+            return true;
+        }
+    }
+}
