@@ -7,6 +7,9 @@ namespace ObveDex.Mobile.BgiManager.DXF
     {
 		/// <summary>The specified object is linked to the Binary Group BlockColor in BYBLOCK.</summary>
 		BYBLOCK = 0,
+
+		/// <summary>No colour of its own: the block's (as BYBLOCK).</summary>
+		NONE = BYBLOCK,
 		
 		/// <summary>Default color (white).</summary>
 		DEFAULT = 7,

@@ -107,7 +107,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
 
             while ( !isComplete)
             {
-                DxfPair p = ReadPairInSection( dr);
+                DxfPair p = DxfSectionBase.ReadPairInSection( dr);
                 if ( p == null)
                 {
                     throw DxfErrorUtility.CreateDxfException( DxfErrorCode.MissingSEQEND, dr.LineNumber);
@@ -229,7 +229,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
 
             while ( !isComplete)
             {
-                DxfPair p = ReadPairInSection( dr);
+                DxfPair p = DxfSectionBase.ReadPairInSection( dr);
                 if ( p == null)
                 {
                     throw DxfErrorUtility.CreateDxfException( DxfErrorCode.MissingSEQEND, dr.LineNumber);

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.DBManager;
+using CadEntityType = ObveDex.Mobile.Cad.CadEntity.EntityType;
 
 namespace ObveDex.Mobile.BgiManager.DXF
 {
@@ -943,42 +944,42 @@ namespace ObveDex.Mobile.BgiManager.DXF
             {
                 case DxfEntityType.ARC:  // arc
                     {
-                        ret = (int)DxfSourceType.Arc;
+                        ret = (int)SrcEntityType.ARC;
                     }
                     break;
                 case DxfEntityType.CIRCLE:  // circle
                     {
-                        ret = (int)DxfSourceType.Circle;
+                        ret = (int)SrcEntityType.CIRCLE;
                     }
                     break;
                 case DxfEntityType.LINE:  // line
                     {
-                        ret = (int)DxfSourceType.Line;
+                        ret = (int)SrcEntityType.LINE;
                     }
                     break;
                 case DxfEntityType.POINT:  // point
                     {
-                        ret = (int)DxfSourceType.Point;
+                        ret = (int)SrcEntityType.POINT;
                     }
                     break;
                 case DxfEntityType.POLYLINE:  // polyline
                     {
-                        ret = (int)DxfSourceType.Polyline;
+                        ret = (int)SrcEntityType.POLYLINE;
                     }
                     break;
                 case DxfEntityType.TEXT:  // text
                     {
-                        ret = (int)DxfSourceType.Text;
+                        ret = (int)SrcEntityType.TEXT;
                     }
                     break;
                 case DxfEntityType.LWPOLYLINE:  // LWpolyline
                     {
-                        ret = (int)DxfSourceType.LWPolyline;
+                        ret = (int)SrcEntityType.LWPOLYLINE;
                     }
                     break;
                 case DxfEntityType.SPLINE:  // spline
                     {
-                        ret = (int)DxfSourceType.Spline;
+                        ret = (int)SrcEntityType.SPLINE;
                     }
                     break;
                 default:

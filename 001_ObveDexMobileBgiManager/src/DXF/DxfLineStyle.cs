@@ -7,6 +7,10 @@ namespace ObveDex.Mobile.BgiManager.DXF
     {
 		/// <summary>Linked to the group binary BlockLine in BYBLOCK.</summary>
 		BYBLOCK = 0,
+		/// <summary>No line style of its own: the block's (as BYBLOCK).</summary>
+		NONE = BYBLOCK,
+		/// <summary>The default a layer may not have (as BYBLOCK).</summary>
+		DEFAULT = BYBLOCK,
 		/// <summary>solid.</summary>
 		SOLID = 1,
 		/// <summary>border.</summary>

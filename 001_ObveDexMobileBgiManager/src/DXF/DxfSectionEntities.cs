@@ -7,6 +7,21 @@ namespace ObveDex.Mobile.BgiManager.DXF
     /// </summary>
     class DxfSectionEntities : DxfSectionBase
     {
+		/// <summary>Group codes of entity values.</summary>
+		public enum Code
+		{
+			/// <summary>X of a point.</summary>
+			X = 10,
+			/// <summary>Y of a point.</summary>
+			Y = 20,
+			/// <summary>Elevation.</summary>
+			Height = 38,
+			/// <summary>Bulge of a vertex.</summary>
+			Bulge = 42,
+			/// <summary>Polyline flags.</summary>
+			PolylineFlag = 70,
+		}
+
 		public DxfSectionEntities()
 		{
 			Entities = new List<DxfEntityBase>();

@@ -66,8 +66,8 @@ namespace ObveDex.Mobile.BgiManager.DXF
 					case 6:
 						// ラインスタイル
 						layer.LineStyle = DxfConvertUtility.GetLineStyle(pair.Data, dr.LineNumber);
-						// A layer cannot take its line style or color from the layer itself, so
-						// DEFAULT and BYLAYER are rejected.
+						// A layer cannot take its line style or color from a block or from the layer
+						// itself, so BYBLOCK (DEFAULT) and BYLAYER are rejected.
 						if (layer.LineStyle == DxfLineStyle.DEFAULT || layer.LineStyle == DxfLineStyle.BYLAYER)
 						{
 							throw DxfErrorUtility.CreateDxfException(DxfErrorCode.InvalidPairValue, dr.LineNumber);
@@ -78,7 +78,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
 						bool visible;
 						layer.ColorCode = DxfConvertUtility.GetColorCode(pair.Data, out visible, dr.LineNumber);
 						layer.Visible = visible;
-						if (layer.ColorCode == DxfColorCode.DEFAULT || layer.ColorCode == DxfColorCode.BYLAYER)
+						if (layer.ColorCode == DxfColorCode.BYBLOCK || layer.ColorCode == DxfColorCode.BYLAYER)
 						{
 							throw DxfErrorUtility.CreateDxfException(DxfErrorCode.InvalidPairValue, dr.LineNumber);
 						}

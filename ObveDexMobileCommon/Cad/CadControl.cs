@@ -1,0 +1,479 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using ObveDex.Mobile.Common;
+
+namespace ObveDex.Mobile.Cad
+{
+    /// <summary>
+    /// A CAD view: keeps layers and entities and draws them, zoomed to the extent of what is shown,
+    /// north up and east to the right, on a white background.
+    /// </summary>
+    public class CadControl : Control
+    {
+        /// <summary>Gap between the drawing and the edge of the control, in pixels.</summary>
+        private const int MarginPixels = 10;
+
+        /// <summary>Half the size of a point's mark, in pixels.</summary>
+        private const int PointMarkPixels = 3;
+
+        /// <summary>Height of a capital letter as a part of the font's em size.</summary>
+        private const double CapHeightRatio = 0.72;
+
+        /// <summary>Largest step of a drawn arc, in radians.</summary>
+        private const double ArcStep = Math.PI / 90;
+
+        /// <summary>Colours of the AutoCAD colour indexes 0..9 (7 is black on the white background).</summary>
+        private static readonly Color[] s_IndexColors =
+        {
+            Color.Black,
+            Color.FromArgb(255, 0, 0),
+            Color.FromArgb(255, 255, 0),
+            Color.FromArgb(0, 255, 0),
+            Color.FromArgb(0, 255, 255),
+            Color.FromArgb(0, 0, 255),
+            Color.FromArgb(255, 0, 255),
+            Color.Black,
+            Color.FromArgb(128, 128, 128),
+            Color.FromArgb(192, 192, 192),
+        };
+
+        private readonly List<CadLayer> m_Layers = new List<CadLayer>();
+        private readonly List<CadEntity> m_Entities = new List<CadEntity>();
+
+        /// <summary>Pixels per drawing unit.</summary>
+        private double m_Scale = 1;
+
+        /// <summary>The drawing point shown at the middle of the control.</summary>
+        private double m_CenterE;
+        private double m_CenterN;
+
+        public CadControl()
+        {
+            BackColor = Color.White;
+            ForeColor = Color.Black;
+            DoubleBuffered = true;
+            ResizeRedraw = true;
+        }
+
+        /// <summary>The layers in the order they were added.</summary>
+        public ReadOnlyCollection<CadLayer> Layers
+        {
+            get { return m_Layers.AsReadOnly(); }
+        }
+
+        /// <summary>The entities in the order they were added (drawing order).</summary>
+        public ReadOnlyCollection<CadEntity> Entities
+        {
+            get { return m_Entities.AsReadOnly(); }
+        }
+
+        /// <summary>Adds a layer; false, and nothing added, when a layer of that name exists.</summary>
+        public virtual bool AddLayer(CadLayer layer)
+        {
+            if (layer == null) throw new ArgumentNullException("layer");
+            if (FindLayer(layer.Name) != null) return false;
+            m_Layers.Add(layer);
+            Invalidate();
+            return true;
+        }
+
+        /// <summary>Replaces the layer of the same name; false when there is none.</summary>
+        public virtual bool EditLayer(CadLayer layer)
+        {
+            if (layer == null) throw new ArgumentNullException("layer");
+            int index = m_Layers.FindIndex(l => l.Name == layer.Name);
+            if (index < 0) return false;
+            m_Layers[index] = layer;
+            Invalidate();
+            return true;
+        }
+
+        /// <summary>Adds an entity, drawn after those added before it.</summary>
+        public virtual void AddEntity(CadEntity entity)
+        {
+            if (entity == null) throw new ArgumentNullException("entity");
+            m_Entities.Add(entity);
+            Invalidate();
+        }
+
+        /// <summary>The layer of that name, or null.</summary>
+        protected CadLayer FindLayer(string name)
+        {
+            return m_Layers.Find(l => l.Name == name);
+        }
+
+        /// <summary>The screen point of a drawing point (E, N).</summary>
+        protected PointF ToScreen(double e, double n)
+        {
+            Size size = ClientSize;
+            return new PointF((float)(size.Width / 2.0 + (e - m_CenterE) * m_Scale),
+                (float)(size.Height / 2.0 - (n - m_CenterN) * m_Scale));
+        }
+
+        /// <summary>Sets the view so that the rectangle of drawing units fits inside the margin.</summary>
+        protected virtual void FitView(double minE, double minN, double maxE, double maxN)
+        {
+            Size size = ClientSize;
+            double width = Math.Max(1, size.Width - 2 * MarginPixels);
+            double height = Math.Max(1, size.Height - 2 * MarginPixels);
+            double scaleE = (maxE > minE) ? width / (maxE - minE) : double.PositiveInfinity;
+            double scaleN = (maxN > minN) ? height / (maxN - minN) : double.PositiveInfinity;
+            m_Scale = Math.Min(scaleE, scaleN);
+            if (double.IsInfinity(m_Scale)) m_Scale = 1;
+            m_CenterE = (minE + maxE) / 2;
+            m_CenterN = (minN + maxN) / 2;
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Graphics g = e.Graphics;
+            List<Figure> figures = CollectFigures(g);
+            if (figures.Count == 0) return;
+
+            double minE = double.MaxValue, minN = double.MaxValue;
+            double maxE = double.MinValue, maxN = double.MinValue;
+            foreach (Figure f in figures)
+            {
+                foreach (WorldPoint p in f.Extent)
+                {
+                    minE = Math.Min(minE, p.E);
+                    minN = Math.Min(minN, p.N);
+                    maxE = Math.Max(maxE, p.E);
+                    maxN = Math.Max(maxN, p.N);
+                }
+            }
+            FitView(minE, minN, maxE, maxN);
+
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            foreach (Figure f in figures)
+            {
+                DrawFigure(g, f);
+            }
+        }
+
+        /// <summary>What is to be drawn of the entities on shown layers, in drawing units.</summary>
+        private List<Figure> CollectFigures(Graphics g)
+        {
+            List<Figure> figures = new List<Figure>();
+            for (int i = 0; i < m_Entities.Count; i++)
+            {
+                CadEntity entity = m_Entities[i];
+                List<CadVertexEntity> vertices = new List<CadVertexEntity>();
+                if (entity is CadPolylineEntity)
+                {
+                    while (i + 1 < m_Entities.Count && m_Entities[i + 1] is CadVertexEntity)
+                    {
+                        i++;
+                        vertices.Add((CadVertexEntity)m_Entities[i]);
+                    }
+                }
+
+                CadLayer layer = FindLayer(entity.Layer);
+                if (layer != null && !layer.Visible) continue;
+
+                Figure figure = new Figure();
+                figure.Entity = entity;
+                figure.Color = GetColor(entity.ColorNumber, layer);
+                if (entity is CadPointEntity)
+                {
+                    figure.Kind = FigureKind.Point;
+                    if (!AddPoint(figure.Points, ((CadPointEntity)entity).Point)) continue;
+                    figure.Extent.Add(figure.Points[0]);
+                }
+                else if (entity is CadCircleEntity)
+                {
+                    CadCircleEntity circle = (CadCircleEntity)entity;
+                    figure.Kind = FigureKind.Circle;
+                    figure.Style = GetLineStyle(circle.LineStyle, layer);
+                    figure.Radius = circle.Radius;
+                    if (!(circle.Radius > 0) || !AddPoint(figure.Points, circle.Center)) continue;
+                    WorldPoint c = figure.Points[0];
+                    figure.Extent.Add(new WorldPoint(c.E - circle.Radius, c.N - circle.Radius));
+                    figure.Extent.Add(new WorldPoint(c.E + circle.Radius, c.N + circle.Radius));
+                }
+                else if (entity is CadLineEntity)
+                {
+                    CadLineEntity line = (CadLineEntity)entity;
+                    figure.Kind = FigureKind.Path;
+                    figure.Style = GetLineStyle(line.LineStyle, layer);
+                    if (!AddPoint(figure.Points, line.P1) || !AddPoint(figure.Points, line.P2)) continue;
+                    figure.Points = MakePath(figure.Points, new double[] { line.Bulge });
+                    figure.Extent = figure.Points;
+                }
+                else if (entity is CadPolylineEntity)
+                {
+                    figure.Kind = FigureKind.Path;
+                    figure.Style = GetLineStyle(((CadPolylineEntity)entity).LineStyle, layer);
+                    List<double> bulges = new List<double>();
+                    foreach (CadVertexEntity v in vertices)
+                    {
+                        if (AddPoint(figure.Points, v.Point)) bulges.Add(v.Bulge);
+                    }
+                    if (figure.Points.Count < 2) continue;
+                    figure.Points = MakePath(figure.Points, bulges);
+                    figure.Extent = figure.Points;
+                }
+                else if (entity is CadTextEntity)
+                {
+                    CadTextEntity text = (CadTextEntity)entity;
+                    figure.Kind = FigureKind.Text;
+                    if (string.IsNullOrEmpty(text.Text) || !(text.Height > 0)) continue;
+                    if (!AddPoint(figure.Points, text.BasePoint)) continue;
+                    LayoutText(g, text, figure);
+                }
+                else
+                {
+                    continue;
+                }
+                figures.Add(figure);
+            }
+            return figures;
+        }
+
+        /// <summary>Adds the E, N of a coordinate to the list; false when either is empty.</summary>
+        private static bool AddPoint(List<WorldPoint> points, Coordinate p)
+        {
+            if (!p.N.HasValue || !p.E.HasValue) return false;
+            points.Add(new WorldPoint((double)p.E, (double)p.N));
+            return true;
+        }
+
+        /// <summary>
+        /// The points of a line through the given points, each segment bent into an arc by the bulge
+        /// of its first point (positive turns clockwise as drawn).
+        /// </summary>
+        private static List<WorldPoint> MakePath(List<WorldPoint> points, IList<double> bulges)
+        {
+            List<WorldPoint> path = new List<WorldPoint>();
+            path.Add(points[0]);
+            for (int i = 1; i < points.Count; i++)
+            {
+                WorldPoint a = points[i - 1];
+                WorldPoint b = points[i];
+                double ccw = -bulges[i - 1];
+                if (ccw != 0 && !double.IsNaN(ccw) && (a.E != b.E || a.N != b.N))
+                {
+                    // The centre lies on the left of a to b (for a counter-clockwise arc) at
+                    // chord * (1 - bulge^2) / (4 bulge) from the middle of the chord.
+                    double de = b.E - a.E;
+                    double dn = b.N - a.N;
+                    double f = (1 - ccw * ccw) / (4 * ccw);
+                    double ce = (a.E + b.E) / 2 - dn * f;
+                    double cn = (a.N + b.N) / 2 + de * f;
+                    double radius = Math.Sqrt((a.E - ce) * (a.E - ce) + (a.N - cn) * (a.N - cn));
+                    double start = Math.Atan2(a.N - cn, a.E - ce);
+                    double sweep = 4 * Math.Atan(ccw);
+                    int steps = Math.Max(2, (int)Math.Ceiling(Math.Abs(sweep) / ArcStep));
+                    for (int s = 1; s < steps; s++)
+                    {
+                        double t = start + sweep * s / steps;
+                        path.Add(new WorldPoint(ce + radius * Math.Cos(t), cn + radius * Math.Sin(t)));
+                    }
+                }
+                path.Add(b);
+            }
+            return path;
+        }
+
+        /// <summary>
+        /// Sets the text's font size, offset from the base point and extent, in drawing units.
+        /// Height is the height of a capital letter.
+        /// </summary>
+        private static void LayoutText(Graphics g, CadTextEntity text, Figure figure)
+        {
+            FontFamily family = FontFamily.GenericSansSerif;
+            double em = text.Height / CapHeightRatio;
+            double descent = em * family.GetCellDescent(FontStyle.Regular) / family.GetEmHeight(FontStyle.Regular);
+            double width;
+            using (Font font = new Font(family, 100, FontStyle.Regular, GraphicsUnit.Pixel))
+            {
+                width = g.MeasureString(text.Text, font, PointF.Empty, StringFormat.GenericTypographic).Width * em / 100;
+            }
+
+            int anchor = (int)text.Anchor;
+            double left = (anchor % 3 == 0) ? 0 : (anchor % 3 == 1) ? -width / 2 : -width;
+            double raise;
+            switch (anchor / 3)
+            {
+                case 0: raise = text.Height; break;
+                case 1: raise = text.Height / 2; break;
+                case 2: raise = 0; break;
+                default: raise = -descent; break;
+            }
+
+            figure.EmSize = em;
+            figure.TextLeft = left;
+            figure.TextRaise = raise;
+
+            // The corners of the text's box, turned about the base point.
+            WorldPoint p = figure.Points[0];
+            double cos = Math.Cos(text.Rotation);
+            double sin = Math.Sin(text.Rotation);
+            foreach (double x in new[] { left, left + width })
+            {
+                foreach (double y in new[] { -descent - raise, text.Height - raise })
+                {
+                    figure.Extent.Add(new WorldPoint(p.E + x * cos - y * sin, p.N + x * sin + y * cos));
+                }
+            }
+        }
+
+        private void DrawFigure(Graphics g, Figure figure)
+        {
+            using (Pen pen = new Pen(figure.Color))
+            {
+                SetDashPattern(pen, figure.Style);
+                switch (figure.Kind)
+                {
+                    case FigureKind.Path:
+                        {
+                            PointF[] points = new PointF[figure.Points.Count];
+                            for (int i = 0; i < points.Length; i++)
+                            {
+                                points[i] = ToScreen(figure.Points[i].E, figure.Points[i].N);
+                            }
+                            g.DrawLines(pen, points);
+                        }
+                        break;
+                    case FigureKind.Circle:
+                        {
+                            PointF c = ToScreen(figure.Points[0].E, figure.Points[0].N);
+                            float r = (float)(figure.Radius * m_Scale);
+                            g.DrawEllipse(pen, c.X - r, c.Y - r, 2 * r, 2 * r);
+                        }
+                        break;
+                    case FigureKind.Point:
+                        DrawPoint(g, pen, figure);
+                        break;
+                    case FigureKind.Text:
+                        DrawText(g, figure);
+                        break;
+                }
+            }
+        }
+
+        private void DrawPoint(Graphics g, Pen pen, Figure figure)
+        {
+            PointF p = ToScreen(figure.Points[0].E, figure.Points[0].N);
+            g.DrawLine(pen, p.X - PointMarkPixels, p.Y - PointMarkPixels, p.X + PointMarkPixels, p.Y + PointMarkPixels);
+            g.DrawLine(pen, p.X - PointMarkPixels, p.Y + PointMarkPixels, p.X + PointMarkPixels, p.Y - PointMarkPixels);
+            string name = ((CadPointEntity)figure.Entity).Name;
+            if (string.IsNullOrEmpty(name)) return;
+            using (Brush brush = new SolidBrush(figure.Color))
+            {
+                g.DrawString(name, Font, brush, p.X + 2 * PointMarkPixels, p.Y - Font.GetHeight(g));
+            }
+        }
+
+        private void DrawText(Graphics g, Figure figure)
+        {
+            CadTextEntity text = (CadTextEntity)figure.Entity;
+            float emPixels = (float)(figure.EmSize * m_Scale);
+            if (emPixels < 1 || emPixels > 10000) return;
+
+            FontFamily family = FontFamily.GenericSansSerif;
+            float ascent = emPixels * family.GetCellAscent(FontStyle.Regular) / family.GetEmHeight(FontStyle.Regular);
+            PointF p = ToScreen(figure.Points[0].E, figure.Points[0].N);
+            GraphicsState state = g.Save();
+            try
+            {
+                g.TranslateTransform(p.X, p.Y);
+                g.RotateTransform((float)(-text.Rotation * 180 / Math.PI));
+                using (Font font = new Font(family, emPixels, FontStyle.Regular, GraphicsUnit.Pixel))
+                using (Brush brush = new SolidBrush(figure.Color))
+                {
+                    // The baseline lies TextRaise below the base point; the string is placed by its top.
+                    float x = (float)(figure.TextLeft * m_Scale);
+                    float y = (float)(figure.TextRaise * m_Scale) - ascent;
+                    g.DrawString(text.Text, font, brush, x, y, StringFormat.GenericTypographic);
+                }
+            }
+            finally
+            {
+                g.Restore(state);
+            }
+        }
+
+        /// <summary>The colour of an AutoCAD colour index; 0 takes the layer's (7 without a layer).</summary>
+        private static Color GetColor(int colorNumber, CadLayer layer)
+        {
+            if (colorNumber == 0)
+            {
+                colorNumber = (layer == null) ? 7 : layer.ColorCode;
+            }
+            return (colorNumber >= 0 && colorNumber < s_IndexColors.Length) ? s_IndexColors[colorNumber] : Color.Gray;
+        }
+
+        /// <summary>The line style to draw: BYLAYER takes the layer's (SOLID without a layer).</summary>
+        private static CadEntity.LineStyle GetLineStyle(CadEntity.LineStyle style, CadLayer layer)
+        {
+            if (style == CadEntity.LineStyle.BYLAYER && layer != null) style = layer.LineStyle;
+            return (style == CadEntity.LineStyle.BYLAYER) ? CadEntity.LineStyle.SOLID : style;
+        }
+
+        /// <summary>Dashes of the line styles, in pixels.</summary>
+        private static void SetDashPattern(Pen pen, CadEntity.LineStyle style)
+        {
+            float[] pattern;
+            switch (style)
+            {
+                case CadEntity.LineStyle.BORDER: pattern = new float[] { 12, 3, 12, 3, 2, 3 }; break;
+                case CadEntity.LineStyle.CENTER: pattern = new float[] { 18, 3, 4, 3 }; break;
+                case CadEntity.LineStyle.DASHDOT: pattern = new float[] { 10, 3, 2, 3 }; break;
+                case CadEntity.LineStyle.DASHED: pattern = new float[] { 8, 4 }; break;
+                case CadEntity.LineStyle.DIVIDE: pattern = new float[] { 12, 3, 2, 3, 2, 3 }; break;
+                case CadEntity.LineStyle.DOT: pattern = new float[] { 2, 3 }; break;
+                case CadEntity.LineStyle.HIDDEN: pattern = new float[] { 5, 3 }; break;
+                case CadEntity.LineStyle.PHANTOM: pattern = new float[] { 18, 3, 4, 3, 4, 3 }; break;
+                default: return;
+            }
+            pen.DashPattern = pattern;
+        }
+
+        /// <summary>A point in drawing units.</summary>
+        private struct WorldPoint
+        {
+            public WorldPoint(double e, double n)
+            {
+                E = e;
+                N = n;
+            }
+
+            public double E;
+            public double N;
+        }
+
+        private enum FigureKind
+        {
+            Path,
+            Circle,
+            Point,
+            Text,
+        }
+
+        /// <summary>One entity (a polyline with its vertices) ready to draw.</summary>
+        private class Figure
+        {
+            public FigureKind Kind;
+            public CadEntity Entity;
+            public Color Color;
+            public CadEntity.LineStyle Style;
+
+            /// <summary>The path of a line or polyline; the centre, position or base point of the others.</summary>
+            public List<WorldPoint> Points = new List<WorldPoint>();
+
+            /// <summary>Points whose bounding box holds the figure.</summary>
+            public List<WorldPoint> Extent = new List<WorldPoint>();
+
+            public double Radius;
+            public double EmSize;
+            public double TextLeft;
+            public double TextRaise;
+        }
+    }
+}
