@@ -48,6 +48,27 @@ namespace ObveDex.Mobile.Common
             return (a.m_HasValue && b.m_HasValue) ? new Distance(a.m_Value * b.m_Value) : DataEmpty;
         }
 
+        /// <summary>Two empty distances are equal; an empty one equals no value.</summary>
+        public static bool operator ==(Distance a, Distance b)
+        {
+            return a.m_HasValue == b.m_HasValue && (!a.m_HasValue || a.m_Value == b.m_Value);
+        }
+
+        public static bool operator !=(Distance a, Distance b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Distance && this == (Distance)obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return m_HasValue ? m_Value.GetHashCode() : 0;
+        }
+
         /// <summary>
         /// "M" followed by the number of decimals gives the value in metres, e.g. "M4" gives 3.0000;
         /// other formats are those of double. No value gives an empty string.

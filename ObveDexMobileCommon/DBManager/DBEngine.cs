@@ -24,8 +24,22 @@ namespace ObveDex.Mobile.DBManager
         /// </summary>
         public static void AddBackGroundImageTables(DBConnection conDB)
         {
+            RunScript(conDB, "BackGroundImage.sql");
+        }
+
+        /// <summary>
+        /// Creates the tables of a job (Job.sql, shipped in this assembly); tables that already exist
+        /// are kept as they are.
+        /// </summary>
+        public static void AddJobTables(DBConnection conDB)
+        {
+            RunScript(conDB, "Job.sql");
+        }
+
+        private static void RunScript(DBConnection conDB, string name)
+        {
             string sql;
-            using (Stream stream = typeof(DBEngine).Assembly.GetManifestResourceStream(typeof(DBEngine), "BackGroundImage.sql"))
+            using (Stream stream = typeof(DBEngine).Assembly.GetManifestResourceStream(typeof(DBEngine), name))
             using (StreamReader reader = new StreamReader(stream))
             {
                 sql = reader.ReadToEnd();

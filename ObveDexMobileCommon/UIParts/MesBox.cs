@@ -9,6 +9,14 @@ namespace ObveDex.Mobile.UIParts
     /// </summary>
     public static class MesBox
     {
+        /// <summary>A message with a caption after its icon; a question asks Yes or No.</summary>
+        public static DialogResult Show(string text, MessageBoxIcon icon)
+        {
+            MessageBoxButtons buttons = (icon == MessageBoxIcon.Question) ? MessageBoxButtons.YesNo : MessageBoxButtons.OK;
+            string caption = (icon == MessageBoxIcon.Question) ? "Question" : (icon == MessageBoxIcon.Warning) ? "Warning" : (icon == MessageBoxIcon.Error) ? "Error" : "Information";
+            return Show(text, caption, buttons, icon, null, null);
+        }
+
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, string button1Text, string button2Text)
         {
             DialogResult first = DialogResult.OK;

@@ -1,0 +1,58 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.DBManager;
+
+namespace ObveDex.Mobile.App
+{
+    /// <summary>
+    /// The program's data: the current job (one database file), the station in use and the survey log.
+    /// </summary>
+    public class DataCenter : IDisposable
+    {
+        public DataCenter()
+        {
+            CurrentStation = new Station();
+        }
+
+        /// <summary>The current job's database; null while no job is selected.</summary>
+        public DBConnection DBConnection { get; private set; }
+
+        /// <summary>The current job's name: its file name without extension.</summary>
+        public string JobName { get; private set; }
+
+        /// <summary>The station set up last in the job.</summary>
+        public Station CurrentStation { get; private set; }
+
+        public LogWriter LogWriter { get; private set; }
+
+        /// <summary>Opens a job database file as the current job, creating it and its tables when new.</summary>
+        public void OpenJob(string path)
+        {
+            DBConnection = new DBConnection(path);
+            DBEngine.AddJobTables(DBConnection);
+            JobName = Path.GetFileNameWithoutExtension(path);
+            RegistryMgr.JobName = JobName;
+            LogWriter = new LogWriter(DBConnection);
+            using (SqlCeCommand command = DBConnection.SqlConnection.CreateCommand())
+            {
+                command.CommandText = "SELECT * FROM Station ORDER BY StationID DESC";
+                using (SqlCeDataReader reader = SqlCeCommandTool.ExecuteReader(command))
+                {
+                    if (reader.Read())
+                    {
+                        CurrentStation.SetInstrumentCoordinate(new Coordinate((double)reader["N"], (double)reader["E"], (reader["Z"] is DBNull) ? Distance.DataEmpty : (double)reader["Z"]));
+                        CurrentStation.SetInstrumentHeight((double)reader["InstrumentHeight"]);
+                        CurrentStation.SetBackSightAngle((double)reader["BackSightAngle"]);
+                    }
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            if (DBConnection != null) DBConnection.Dispose();
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Data;
+using System.Data.SqlServerCe;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.DBManager;
+
+namespace ObveDex.Mobile.App
+{
+    /// <summary>The stations of a job.</summary>
+    public static class StationControl
+    {
+        /// <summary>Stores a station set up in the job.</summary>
+        public static void AddToDBLocalStation(DataCenter dataCenter, Station station)
+        {
+            DBConnection connection = dataCenter.DBConnection;
+            using (SqlCeCommand command = connection.SqlConnection.CreateCommand())
+            {
+                SqlTool.SetTransaction(connection, command);
+                command.CommandText = "INSERT INTO Station (N, E, Z, InstrumentHeight, BackSightAngle) VALUES (@N, @E, @Z, @InstrumentHeight, @BackSightAngle)";
+                foreach (string name in new[] { "@N", "@E", "@Z", "@InstrumentHeight", "@BackSightAngle" })
+                {
+                    command.Parameters.Add(new SqlCeParameter(name, SqlDbType.Float));
+                }
+                Coordinate c = station.InstrumentCoordinate;
+                SqlTool.SetObject(command, "@N", (double)c.N);
+                SqlTool.SetObject(command, "@E", (double)c.E);
+                SqlTool.SetObject(command, "@Z", c.Z.HasValue ? (object)(double)c.Z : null);
+                SqlTool.SetObject(command, "@InstrumentHeight", (double)station.InstrumentHeight);
+                SqlTool.SetObject(command, "@BackSightAngle", (double)station.BackSightAngle);
+                SqlCeCommandTool.ExecuteNonQuery(command);
+            }
+        }
+    }
+}

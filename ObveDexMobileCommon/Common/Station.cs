@@ -1,0 +1,73 @@
+using System;
+
+namespace ObveDex.Mobile.Common
+{
+    /// <summary>
+    /// The instrument's station: where it stands, its height and the HA it reads towards the
+    /// backsight. Until it is set up it stands at 0,0,0 with HA read as azimuth.
+    /// </summary>
+    public class Station
+    {
+        public Station()
+        {
+            ClearSetup();
+        }
+
+        /// <summary>Whether the station has been set up (its coordinate given).</summary>
+        public bool SetupDone { get; private set; }
+
+        /// <summary>Whether the station has never been set up.</summary>
+        public bool IsPureNotSetupDone
+        {
+            get { return !SetupDone; }
+        }
+
+        public Coordinate InstrumentCoordinate { get; private set; }
+
+        public Distance InstrumentHeight { get; private set; }
+
+        public Angle BackSightAngle { get; private set; }
+
+        public void SetInstrumentCoordinate(Coordinate coordinate)
+        {
+            InstrumentCoordinate = coordinate;
+            SetupDone = true;
+        }
+
+        public void SetInstrumentHeight(Distance height)
+        {
+            InstrumentHeight = height;
+        }
+
+        public void SetBackSightAngle(Angle angle)
+        {
+            BackSightAngle = angle;
+        }
+
+        /// <summary>Back to a station that is not set up.</summary>
+        public void ClearSetup()
+        {
+            SetupDone = false;
+            InstrumentCoordinate = new Coordinate(0, 0, 0);
+            InstrumentHeight = 0;
+            BackSightAngle = 0;
+        }
+
+        public void Copy(Station source)
+        {
+            SetupDone = source.SetupDone;
+            InstrumentCoordinate = source.InstrumentCoordinate;
+            InstrumentHeight = source.InstrumentHeight;
+            BackSightAngle = source.BackSightAngle;
+        }
+
+        /// <summary>The point an observation hits: HA as azimuth, VA from the zenith, height above the station mark.</summary>
+        public Coordinate GetTargetCoordinate(TSRawData raw)
+        {
+            double sd = (double)raw.SlopeDistance, ha = (double)raw.HA, va = (double)raw.VA;
+            double hd = sd * Math.Sin(va);
+            Coordinate origin = InstrumentCoordinate;
+            return new Coordinate((double)origin.N + hd * Math.Cos(ha), (double)origin.E + hd * Math.Sin(ha), origin.Z + InstrumentHeight + sd * Math.Cos(va));
+        }
+    }
+}
