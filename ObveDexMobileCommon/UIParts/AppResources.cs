@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 
@@ -26,14 +27,52 @@ namespace ObveDex.Mobile.UIParts
         ReadingWhite,
     }
 
+    /// <summary>The bitmaps the pages show.</summary>
+    public enum BitMapType
+    {
+        MSR_HandS,
+    }
+
     /// <summary>
-    /// Icons and bitmaps of the program. No art is shipped: each icon is a blank placeholder made here.
+    /// Icons and bitmaps of the program. No art is shipped: each icon and bitmap is a blank placeholder
+    /// made here. The menu icons have their own IconType, nested here.
     /// </summary>
     public static class AppResources
     {
-        private static readonly Dictionary<IconType, Icon> s_Icons = new Dictionary<IconType, Icon>();
+        /// <summary>The icons of the menu entries.</summary>
+        public enum IconType
+        {
+            MenuAnglDist,
+        }
 
+        private static readonly Dictionary<Enum, Icon> s_Icons = new Dictionary<Enum, Icon>();
+        private static readonly Dictionary<BitMapType, Bitmap> s_BitMaps = new Dictionary<BitMapType, Bitmap>();
+
+        /// <summary>An icon of the pages.</summary>
+        public static Icon LoadIcon(ObveDex.Mobile.UIParts.IconType type)
+        {
+            return LoadBlankIcon(type);
+        }
+
+        /// <summary>A menu entry's icon.</summary>
         public static Icon LoadIcon(IconType type)
+        {
+            return LoadBlankIcon(type);
+        }
+
+        /// <summary>A picture of the pages (64 x 64).</summary>
+        public static Bitmap LoadBitMap(BitMapType type)
+        {
+            Bitmap bitmap;
+            if (!s_BitMaps.TryGetValue(type, out bitmap))
+            {
+                bitmap = new Bitmap(64, 64);
+                s_BitMaps[type] = bitmap;
+            }
+            return bitmap;
+        }
+
+        private static Icon LoadBlankIcon(Enum type)
         {
             Icon icon;
             if (!s_Icons.TryGetValue(type, out icon))

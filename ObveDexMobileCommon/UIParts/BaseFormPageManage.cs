@@ -8,13 +8,20 @@ namespace ObveDex.Mobile.UIParts
     /// A window that runs a set of pages. The page manager is the window the program shows; each page
     /// (itself a BaseFormPageManage) is added to it and shown inside it, one at a time. Page moves called
     /// on a page go to its manager. The menu's End item calls the current page's OnMenuItemEndClick.
+    /// A page moved to remembers the page it came from; its Close() goes back there.
     /// </summary>
     public class BaseFormPageManage : Form
     {
+        /// <summary>The upper part of a page's window. A page manager, whose window its pages fill, keeps it hidden.</summary>
+        protected Panel panel_Top;
+        /// <summary>The lower part of a page's window. A page manager, whose window its pages fill, keeps it hidden.</summary>
+        protected Panel panel_Bottom;
+
         private readonly List<BaseFormPageManage> m_Pages = new List<BaseFormPageManage>();
         private BaseFormPageManage m_Manager;
         private BaseFormPageManage m_CurrentPage;
         private BaseFormPageManage m_StartPage;
+        private BaseFormPageManage m_PreviousPage;
         private MainMenu m_Menu;
         private MenuItem m_MenuItemEnd;
         private string m_MenuItemEndString = "End";
@@ -23,6 +30,12 @@ namespace ObveDex.Mobile.UIParts
         public BaseFormPageManage()
         {
             KeyPreview = true;
+            panel_Top = new Panel();
+            panel_Bottom = new Panel();
+            panel_Top.Visible = false;
+            panel_Bottom.Visible = false;
+            Controls.Add(panel_Top);
+            Controls.Add(panel_Bottom);
         }
 
         /// <summary>The help topic of this window.</summary>
@@ -74,6 +87,7 @@ namespace ObveDex.Mobile.UIParts
         public void MoveToTheStartPage(BaseFormPageManage page)
         {
             BaseFormPageManage manager = Manager;
+            page.m_PreviousPage = null;
             if (manager.Visible)
             {
                 manager.ShowPage(page);
@@ -84,10 +98,56 @@ namespace ObveDex.Mobile.UIParts
             }
         }
 
-        /// <summary>Hides the current page and shows the given one, which then loads.</summary>
+        /// <summary>
+        /// Makes the page added as the index-th (from 0) the first one shown, as MoveToTheStartPage(page);
+        /// false when no page was added as that one.
+        /// </summary>
+        public bool MoveToTheStartPage(int index)
+        {
+            List<BaseFormPageManage> pages = Manager.m_Pages;
+            if (index < 0 || index >= pages.Count) return false;
+            MoveToTheStartPage(pages[index]);
+            return true;
+        }
+
+        /// <summary>
+        /// Hides the current page and shows the given one, which then loads and is activated. The page
+        /// remembers the page it came from, for its Close().
+        /// </summary>
         public void MoveToThePage(BaseFormPageManage page)
         {
-            Manager.ShowPage(page);
+            BaseFormPageManage manager = Manager;
+            if (manager.m_CurrentPage != null && manager.m_CurrentPage != page)
+            {
+                page.m_PreviousPage = manager.m_CurrentPage;
+            }
+            manager.ShowPage(page);
+        }
+
+        /// <summary>
+        /// On a page: goes back to the page it was entered from (see Close(page)); a page entered from
+        /// none closes the manager with Cancel. On the manager itself: closes the window.
+        /// </summary>
+        public new void Close()
+        {
+            if (m_Manager == null)
+            {
+                base.Close();
+            }
+            else if (m_PreviousPage == null)
+            {
+                CloseAll(false);
+            }
+            else
+            {
+                Close(m_PreviousPage);
+            }
+        }
+
+        /// <summary>Hides the current page and shows the given one again, which is activated but not loaded.</summary>
+        public void Close(BaseFormPageManage page)
+        {
+            Manager.ShowPageBack(page);
         }
 
         /// <summary>Closes the manager and all its pages; true ends with OK, false with Cancel.</summary>
@@ -98,8 +158,13 @@ namespace ObveDex.Mobile.UIParts
             manager.Close();
         }
 
-        /// <summary>Called each time the page is shown.</summary>
+        /// <summary>Called each time the page is moved to, before OnActivated.</summary>
         protected virtual void OnPageLoad()
+        {
+        }
+
+        /// <summary>Called each time the page becomes the one shown: when moved to, and when gone back to.</summary>
+        protected virtual void OnActivated()
         {
         }
 
@@ -136,6 +201,19 @@ namespace ObveDex.Mobile.UIParts
 
         private void ShowPage(BaseFormPageManage page)
         {
+            Display(page);
+            page.OnPageLoad();
+            page.OnActivated();
+        }
+
+        private void ShowPageBack(BaseFormPageManage page)
+        {
+            Display(page);
+            page.OnActivated();
+        }
+
+        private void Display(BaseFormPageManage page)
+        {
             if (m_CurrentPage != null && m_CurrentPage != page)
             {
                 m_CurrentPage.Visible = false;
@@ -145,7 +223,6 @@ namespace ObveDex.Mobile.UIParts
             page.Visible = true;
             page.BringToFront();
             UpdateMenu();
-            page.OnPageLoad();
         }
 
         private void UpdateMenu()

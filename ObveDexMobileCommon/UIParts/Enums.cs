@@ -14,18 +14,38 @@ namespace ObveDex.Mobile.UIParts
         Top,
     }
 
-    /// <summary>What a page's Cancel button offers.</summary>
+    /// <summary>What a page's Cancel button offers (its text in brackets).</summary>
     public enum ButtonCancelType
     {
+        /// <summary>The menu ("Menu").</summary>
         Menu,
+        /// <summary>Stopping a measurement, or leaving ("Esc").</summary>
         ReDist,
+        /// <summary>Ending the module ("Quit").</summary>
+        Terminate,
+        /// <summary>Going back a page ("Back").</summary>
+        Prev,
     }
 
-    /// <summary>What a page's OK button does.</summary>
+    /// <summary>What a page's OK button does (its text in brackets).</summary>
     public enum ButtonOKType
     {
+        /// <summary>Confirm ("OK").</summary>
         OK,
+        /// <summary>Measure a distance ("MSR").</summary>
         MSR,
+        /// <summary>Take the settings ("OK").</summary>
+        Setup,
+        /// <summary>Go on to the next page ("Next").</summary>
+        Next,
+        /// <summary>Go on to measuring ("Meas").</summary>
+        Measure,
+    }
+
+    /// <summary>What a ComboBoxDistance holds.</summary>
+    public enum ComboBoxDistanceType
+    {
+        Default,
     }
 
     /// <summary>The instrument mark a page shows.</summary>

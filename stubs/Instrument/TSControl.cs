@@ -1,12 +1,16 @@
 // Stand-in for the total station (the instrument), which this machine does not have. It answers the
 // calls the program makes on TSControl with plain state of its own:
+// - pointing: the current HA and VA (TurnTo sets both, SetHAngle makes the current HA read a given
+//   value, GetHAngle reads it);
 // - distance measurement: each completed measurement takes the next line "HA VA SD" (degrees, degrees,
-//   metres) of the text file named by the environment variable OBVEDEX_TS_OBSERVATIONS; with no file,
-//   or past its end, it measures along its current pointing at the last distance. Events come in the
-//   order Start, Measuring (once per reading), Finished, Stopped, on the thread that started it;
+//   metres) of the text file named by the environment variable OBVEDEX_TS_OBSERVATIONS, which also
+//   becomes the current pointing; with no file, or past its end, it measures along its current pointing
+//   (the last turn-to) at the last distance. MeasureDistData reports HA, VA and SD of each reading.
+//   Events come in the order Start, Measuring (once per reading), Finished, Stopped, on the thread that
+//   started it, and through a control's SynchronizationObject when that is set;
 // - focus motor: a count that follows its own curve count = offset + magnify * FocusScale / distance;
 //   CalcFocusCalibration fits offset and magnify to two (distance, count) pairs against that curve;
-// - laser pointer, Lumiguide, battery and AF auto-calibration are plain state.
+// - laser pointer, Lumiguide, battery, angle updates and AF auto-calibration are plain state.
 // All TSControl components talk to the one instrument: its state is shared and its events reach all.
 using System;
 using System.Collections.Generic;
@@ -76,6 +80,8 @@ namespace ObveDex.Mobile.Communications
 
         public struct TMeasureDistData
         {
+            public Angle HA;
+            public Angle VA;
             public Distance SD;
         }
 
@@ -115,6 +121,7 @@ namespace ObveDex.Mobile.Communications
         private static int s_FocusCount;
         private static double s_CountOffset = 0, s_Magnify = 1.0;
         private static bool s_FocusAutoCalibration = true;
+        private static bool s_AngleUpdateEnabled = true;
         private static TMeasureDistData s_MeasureDistData;
         private static double s_HA, s_VA = 90, s_SD = 10;
         private static string s_ObservationFile;
@@ -129,6 +136,9 @@ namespace ObveDex.Mobile.Communications
             if (container != null) container.Add(this);
             lock (s_Controls) s_Controls.Add(this);
         }
+
+        /// <summary>When set, measurement events reach this control's listeners through it (e.g. a form).</summary>
+        public ISynchronizeInvoke SynchronizationObject { get; set; }
 
         public event EventHandler LaserPointerChanged;
         public event MsrDistEventHandler MsrDistChanged;
@@ -183,6 +193,46 @@ namespace ObveDex.Mobile.Communications
         {
             get { return s_MeasureDistData; }
         }
+
+        #region angles
+
+        /// <summary>Whether the instrument keeps sending its angle readings.</summary>
+        public bool AngleUpdateEnabled
+        {
+            get { return s_AngleUpdateEnabled; }
+            set { s_AngleUpdateEnabled = value; }
+        }
+
+        /// <summary>The current horizontal angle reading.</summary>
+        public Angle GetHAngle()
+        {
+            return ToRadians(s_HA);
+        }
+
+        /// <summary>Makes the current horizontal angle read the given value (0 for an HA 0-set).</summary>
+        public void SetHAngle(Angle angle)
+        {
+            s_HA = ToDegrees(angle);
+        }
+
+        /// <summary>Turns the instrument to the given horizontal and vertical (zenith) angle.</summary>
+        public void TurnTo(Angle ha, Angle va)
+        {
+            s_HA = ToDegrees(ha);
+            s_VA = ToDegrees(va);
+        }
+
+        private static Angle ToRadians(double degrees)
+        {
+            return degrees * Math.PI / 180;
+        }
+
+        private static double ToDegrees(Angle angle)
+        {
+            return Angle.Normalization((double)angle) * 180 / Math.PI;
+        }
+
+        #endregion
 
         #region focus
 
@@ -246,6 +296,8 @@ namespace ObveDex.Mobile.Communications
             if (s_Measurement != null) return;
             s_Measurement = new Measurement(Math.Max(1, count));
             s_MeasureDistStatus.Measuring = MeasuringType.MsrDistStatus;
+            s_MeasureDistData.HA = Angle.DataEmpty;
+            s_MeasureDistData.VA = Angle.DataEmpty;
             s_MeasureDistData.SD = Distance.DataEmpty;
             RaiseMsrDist(MsrDistEventType.Start);
             s_Measurement.Next();
@@ -285,7 +337,22 @@ namespace ObveDex.Mobile.Communications
         {
             foreach (TSControl control in Controls())
             {
-                if (control.MsrDistChanged != null) control.MsrDistChanged(control, new MsrDistEventArgs(type));
+                control.OnMsrDistChanged(new MsrDistEventArgs(type));
+            }
+        }
+
+        private void OnMsrDistChanged(MsrDistEventArgs e)
+        {
+            MsrDistEventHandler handler = MsrDistChanged;
+            if (handler == null) return;
+            ISynchronizeInvoke synchronization = SynchronizationObject;
+            if (synchronization != null && synchronization.InvokeRequired)
+            {
+                synchronization.Invoke(handler, new object[] { this, e });
+            }
+            else
+            {
+                handler(this, e);
             }
         }
 
@@ -322,6 +389,8 @@ namespace ObveDex.Mobile.Communications
                 if (!StopRequested && m_Readings < m_Count)
                 {
                     m_Readings++;
+                    s_MeasureDistData.HA = ToRadians(s_HA);
+                    s_MeasureDistData.VA = ToRadians(s_VA);
                     s_MeasureDistData.SD = s_SD;
                     RaiseMsrDist(MsrDistEventType.Measuring);
                     Next();

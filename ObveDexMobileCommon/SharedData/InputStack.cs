@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Globalization;
+using ObveDex.Mobile.Common;
+
+namespace ObveDex.Mobile.SharedData
+{
+    /// <summary>
+    /// The history stacks of the input boxes, shared by all pages and runs: kept with the program's
+    /// settings under a key, or per job (under RegistryMgr.JobName) when job-dependent.
+    /// </summary>
+    public static class InputStack
+    {
+        /// <summary>How many values a stack keeps.</summary>
+        public const int StackSize = 10;
+
+        /// <summary>The values kept under the key, the newest first.</summary>
+        public static List<string> Read(string key, bool jobDepend)
+        {
+            List<string> stack = new List<string>();
+            for (int i = 0; i < StackSize; i++)
+            {
+                string text = RegistryMgr.GetString(SubKey(key, jobDepend), i.ToString(CultureInfo.InvariantCulture), null);
+                if (text == null) break;
+                stack.Add(text);
+            }
+            return stack;
+        }
+
+        /// <summary>Keeps the values under the key, the newest first.</summary>
+        public static void Write(string key, bool jobDepend, List<string> stack)
+        {
+            for (int i = 0; i < stack.Count; i++)
+            {
+                RegistryMgr.SetString(SubKey(key, jobDepend), i.ToString(CultureInfo.InvariantCulture), stack[i]);
+            }
+        }
+
+        private static string SubKey(string key, bool jobDepend)
+        {
+            return (jobDepend && !string.IsNullOrEmpty(RegistryMgr.JobName)) ? "Job\\" + RegistryMgr.JobName + "\\" + key : key;
+        }
+    }
+}

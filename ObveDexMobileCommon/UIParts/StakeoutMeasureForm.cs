@@ -1,0 +1,290 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Windows.Forms;
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.Communications;
+
+namespace ObveDex.Mobile.UIParts
+{
+    /// <summary>
+    /// The stakeout page the stakeout modules share. Each time it is loaded it turns the instrument from
+    /// the Station to the target (TurnToCoord) and shows the target. Its OK button reads "MSR" until a
+    /// distance has been measured; the rows then show what is left to the target (HA to turn, horizontal
+    /// distance to go, height difference when both heights are known) and the measured point, and the OK
+    /// button reads "Rec" and raises ButtonOKClick, on which the module records through Module. The MSR1
+    /// key measures again at any time; Cancel ("Esc") stops a running measurement and goes back to the
+    /// page this one was entered from.
+    /// </summary>
+    public class StakeoutMeasureForm : BaseMeasureForm
+    {
+        private readonly BaseStakeoutData m_Data;
+        private readonly IContainer components;
+        private readonly TSControl m_TSControl;
+        private Station m_Station;
+        private Coordinate m_TurnToCoord;
+        private bool m_CheckDimention;
+        private string m_EndMessage;
+        private bool m_Measuring;
+        private bool m_Measured;
+        private TSRawData m_TSRawData = new TSRawData();
+        private Coordinate m_MeasureCoordinate;
+
+        public StakeoutMeasureForm()
+            : this(null)
+        {
+        }
+
+        /// <summary>The page of a module whose data (job, target) is given.</summary>
+        public StakeoutMeasureForm(BaseStakeoutData data)
+        {
+            m_Data = data;
+            components = new Container();
+            m_TSControl = new TSControl(components);
+            m_TSControl.SynchronizationObject = this;
+            m_TSControl.MsrDistChanged += tsControl_MsrDistChanged;
+
+            label_Title1.Text = "Turn HA";
+            label_Title2.Text = "HD to go";
+            label_Title3.Text = "Height";
+            label_Title4.Text = "Meas. Pt";
+            ButtonOKType = ButtonOKType.MSR;
+            ButtonCancelType = ButtonCancelType.ReDist;
+        }
+
+        /// <summary>The station the instrument stands on.</summary>
+        public Station Station
+        {
+            set { m_Station = value; }
+        }
+
+        /// <summary>The target: the point the instrument is turned to and the measurements are compared with.</summary>
+        public Coordinate TurnToCoord
+        {
+            set { m_TurnToCoord = value; }
+        }
+
+        /// <summary>Whether heights are compared; they are when both the target's and the station's height are known.</summary>
+        public bool CheckDimention
+        {
+            set { m_CheckDimention = value; }
+        }
+
+        /// <summary>The question the menu's End item asks before everything closes with OK.</summary>
+        public string EndMessage
+        {
+            set { m_EndMessage = value; }
+        }
+
+        /// <summary>The point last handed to Module, with the measurement.</summary>
+        public BaseStakeoutInfo StakeoutInfo { get; private set; }
+
+        /// <summary>
+        /// Records the measured point for the info: copies this page's measurement into it, then asks the
+        /// point name in the record form, which records the point and calls onRecordOK with itself as
+        /// sender. The type and the return page are taken for the caller's own use; the callback makes any
+        /// page move itself.
+        /// </summary>
+        protected void Module(BaseStakeoutInfo info, CoordinateControl.StakeoutType type, EventHandler onRecordOK, BaseFormPageManage returnPage)
+        {
+            info.TsRawData = new TSRawData(m_TSRawData);
+            info.MeasureCoordinate.Coordinate = m_MeasureCoordinate;
+            StakeoutInfo = info;
+            using (CoordinateControlEx.RecordSuperClass recordForm = new CoordinateControlEx.RecordSuperClass(m_Data.DataCenter, info, onRecordOK))
+            {
+                recordForm.ShowDialog(TopLevelControl);
+            }
+        }
+
+        protected override void OnPageLoad()
+        {
+            base.OnPageLoad();
+            m_Measured = false;
+            ButtonOKType = ButtonOKType.MSR;
+            ClearData();
+            TurnToTarget();
+            string name = (m_Data != null && m_Data.TargetCoordinate != null) ? m_Data.TargetCoordinate.PointName : null;
+            label_Message.Text = (string.IsNullOrEmpty(name) ? "Target" : name) + ":  " + Format(m_TurnToCoord);
+        }
+
+        /// <summary>OK measures until a measurement is taken, then raises ButtonOKClick.</summary>
+        protected override void OnButtonOKClick(EventArgs e)
+        {
+            if (m_Measured)
+            {
+                base.OnButtonOKClick(e);
+            }
+            else
+            {
+                Measure();
+            }
+        }
+
+        /// <summary>Cancel stops a running measurement and goes back.</summary>
+        protected override void OnButtonCancelClick(EventArgs e)
+        {
+            StopMeasuring();
+            Close();
+        }
+
+        protected override void OnMSR1KeyDown()
+        {
+            Measure();
+        }
+
+        protected override void OnMenuItemEndClick(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(m_EndMessage))
+            {
+                base.OnMenuItemEndClick(sender, e);
+            }
+            else if (MesBox.Show(m_EndMessage, MessageBoxIcon.Question) == DialogResult.Yes)
+            {
+                StopMeasuring();
+                CloseAll(true);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        /// <summary>Whether heights are compared.</summary>
+        private bool Is3D
+        {
+            get { return m_CheckDimention && m_TurnToCoord.Z.HasValue && m_Station != null && m_Station.InstrumentCoordinate.Z.HasValue; }
+        }
+
+        /// <summary>The instrument height, 0 when not known.</summary>
+        private double InstrumentHeight
+        {
+            get { return m_Station.InstrumentHeight.HasValue ? (double)m_Station.InstrumentHeight : 0; }
+        }
+
+        /// <summary>Turns the instrument to the target: HA the azimuth, VA level or along the height difference.</summary>
+        private void TurnToTarget()
+        {
+            if (m_Station == null || !CommPortTool.AutoConnect(m_TSControl)) return;
+            Coordinate from = m_Station.InstrumentCoordinate;
+            double dN = (double)m_TurnToCoord.N - (double)from.N, dE = (double)m_TurnToCoord.E - (double)from.E;
+            double va = Math.PI / 2;
+            if (Is3D)
+            {
+                double dZ = (double)m_TurnToCoord.Z - ((double)from.Z + InstrumentHeight);
+                va = Math.Atan2(Math.Sqrt(dN * dN + dE * dE), dZ);
+            }
+            m_TSControl.TurnTo(Azimuth(from, m_TurnToCoord), va);
+        }
+
+        /// <summary>Starts a distance measurement unless one runs.</summary>
+        private void Measure()
+        {
+            if (m_Station == null || m_TSControl.MeasureDistStatus.Measuring == TSControl.MeasuringType.MsrDistStatus) return;
+            if (!CommPortTool.AutoConnect(m_TSControl)) return;
+            m_Measuring = true;
+            m_Measured = false;
+            ButtonOKType = ButtonOKType.MSR;
+            ClearData();
+            TSControl.MeasureStartDist(TSControl.MsrMode.NoPrism, TSControl.MsrTarget.Direct, 1, false);
+        }
+
+        private void StopMeasuring()
+        {
+            if (!m_Measuring) return;
+            m_Measuring = false;
+            TSControl.MeasureStopDist();
+        }
+
+        private void tsControl_MsrDistChanged(object sender, MsrDistEventArgs e)
+        {
+            if (!m_Measuring) return;
+            try
+            {
+                if (e.EventType == MsrDistEventType.Finished)
+                {
+                    TSControl.TMeasureDistData data = m_TSControl.MeasureDistData;
+                    m_TSRawData = new TSRawData();
+                    m_TSRawData.HA = data.HA;
+                    m_TSRawData.VA = data.VA;
+                    m_TSRawData.SlopeDistance = data.SD;
+                    m_MeasureCoordinate = m_Station.GetTargetCoordinate(m_TSRawData);
+                    m_Measured = true;
+                    ShowData();
+                    ButtonOKType = ButtonOKType.OK;
+                    ButtonOK.Text = "Rec";
+                }
+                else if (e.EventType == MsrDistEventType.Stopped)
+                {
+                    m_Measuring = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionMessage.Show(ex);
+            }
+        }
+
+        /// <summary>Shows what is left to the target after the measurement, and the measured point.</summary>
+        private void ShowData()
+        {
+            Coordinate from = m_Station.InstrumentCoordinate;
+            double dHA = Angle.Normalization((double)(Azimuth(from, m_TurnToCoord) - m_TSRawData.HA)) * 180 / Math.PI;
+            if (dHA > 180) dHA -= 360;
+            dHA = Math.Round(dHA, 4);
+            label_Data1.Text = Signed(dHA, "0.0000") + "°";
+            label_Info1.Text = (dHA > 0) ? "turn right" : (dHA < 0) ? "turn left" : "on line";
+
+            double targetHD = Math.Sqrt(Square((double)m_TurnToCoord.N - (double)from.N) + Square((double)m_TurnToCoord.E - (double)from.E));
+            double dHD = Math.Round(targetHD - (double)m_TSRawData.SlopeDistance * Math.Sin((double)m_TSRawData.VA), 3);
+            label_Data2.Text = Signed(dHD, "0.000") + " m";
+            label_Info2.Text = (dHD > 0) ? "go farther" : (dHD < 0) ? "come nearer" : "at distance";
+
+            if (Is3D)
+            {
+                double dZ = Math.Round((double)m_TurnToCoord.Z - (double)m_MeasureCoordinate.Z, 3);
+                label_Data3.Text = Signed(dZ, "0.000") + " m";
+                label_Info3.Text = (dZ > 0) ? "fill" : (dZ < 0) ? "cut" : "at height";
+            }
+            else
+            {
+                label_Data3.Text = string.Empty;
+                label_Info3.Text = "no height (2D)";
+            }
+
+            label_Data4.Text = "N " + m_MeasureCoordinate.N.ToString("M3");
+            label_Info4.Text = "E " + m_MeasureCoordinate.E.ToString("M3") + "  Z " + m_MeasureCoordinate.Z.ToString("M3");
+        }
+
+        private void ClearData()
+        {
+            foreach (Label label in new[] { label_Data1, label_Data2, label_Data3, label_Data4, label_Info1, label_Info2, label_Info3, label_Info4 })
+            {
+                label.Text = string.Empty;
+            }
+        }
+
+        /// <summary>The horizontal angle from one point to another: clockwise from north.</summary>
+        private static Angle Azimuth(Coordinate from, Coordinate to)
+        {
+            return Angle.Normalization(Math.Atan2((double)to.E - (double)from.E, (double)to.N - (double)from.N));
+        }
+
+        private static double Square(double value)
+        {
+            return value * value;
+        }
+
+        private static string Signed(double value, string format)
+        {
+            return value.ToString("+" + format + ";-" + format + ";" + format, CultureInfo.InvariantCulture);
+        }
+
+        private static string Format(Coordinate c)
+        {
+            return "N " + c.N.ToString("M3") + " E " + c.E.ToString("M3") + " Z " + c.Z.ToString("M3");
+        }
+    }
+}
