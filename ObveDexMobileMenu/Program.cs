@@ -1,11 +1,12 @@
 using System;
 using System.Windows.Forms;
-using ObveDex.Mobile.App;
-using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Common.CommandLine;
 
 namespace ObveDex.Mobile.Menu
 {
+    using ObveDex.Mobile.App;
+    using ObveDex.Mobile.Common;
+    using ObveDex.Mobile.Common.CommandLine;
+
     /// <summary>
     /// The menu program: opens the job database file named on the command line (created when new),
     /// creates the modules and shows their menu entries. Usage: ObveDexMobile [JOB.sdf]
@@ -25,7 +26,7 @@ namespace ObveDex.Mobile.Menu
                     dataCenter.OpenJob(job);
                 }
                 AppInstanceData appInstanceData = new AppInstanceData(dataCenter, new StationSetup());
-                RootModule[] modules = { new StakeoutAngleDist() };
+                RootModule[] modules = { new StakeoutAngleDist(), new StakeoutCoord() };
                 Application.Run(new MainMenuForm(appInstanceData, modules));
             }
         }

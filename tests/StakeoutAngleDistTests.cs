@@ -24,27 +24,9 @@ namespace ObveDex.Tests
             File.Delete(m_Job);
         }
 
-        /// <summary>Starts the menu program on the job and chooses the entry with this title.</summary>
         private void RunMenu(string[] args, params Func<bool>[] steps)
         {
-            Func<bool>[] choose =
-            {
-                () => Menu() != null,
-                () => { MainMenuForm menu = Menu(); menu.BeginInvoke((MethodInvoker)(() => menu.Run(Node(menu, "Angle/distance stakeout")))); return true; },
-            };
-            Func<bool>[] close = { () => Page() == null && Dialog() == null, () => { Menu().Close(); return true; } };
-            Run(() => { ObveDex.Mobile.Menu.Program.Main(args); return 0; }, choose.Concat(steps).Concat(close).ToArray());
-        }
-
-        private static MainMenuForm Menu()
-        {
-            return Application.OpenForms.OfType<MainMenuForm>().FirstOrDefault();
-        }
-
-        private static TreeNode Node(MainMenuForm menu, string title)
-        {
-            TreeView tree = All(menu).OfType<TreeView>().Single();
-            return tree.Nodes.Cast<TreeNode>().Single(n => n.Text == title);
+            UiDriver.RunMenu(args, "Angle/distance stakeout", steps);
         }
 
         private static bool Type(string label, string text)
@@ -59,12 +41,7 @@ namespace ObveDex.Tests
 
         private object Scalar(string sql)
         {
-            using (DBConnection job = new DBConnection(m_Job))
-            using (SqlCeCommand command = job.SqlConnection.CreateCommand())
-            {
-                command.CommandText = sql;
-                return command.ExecuteScalar();
-            }
+            return UiDriver.Scalar(m_Job, sql);
         }
 
         [Fact]

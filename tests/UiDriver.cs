@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Data.SqlServerCe;
+using System.Reflection;
 using System.Windows.Forms;
+using ObveDex.Mobile.DBManager;
+using ObveDex.Mobile.Menu;
 using ObveDex.Mobile.UIParts;
 using Xunit;
 
@@ -48,6 +52,55 @@ namespace ObveDex.Tests
             {
                 timer.Dispose();
             }
+        }
+
+        /// <summary>Starts the menu program with these arguments and runs the menu entry with this title (a child entry is found too).</summary>
+        public static void RunMenu(string[] args, string title, params Func<bool>[] steps)
+        {
+            Func<bool>[] choose =
+            {
+                () => Menu() != null,
+                () => { MainMenuForm menu = Menu(); menu.BeginInvoke((MethodInvoker)(() => menu.Run(Node(menu, title)))); return true; },
+            };
+            Func<bool>[] close = { () => Page() == null && Dialog() == null, () => { Menu().Close(); return true; } };
+            Run(() => { ObveDex.Mobile.Menu.Program.Main(args); return 0; }, choose.Concat(steps).Concat(close).ToArray());
+        }
+
+        private static MainMenuForm Menu()
+        {
+            return Application.OpenForms.OfType<MainMenuForm>().FirstOrDefault();
+        }
+
+        private static TreeNode Node(MainMenuForm menu, string title)
+        {
+            TreeView tree = All(menu).OfType<TreeView>().Single();
+            return Nodes(tree.Nodes).First(n => n.Text == title);
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Nodes(node.Nodes)) yield return child;
+            }
+        }
+
+        /// <summary>One value read from the job database file.</summary>
+        public static object Scalar(string job, string sql)
+        {
+            using (DBConnection connection = new DBConnection(job))
+            using (SqlCeCommand command = connection.SqlConnection.CreateCommand())
+            {
+                command.CommandText = sql;
+                return command.ExecuteScalar();
+            }
+        }
+
+        /// <summary>The user presses Enter in the control.</summary>
+        public static void PressEnter(Control control)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(Keys.Enter) });
         }
 
         /// <summary>Writes an observations file for the instrument stand-in and points it there.</summary>

@@ -1,3 +1,8 @@
+using System.Data;
+using System.Data.SqlServerCe;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.DBManager;
+
 namespace ObveDex.Mobile.App
 {
     /// <summary>The points of a job.</summary>
@@ -7,6 +12,54 @@ namespace ObveDex.Mobile.App
         public enum StakeoutType
         {
             PlatformStakeout,
+            Coord,
+        }
+
+        /// <summary>A point of the job as a SurveyCoordinate, with its CoordID, name and coordinate.</summary>
+        public static SurveyCoordinate ConvertToSurveyCoordinate(DbCoordBase dbCoord)
+        {
+            SurveyCoordinate coordinate = new SurveyCoordinate(dbCoord.CoordValue);
+            coordinate.PointName = dbCoord.PointName;
+            coordinate.CoordID = dbCoord.CoordID;
+            return coordinate;
+        }
+
+        /// <summary>
+        /// Stores a point typed in by the user in the job, as a user-defined point (UDF); the point gets
+        /// its CoordID, and the job's point lists are read again.
+        /// </summary>
+        public static void AddToDB_Coordinate(DataCenter dataCenter, SurveyCoordinate coordinate)
+        {
+            coordinate.CoordID = InsertCoordinate(dataCenter.DBConnection, coordinate.PointName, coordinate.Coordinate, DbPointType.UDF);
+            dataCenter.CoordinateControlList.Refresh();
+        }
+
+        /// <summary>Inserts a point into the job's Coordinate table (in the current transaction) and gives its CoordID.</summary>
+        internal static int InsertCoordinate(DBConnection connection, string pointName, Coordinate coordinate, int pointType)
+        {
+            using (SqlCeCommand command = connection.SqlConnection.CreateCommand())
+            {
+                SqlTool.SetTransaction(connection, command);
+                command.CommandText = "INSERT INTO Coordinate (PointName, N, E, Z, PointType) VALUES (@PointName, @N, @E, @Z, @PointType)";
+                command.Parameters.Add(new SqlCeParameter("@PointName", SqlDbType.NVarChar, 32));
+                command.Parameters.Add(new SqlCeParameter("@N", SqlDbType.Float));
+                command.Parameters.Add(new SqlCeParameter("@E", SqlDbType.Float));
+                command.Parameters.Add(new SqlCeParameter("@Z", SqlDbType.Float));
+                command.Parameters.Add(new SqlCeParameter("@PointType", SqlDbType.Int));
+                SqlTool.SetObject(command, "@PointName", pointName);
+                SqlTool.SetObject(command, "@N", ToObject(coordinate.N));
+                SqlTool.SetObject(command, "@E", ToObject(coordinate.E));
+                SqlTool.SetObject(command, "@Z", ToObject(coordinate.Z));
+                SqlTool.SetObject(command, "@PointType", pointType);
+                SqlCeCommandTool.ExecuteNonQuery(command);
+            }
+            return DBEngine.GetLastIndentity(connection);
+        }
+
+        /// <summary>The value of a distance for a parameter; no value is NULL.</summary>
+        private static object ToObject(Distance distance)
+        {
+            return distance.HasValue ? (object)(double)distance : null;
         }
     }
 }

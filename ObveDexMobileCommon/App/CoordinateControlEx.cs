@@ -6,7 +6,10 @@ using ObveDex.Mobile.DBManager;
 
 namespace CoordinateControlEx
 {
-    /// <summary>Records a measured point in the job: the point under its name, and its observation.</summary>
+    /// <summary>
+    /// Records a measured point in the job: the point under its name, and its observation. A measured
+    /// point is a side shot (SS): the job tells it from the points typed in (UDF).
+    /// </summary>
     public class CoordinateControlEx
     {
         private readonly DataCenter m_DataCenter;
@@ -19,28 +22,20 @@ namespace CoordinateControlEx
         /// <summary>The name the last point was recorded under.</summary>
         public string RecordedPointName { get; private set; }
 
+        /// <summary>The CoordID the last point was recorded under; 0 before any record.</summary>
+        public int RecordedCoordID { get; private set; }
+
         public void Record(string pointName, Coordinate coordinate, TSRawData raw)
         {
             DBConnection connection = m_DataCenter.DBConnection;
+            int coordID;
             connection.BeginTransaction();
             try
             {
+                coordID = CoordinateControl.InsertCoordinate(connection, pointName, coordinate, DbPointType.SS);
                 using (SqlCeCommand command = connection.SqlConnection.CreateCommand())
                 {
                     SqlTool.SetTransaction(connection, command);
-                    command.CommandText = "INSERT INTO Coordinate (PointName, N, E, Z) VALUES (@PointName, @N, @E, @Z)";
-                    command.Parameters.Add(new SqlCeParameter("@PointName", SqlDbType.NVarChar, 32));
-                    command.Parameters.Add(new SqlCeParameter("@N", SqlDbType.Float));
-                    command.Parameters.Add(new SqlCeParameter("@E", SqlDbType.Float));
-                    command.Parameters.Add(new SqlCeParameter("@Z", SqlDbType.Float));
-                    SqlTool.SetObject(command, "@PointName", pointName);
-                    SqlTool.SetObject(command, "@N", (double)coordinate.N);
-                    SqlTool.SetObject(command, "@E", (double)coordinate.E);
-                    SqlTool.SetObject(command, "@Z", coordinate.Z.HasValue ? (object)(double)coordinate.Z : null);
-                    SqlCeCommandTool.ExecuteNonQuery(command);
-
-                    int coordID = DBEngine.GetLastIndentity(connection);
-                    command.Parameters.Clear();
                     command.CommandText = "INSERT INTO RawData (CoordID, HA, VA, SD) VALUES (@CoordID, @HA, @VA, @SD)";
                     command.Parameters.Add(new SqlCeParameter("@CoordID", SqlDbType.Int));
                     command.Parameters.Add(new SqlCeParameter("@HA", SqlDbType.Float));
@@ -59,7 +54,9 @@ namespace CoordinateControlEx
                 connection.RollBackTransaction();
                 throw;
             }
+            m_DataCenter.CoordinateControlList.Refresh();
             RecordedPointName = pointName;
+            RecordedCoordID = coordID;
         }
     }
 }

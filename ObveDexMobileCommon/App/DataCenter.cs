@@ -2,12 +2,14 @@ using System;
 using System.Data.SqlServerCe;
 using System.IO;
 using ObveDex.Mobile.Common;
+using ObveDex.Mobile.DataCenter;
 using ObveDex.Mobile.DBManager;
 
 namespace ObveDex.Mobile.App
 {
     /// <summary>
-    /// The program's data: the current job (one database file), the station in use and the survey log.
+    /// The program's data: the current job (one database file) with its points, the station in use and
+    /// the survey log.
     /// </summary>
     public class DataCenter : IDisposable
     {
@@ -27,6 +29,9 @@ namespace ObveDex.Mobile.App
 
         public LogWriter LogWriter { get; private set; }
 
+        /// <summary>The points of the current job, by point type; null while no job is selected.</summary>
+        public CoordinateControlList CoordinateControlList { get; private set; }
+
         /// <summary>Opens a job database file as the current job, creating it and its tables when new.</summary>
         public void OpenJob(string path)
         {
@@ -35,6 +40,7 @@ namespace ObveDex.Mobile.App
             JobName = Path.GetFileNameWithoutExtension(path);
             RegistryMgr.JobName = JobName;
             LogWriter = new LogWriter(DBConnection);
+            CoordinateControlList = new CoordinateControlList(DBConnection);
             using (SqlCeCommand command = DBConnection.SqlConnection.CreateCommand())
             {
                 command.CommandText = "SELECT * FROM Station ORDER BY StationID DESC";
@@ -45,6 +51,7 @@ namespace ObveDex.Mobile.App
                         CurrentStation.SetInstrumentCoordinate(new Coordinate((double)reader["N"], (double)reader["E"], (reader["Z"] is DBNull) ? Distance.DataEmpty : (double)reader["Z"]));
                         CurrentStation.SetInstrumentHeight((double)reader["InstrumentHeight"]);
                         CurrentStation.SetBackSightAngle((double)reader["BackSightAngle"]);
+                        CurrentStation.SetPointName((reader["PointName"] is DBNull) ? null : (string)reader["PointName"]);
                     }
                 }
             }

@@ -1,8 +1,11 @@
 using System;
+using System.Data;
+using System.Data.SqlServerCe;
 using System.Drawing;
 using System.Windows.Forms;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
+using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.UIParts;
 
 namespace CoordinateControlEx
@@ -10,10 +13,12 @@ namespace CoordinateControlEx
     /// <summary>
     /// The record form of a stakeout: asks the name the measured point is recorded under (the target's
     /// name at first). OK records the point and its observation in the job, then calls back with this
-    /// form as sender, and closes; Cancel closes without recording.
+    /// form as sender, and closes; Cancel closes without recording. SO_ID is then the point ID
+    /// (CoordID) of the point recorded.
     /// </summary>
     public class RecordSuperClass : Form
     {
+        private readonly DataCenter m_DataCenter;
         private readonly BaseStakeoutInfo m_Info;
         private readonly EventHandler m_OnRecordOK;
         private readonly TextBox textBox_PointName;
@@ -22,6 +27,7 @@ namespace CoordinateControlEx
         public RecordSuperClass(DataCenter dataCenter, BaseStakeoutInfo info, EventHandler onRecordOK)
         {
             CoordinateControlEx = new CoordinateControlEx(dataCenter);
+            m_DataCenter = dataCenter;
             m_Info = info;
             m_OnRecordOK = onRecordOK;
 
@@ -64,6 +70,9 @@ namespace CoordinateControlEx
         /// <summary>What records the point; its RecordedPointName is the name used.</summary>
         public CoordinateControlEx CoordinateControlEx { get; private set; }
 
+        /// <summary>The point ID (CoordID) of the point recorded last; 0 before a record.</summary>
+        public int SO_ID { get; private set; }
+
         private void button_OK_Click(object sender, EventArgs e)
         {
             string name = textBox_PointName.Text.Trim();
@@ -75,6 +84,7 @@ namespace CoordinateControlEx
             try
             {
                 CoordinateControlEx.Record(name, m_Info.MeasureCoordinate.Coordinate, m_Info.TsRawData);
+                SO_ID = FindRecordedCoordID(CoordinateControlEx.RecordedPointName);
             }
             catch (Exception ex)
             {
@@ -83,6 +93,19 @@ namespace CoordinateControlEx
             }
             DialogResult = DialogResult.OK;
             if (m_OnRecordOK != null) m_OnRecordOK(this, EventArgs.Empty);
+        }
+
+        /// <summary>The point ID of the newest point of the job with the name (the one just recorded).</summary>
+        private int FindRecordedCoordID(string pointName)
+        {
+            using (SqlCeCommand command = m_DataCenter.DBConnection.SqlConnection.CreateCommand())
+            {
+                command.CommandText = "SELECT MAX(CoordID) FROM Coordinate WHERE PointName = @PointName";
+                command.Parameters.Add(new SqlCeParameter("@PointName", SqlDbType.NVarChar, 32));
+                SqlTool.SetObject(command, "@PointName", pointName);
+                object value = command.ExecuteScalar();
+                return (value == null || value is DBNull) ? 0 : Convert.ToInt32(value);
+            }
         }
     }
 }

@@ -1,9 +1,10 @@
 using System.Drawing;
 using System.Windows.Forms;
-using ObveDex.Mobile.Common;
 
 namespace ObveDex.Mobile.App
 {
+    using ObveDex.Mobile.Common;
+
     /// <summary>A module of the menu program: the menu items it offers.</summary>
     public class RootModule
     {
@@ -34,10 +35,12 @@ namespace ObveDex.Mobile.App
     /// <summary>What the menu program hands to each module it runs.</summary>
     public class AppInstanceData
     {
+        /// <summary>The program's data and station setup; the station setup works on that data.</summary>
         public AppInstanceData(DataCenter dataCenter, StationSetup stationSetup)
         {
             DataCenter = dataCenter;
             StationSetup = stationSetup;
+            stationSetup.DataCenter = dataCenter;
         }
 
         public DataCenter DataCenter { get; private set; }
@@ -49,5 +52,8 @@ namespace ObveDex.Mobile.App
     public enum MyMenuDefine
     {
         AngleDistOffsetSO,
+        MENU_STAKEOUT_COORD,
+        MENU_STAKEOUT_COORD_POINT,
+        MENU_STAKEOUT_COORD_LIST,
     }
 }

@@ -12,6 +12,11 @@ namespace ObveDex.Mobile.Cad
             LineStyle = DefaultLineStyle;
         }
 
+        public override CadEntity.EntityType Type
+        {
+            get { return CadEntity.EntityType.Circle; }
+        }
+
         public Coordinate Center { get; private set; }
 
         /// <summary>The radius in drawing units.</summary>

@@ -12,6 +12,11 @@ namespace ObveDex.Mobile.Cad
             LineStyle = DefaultLineStyle;
         }
 
+        public override CadEntity.EntityType Type
+        {
+            get { return CadEntity.EntityType.Line; }
+        }
+
         public Coordinate P1 { get; private set; }
 
         public Coordinate P2 { get; private set; }

@@ -11,7 +11,18 @@ namespace ObveDex.Mobile.Cad
             Name = name;
         }
 
+        public override CadEntity.EntityType Type
+        {
+            get { return CadEntity.EntityType.Point; }
+        }
+
         public Coordinate Point { get; private set; }
+
+        /// <summary>The point's position (the same as Point).</summary>
+        public Coordinate Location
+        {
+            get { return Point; }
+        }
 
         /// <summary>The point's name; empty for none.</summary>
         public string Name { get; private set; }

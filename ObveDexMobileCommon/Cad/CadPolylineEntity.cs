@@ -11,6 +11,11 @@ namespace ObveDex.Mobile.Cad
             LineStyle = DefaultLineStyle;
         }
 
+        public override CadEntity.EntityType Type
+        {
+            get { return CadEntity.EntityType.Polyline; }
+        }
+
         public CadEntity.LineStyle LineStyle { get; set; }
     }
 }

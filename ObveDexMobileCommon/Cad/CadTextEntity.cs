@@ -31,6 +31,11 @@ namespace ObveDex.Mobile.Cad
             Anchor = AnchorPosition.BaselineLeft;
         }
 
+        public override CadEntity.EntityType Type
+        {
+            get { return CadEntity.EntityType.Text; }
+        }
+
         public Coordinate BasePoint { get; private set; }
 
         public string Text { get; private set; }

@@ -10,6 +10,11 @@ namespace ObveDex.Mobile.Cad
             Point = p;
         }
 
+        public override CadEntity.EntityType Type
+        {
+            get { return CadEntity.EntityType.Vertex; }
+        }
+
         public Coordinate Point { get; private set; }
 
         /// <summary>

@@ -1,8 +1,12 @@
-using ObveDex.Mobile.App;
-
 namespace ObveDex.Mobile.Common
 {
-    /// <summary>What a stakeout module works on: the job, the station setup and the target.</summary>
+    using ObveDex.Mobile.App;
+    using ObveDex.Mobile.StationSetup;
+
+    /// <summary>
+    /// What a stakeout module works on: the job, the station setup and the target, and the measurement the
+    /// stakeout page took last.
+    /// </summary>
     public class BaseStakeoutData
     {
         public DataCenter DataCenter { get; set; }
@@ -14,6 +18,12 @@ namespace ObveDex.Mobile.Common
 
         public SurveyCoordinate TargetCoordinate { get; set; }
 
+        /// <summary>Whether the stakeout page has taken a measurement the module has not yet used.</summary>
+        public bool MeasureOK { get; set; }
+
+        /// <summary>The measurement the stakeout page took last.</summary>
+        public TSRawData TSRawData { get; set; }
+
         public void InitStation()
         {
             Station = DataCenter.CurrentStation;
@@ -22,6 +32,21 @@ namespace ObveDex.Mobile.Common
         public void ClearStation()
         {
             Station = null;
+        }
+
+        /// <summary>
+        /// Whether a station is set up; when none is, runs the station setup page and tells whether a
+        /// station was set up there.
+        /// </summary>
+        public bool CheckStationSetup()
+        {
+            return DataCenter.CurrentStation.SetupDone || StationSetupModule();
+        }
+
+        /// <summary>Runs the station setup page; true when a station was set up (the job's current station changed).</summary>
+        public bool StationSetupModule()
+        {
+            return StationSetupForm.Execute(DataCenter);
         }
     }
 }

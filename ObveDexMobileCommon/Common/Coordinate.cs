@@ -1,3 +1,5 @@
+using System;
+
 namespace ObveDex.Mobile.Common
 {
     /// <summary>A point: northing, easting and height, each a Distance that may be empty.</summary>
@@ -16,5 +18,13 @@ namespace ObveDex.Mobile.Common
         public Distance E { get; set; }
 
         public Distance Z { get; set; }
+
+        /// <summary>The distance in plan (N, E) to another point; empty when either lacks N or E.</summary>
+        public Distance CalcHorizontalDistance(Coordinate other)
+        {
+            if (!N.HasValue || !E.HasValue || !other.N.HasValue || !other.E.HasValue) return Distance.DataEmpty;
+            double dN = (double)other.N - (double)N, dE = (double)other.E - (double)E;
+            return Math.Sqrt(dN * dN + dE * dE);
+        }
     }
 }

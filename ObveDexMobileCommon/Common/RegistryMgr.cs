@@ -16,13 +16,22 @@ namespace ObveDex.Mobile.Common
         /// <summary>The current job's name, under which job-dependent settings are kept.</summary>
         public static string JobName { get; set; }
 
-        /// <summary>A setting, or the default when it was never written.</summary>
-        public static int GetValue(string subKey, string name, int defaultValue)
+        /// <summary>A number setting (a boxed int, to be cast), or the default when it was never written.</summary>
+        public static object GetValue(string subKey, string name, int defaultValue)
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Path(subKey)))
             {
                 object value = (key == null) ? null : key.GetValue(name);
-                return (value == null) ? defaultValue : (int)value;
+                return value ?? defaultValue;
+            }
+        }
+
+        /// <summary>Writes a number setting, creating its key when new.</summary>
+        public static void SetValue(string subKey, string name, int value)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Path(subKey)))
+            {
+                key.SetValue(name, value, RegistryValueKind.DWord);
             }
         }
 

@@ -3,8 +3,9 @@ using System;
 namespace ObveDex.Mobile.Common
 {
     /// <summary>
-    /// The instrument's station: where it stands, its height and the HA it reads towards the
-    /// backsight. Until it is set up it stands at 0,0,0 with HA read as azimuth.
+    /// The instrument's station: where it stands (on which point of the job, when it stands on one), its
+    /// height and the HA it reads towards the backsight. Until it is set up it stands at 0,0,0 with HA
+    /// read as azimuth.
     /// </summary>
     public class Station
     {
@@ -28,6 +29,9 @@ namespace ObveDex.Mobile.Common
 
         public Angle BackSightAngle { get; private set; }
 
+        /// <summary>The name of the job's point the instrument stands on; null when it stands on none.</summary>
+        public string PointName { get; private set; }
+
         public void SetInstrumentCoordinate(Coordinate coordinate)
         {
             InstrumentCoordinate = coordinate;
@@ -44,6 +48,11 @@ namespace ObveDex.Mobile.Common
             BackSightAngle = angle;
         }
 
+        public void SetPointName(string pointName)
+        {
+            PointName = pointName;
+        }
+
         /// <summary>Back to a station that is not set up.</summary>
         public void ClearSetup()
         {
@@ -51,6 +60,7 @@ namespace ObveDex.Mobile.Common
             InstrumentCoordinate = new Coordinate(0, 0, 0);
             InstrumentHeight = 0;
             BackSightAngle = 0;
+            PointName = null;
         }
 
         public void Copy(Station source)
@@ -59,6 +69,7 @@ namespace ObveDex.Mobile.Common
             InstrumentCoordinate = source.InstrumentCoordinate;
             InstrumentHeight = source.InstrumentHeight;
             BackSightAngle = source.BackSightAngle;
+            PointName = source.PointName;
         }
 
         /// <summary>The point an observation hits: HA as azimuth, VA from the zenith, height above the station mark.</summary>

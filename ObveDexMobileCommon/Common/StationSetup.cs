@@ -1,7 +1,27 @@
 namespace ObveDex.Mobile.Common
 {
-    /// <summary>The program's station setup, shared by the modules.</summary>
+    using ObveDex.Mobile.App;
+    using ObveDex.Mobile.StationSetup;
+
+    /// <summary>
+    /// The program's station setup, shared by the modules: it sets up the instrument's station in the
+    /// program's job through the station setup page.
+    /// </summary>
     public class StationSetup
     {
+        /// <summary>The program's data, whose job and current station a setup changes (AppInstanceData sets it).</summary>
+        public DataCenter DataCenter { get; set; }
+
+        /// <summary>Whether the station's coordinates have been checked in this run of a module (a module clears it on entry).</summary>
+        public bool CoordCheckDone { get; set; }
+
+        /// <summary>
+        /// The station setup of the CAD view's TS button: runs the station setup page, whether a station is
+        /// set up or not; true when a station was set up.
+        /// </summary>
+        public bool CheckStationSetupModule()
+        {
+            return DataCenter != null && StationSetupForm.Execute(DataCenter);
+        }
     }
 }

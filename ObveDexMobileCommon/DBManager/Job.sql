@@ -1,12 +1,14 @@
--- Tables of a job: its points, the stations set up, the observations and the survey log.
--- Read back through the SqlServerCe replacement as Int32, Double and String.
+-- Tables of a job: its points, the stations set up, the observations, the survey log and the
+-- coordinate stakeout list. Read back through the SqlServerCe replacement as Int32, Double, Boolean
+-- and String.
 
 CREATE TABLE IF NOT EXISTS Coordinate (
     CoordID INTEGER PRIMARY KEY AUTOINCREMENT,
     PointName nvarchar(32) NOT NULL,
-    N float NOT NULL,
-    E float NOT NULL,
-    Z float NULL
+    N float NULL,
+    E float NULL,
+    Z float NULL,
+    PointType int NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS Station (
@@ -15,7 +17,8 @@ CREATE TABLE IF NOT EXISTS Station (
     E float NOT NULL,
     Z float NULL,
     InstrumentHeight float NOT NULL,
-    BackSightAngle float NOT NULL
+    BackSightAngle float NOT NULL,
+    PointName nvarchar(32) NULL
 );
 
 CREATE TABLE IF NOT EXISTS RawData (
@@ -31,4 +34,14 @@ CREATE TABLE IF NOT EXISTS LogRecord (
     LogTime nvarchar(32) NOT NULL,
     Kind nvarchar(32) NOT NULL,
     [Text] nvarchar(1000) NOT NULL
+);
+
+-- The coordinate stakeout list: one row per point of the list. SO_ID is the ID the record form gave
+-- the point's recorded result, 0 while it is not recorded.
+CREATE TABLE IF NOT EXISTS CoordSOInfo (
+    SOInfoID INTEGER PRIMARY KEY AUTOINCREMENT,
+    CoordID int NOT NULL REFERENCES Coordinate (CoordID) ON DELETE CASCADE,
+    Measured bit NOT NULL DEFAULT 0,
+    Recorded bit NOT NULL DEFAULT 0,
+    SO_ID int NOT NULL DEFAULT 0
 );

@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
+using ObveDex.Mobile.Common;
 
 namespace ObveDex.Mobile.UIParts
 {
+    using ObveDex.Mobile.App;
+
     /// <summary>The icons the pages show.</summary>
     public enum IconType
     {
@@ -25,17 +29,45 @@ namespace ObveDex.Mobile.UIParts
         BatteryEx_80,
         BatteryEx_100,
         ReadingWhite,
+        /// <summary>Menu: coordinate stakeout.</summary>
+        CoordPoint,
+        /// <summary>Menu: stakeout of a single point.</summary>
+        CoordInput1,
+        /// <summary>Menu: stakeout of a coordinate list.</summary>
+        CoordInput2,
+        /// <summary>Button: pick a point from the list.</summary>
+        ListPoint,
+        /// <summary>Button: pick a point on the map.</summary>
+        MapPoint,
+        /// <summary>Map: the station the instrument stands on.</summary>
+        StationIcon,
+        /// <summary>Map: a measured point.</summary>
+        MeasurementIcon,
+        /// <summary>Map: the instrument.</summary>
+        TS,
+        /// <summary>Map: the point selected.</summary>
+        Select,
+        /// <summary>Map: a point checked for the stakeout list.</summary>
+        SO_Selected,
+        /// <summary>Map: a point that can be checked for the stakeout list.</summary>
+        SO_Candidate,
+        /// <summary>Map: a point taken from another list.</summary>
+        FromTBC,
     }
 
     /// <summary>The bitmaps the pages show.</summary>
     public enum BitMapType
     {
         MSR_HandS,
+        /// <summary>A green arrow pointing right: go on.</summary>
+        Arrow_Green_Right,
     }
 
     /// <summary>
-    /// Icons and bitmaps of the program. No art is shipped: each icon and bitmap is a blank placeholder
-    /// made here. The menu icons have their own IconType, nested here.
+    /// Icons, bitmaps and the fixed texts of the pages. No art is shipped: each icon and bitmap is a
+    /// placeholder made here, blank except for the map and list marks, which get a simple shape of
+    /// their own so that their states can be told apart. The menu icons have their own IconType,
+    /// nested here.
     /// </summary>
     public static class AppResources
     {
@@ -47,6 +79,90 @@ namespace ObveDex.Mobile.UIParts
 
         private static readonly Dictionary<Enum, Icon> s_Icons = new Dictionary<Enum, Icon>();
         private static readonly Dictionary<BitMapType, Bitmap> s_BitMaps = new Dictionary<BitMapType, Bitmap>();
+
+        /// <summary>The entry of a point combo box that asks for a new point.</summary>
+        public static string ComboBox_NewPoint
+        {
+            get { return "<New point>"; }
+        }
+
+        /// <summary>Sort order by point ID: newest first.</summary>
+        public static string SortOrderTitle_New
+        {
+            get { return "Newest first"; }
+        }
+
+        /// <summary>Sort order by point ID: oldest first.</summary>
+        public static string SortOrderTitle_Old
+        {
+            get { return "Oldest first"; }
+        }
+
+        /// <summary>Sort order by point name: A to Z.</summary>
+        public static string SortOrderTitle_FromA
+        {
+            get { return "A to Z"; }
+        }
+
+        /// <summary>Sort order by point name: Z to A.</summary>
+        public static string SortOrderTitle_FromZ
+        {
+            get { return "Z to A"; }
+        }
+
+        /// <summary>Sort order by distance: nearest to the station first.</summary>
+        public static string SortOrderTitle_FromNearTS
+        {
+            get { return "Nearest first"; }
+        }
+
+        /// <summary>Sort order by distance: farthest from the station first.</summary>
+        public static string SortOrderTitle_FromFarTS
+        {
+            get { return "Farthest first"; }
+        }
+
+        /// <summary>The title of a point's first coordinate, as the lists show it (northing).</summary>
+        public static string GetLabelFirst()
+        {
+            return "N";
+        }
+
+        /// <summary>The title of a point's second coordinate (easting).</summary>
+        public static string GetLabelSecond()
+        {
+            return "E";
+        }
+
+        /// <summary>The title of a point's third coordinate (height).</summary>
+        public static string GetLabelThird()
+        {
+            return "Z";
+        }
+
+        /// <summary>A point's first coordinate, as GetLabelFirst names it.</summary>
+        public static Distance GetCoordinateFirst(SurveyCoordinate coordinate)
+        {
+            return coordinate.Coordinate.N;
+        }
+
+        /// <summary>A point's second coordinate, as GetLabelSecond names it.</summary>
+        public static Distance GetCoordinateSecond(SurveyCoordinate coordinate)
+        {
+            return coordinate.Coordinate.E;
+        }
+
+        /// <summary>A point's third coordinate, as GetLabelThird names it.</summary>
+        public static Distance GetCoordinateThird(SurveyCoordinate coordinate)
+        {
+            return coordinate.Coordinate.Z;
+        }
+
+        /// <summary>A distance as the pages show it: metres with three decimals, empty for no value.</summary>
+        public static string ToString(Distance distance)
+        {
+            return distance.ToString("M3");
+        }
 
         /// <summary>An icon of the pages.</summary>
         public static Icon LoadIcon(ObveDex.Mobile.UIParts.IconType type)
@@ -67,6 +183,16 @@ namespace ObveDex.Mobile.UIParts
             if (!s_BitMaps.TryGetValue(type, out bitmap))
             {
                 bitmap = new Bitmap(64, 64);
+                if (type == BitMapType.Arrow_Green_Right)
+                {
+                    using (Graphics g = Graphics.FromImage(bitmap))
+                    {
+                        g.SmoothingMode = SmoothingMode.AntiAlias;
+                        Point[] arrow = { new Point(6, 24), new Point(34, 24), new Point(34, 10), new Point(58, 32), new Point(34, 54), new Point(34, 40), new Point(6, 40) };
+                        g.FillPolygon(Brushes.LimeGreen, arrow);
+                        g.DrawPolygon(Pens.DarkGreen, arrow);
+                    }
+                }
                 s_BitMaps[type] = bitmap;
             }
             return bitmap;
@@ -77,13 +203,68 @@ namespace ObveDex.Mobile.UIParts
             Icon icon;
             if (!s_Icons.TryGetValue(type, out icon))
             {
-                using (Bitmap blank = new Bitmap(16, 16))
+                using (Bitmap image = new Bitmap(16, 16))
                 {
-                    icon = Icon.FromHandle(blank.GetHicon());
+                    if (type is ObveDex.Mobile.UIParts.IconType)
+                    {
+                        using (Graphics g = Graphics.FromImage(image))
+                        {
+                            DrawMark(g, (ObveDex.Mobile.UIParts.IconType)type);
+                        }
+                    }
+                    icon = Icon.FromHandle(image.GetHicon());
                 }
                 s_Icons[type] = icon;
             }
             return icon;
+        }
+
+        /// <summary>The simple shape standing for a map or list mark; other icons stay blank.</summary>
+        private static void DrawMark(Graphics g, ObveDex.Mobile.UIParts.IconType type)
+        {
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            Rectangle circle = new Rectangle(3, 3, 10, 10);
+            Point[] triangle = { new Point(8, 1), new Point(15, 14), new Point(1, 14) };
+            switch (type)
+            {
+                case ObveDex.Mobile.UIParts.IconType.StationIcon:
+                case ObveDex.Mobile.UIParts.IconType.TS:
+                    g.FillPolygon(Brushes.Gold, triangle);
+                    g.DrawPolygon(Pens.Black, triangle);
+                    break;
+                case ObveDex.Mobile.UIParts.IconType.MeasurementIcon:
+                    using (Pen pen = new Pen(Color.Red, 2))
+                    {
+                        g.DrawLine(pen, 3, 3, 13, 13);
+                        g.DrawLine(pen, 13, 3, 3, 13);
+                    }
+                    break;
+                case ObveDex.Mobile.UIParts.IconType.Select:
+                case ObveDex.Mobile.UIParts.IconType.FromTBC:
+                    using (Pen pen = new Pen(type == ObveDex.Mobile.UIParts.IconType.Select ? Color.Magenta : Color.DarkOrange, 2))
+                    {
+                        g.DrawRectangle(pen, 1, 1, 14, 14);
+                    }
+                    break;
+                case ObveDex.Mobile.UIParts.IconType.SO_Selected:
+                    g.FillEllipse(Brushes.Red, circle);
+                    g.DrawEllipse(Pens.Black, circle);
+                    break;
+                case ObveDex.Mobile.UIParts.IconType.SO_Candidate:
+                    g.FillEllipse(Brushes.White, circle);
+                    g.DrawEllipse(Pens.Black, circle);
+                    break;
+                case ObveDex.Mobile.UIParts.IconType.ListPoint:
+                    for (int y = 3; y <= 12; y += 3)
+                    {
+                        g.DrawLine(Pens.Black, 2, y, 14, y);
+                    }
+                    break;
+                case ObveDex.Mobile.UIParts.IconType.MapPoint:
+                    g.DrawRectangle(Pens.Black, 1, 1, 14, 14);
+                    g.FillEllipse(Brushes.Red, 6, 6, 5, 5);
+                    break;
+            }
         }
     }
 }

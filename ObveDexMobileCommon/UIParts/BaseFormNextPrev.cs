@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -6,10 +7,23 @@ namespace ObveDex.Mobile.UIParts
 {
     /// <summary>
     /// A page with a work area on top, a lower area with the OK and Cancel buttons at its right, and
-    /// four function buttons at the right edge.
+    /// four function buttons at the right edge. Without the lower area (PanelBottom false) the work
+    /// area reaches down to a thin bar holding OK and Cancel side by side; without the function
+    /// buttons (PanelButton false) the page uses their width too. A map (CadControl) on the page gets
+    /// a "TS" button, placed as MapTsIcon says, that calls OnButtonTSClicked.
     /// </summary>
     public class BaseFormNextPrev : BaseFormPageManage
     {
+        /// <summary>Width and height of the page area.</summary>
+        private const int PageWidth = 318;
+        private const int PageHeight = 215;
+        /// <summary>Width of the function button column.</summary>
+        private const int ButtonColumnWidth = 22;
+        /// <summary>Height of the lower area.</summary>
+        private const int BottomHeight = 86;
+        /// <summary>Height of the OK/Cancel bar used without the lower area.</summary>
+        private const int OKBarHeight = 26;
+
         protected Panel panel_Button;
         protected Panel panel_ButtonOK;
         protected BaseButton button_First;
@@ -20,6 +34,10 @@ namespace ObveDex.Mobile.UIParts
         private BaseButton button_Cancel;
         private ButtonCancelType m_ButtonCancelType;
         private ButtonOKType m_ButtonOKType;
+        private bool m_PanelBottom = true;
+        private bool m_PanelButton = true;
+        private MapTsType m_MapTsIcon;
+        private readonly List<Button> m_TSButtons = new List<Button>();
 
         public event EventHandler ButtonOKClick;
         public event EventHandler ButtonCancelClick;
@@ -39,25 +57,20 @@ namespace ObveDex.Mobile.UIParts
             ButtonOK = new BaseButtonLap(button_OK);
 
             SuspendLayout();
-            panel_Top.SetBounds(0, 0, 296, 129);
-            panel_Bottom.SetBounds(0, 129, 296, 85);
             panel_Top.Visible = true;
             panel_Bottom.Visible = true;
-            panel_Button.SetBounds(296, 0, 22, 215);
-            panel_ButtonOK.SetBounds(240, 0, 56, 85);
-            button_OK.SetBounds(1, 1, 54, 40);
-            button_Cancel.SetBounds(1, 43, 54, 40);
             BaseButton[] buttons = { button_First, button_Second, button_Third, button_Fourth };
             for (int i = 0; i < buttons.Length; i++)
             {
-                buttons[i].SetBounds(0, i * 53, 22, 50);
+                buttons[i].SetBounds(0, i * 53, ButtonColumnWidth, 50);
                 panel_Button.Controls.Add(buttons[i]);
             }
             panel_ButtonOK.Controls.Add(button_OK);
             panel_ButtonOK.Controls.Add(button_Cancel);
             panel_Bottom.Controls.Add(panel_ButtonOK);
             Controls.Add(panel_Button);
-            ClientSize = new Size(318, 215);
+            ClientSize = new Size(PageWidth, PageHeight);
+            LayoutPanels();
             ResumeLayout(false);
 
             button_OK.Click += delegate(object sender, EventArgs e) { OnButtonOKClick(e); };
@@ -91,13 +104,56 @@ namespace ObveDex.Mobile.UIParts
             }
         }
 
-        /// <summary>The instrument mark shown on the page.</summary>
-        public MapTsType MapTsIcon { get; set; }
+        /// <summary>The instrument mark shown on the page: where its map shows the TS button, if at all.</summary>
+        public MapTsType MapTsIcon
+        {
+            get { return m_MapTsIcon; }
+            set
+            {
+                m_MapTsIcon = value;
+                PlaceTSButtons();
+            }
+        }
+
+        /// <summary>
+        /// Whether the page has its lower area (true, the default). Without it the work area (panel_Top)
+        /// reaches down to a thin bar at the bottom with OK and Cancel side by side at its right.
+        /// </summary>
+        public bool PanelBottom
+        {
+            get { return m_PanelBottom; }
+            set
+            {
+                m_PanelBottom = value;
+                LayoutPanels();
+            }
+        }
+
+        /// <summary>
+        /// Whether the page has its four function buttons at the right edge (true, the default).
+        /// Without them the work and lower areas take the full width.
+        /// </summary>
+        public bool PanelButton
+        {
+            get { return m_PanelButton; }
+            set
+            {
+                m_PanelButton = value;
+                LayoutPanels();
+            }
+        }
 
         /// <summary>Closes the manager and all its pages with OK.</summary>
         public void CloseOK()
         {
             CloseAll(true);
+        }
+
+        /// <summary>Sets a tab control of the page up: tabs on top, filling the area it is in.</summary>
+        public void SetTabAlignment(TabControl tabControl)
+        {
+            tabControl.Alignment = TabAlignment.Top;
+            tabControl.Dock = DockStyle.Fill;
         }
 
         /// <summary>The OK button was pressed; raises ButtonOKClick.</summary>
@@ -112,9 +168,102 @@ namespace ObveDex.Mobile.UIParts
             Raise(ButtonCancelClick, e);
         }
 
+        /// <summary>The TS button of the page's map was pressed (a station setup is wanted); by default nothing happens.</summary>
+        protected virtual void OnButtonTSClicked()
+        {
+        }
+
         protected override void OnMSR1KeyDown()
         {
             Raise(ButtonMSR1Click, EventArgs.Empty);
+        }
+
+        /// <summary>Gives each map of the page its TS button the first time the page is shown.</summary>
+        internal override void OnDisplaying()
+        {
+            base.OnDisplaying();
+            if (m_TSButtons.Count == 0)
+            {
+                foreach (ObveDex.Mobile.Cad.CadControl map in FindMaps(this))
+                {
+                    Button button = new Button();
+                    button.Text = "TS";
+                    button.Size = new Size(30, 20);
+                    button.Font = new Font("Tahoma", 7F, FontStyle.Bold);
+                    button.BackColor = SystemColors.Control;
+                    button.Click += delegate(object sender, EventArgs e) { OnButtonTSClicked(); };
+                    map.Controls.Add(button);
+                    m_TSButtons.Add(button);
+                }
+            }
+            PlaceTSButtons();
+        }
+
+        private void PlaceTSButtons()
+        {
+            foreach (Button button in m_TSButtons)
+            {
+                Control map = button.Parent;
+                button.Visible = m_MapTsIcon != MapTsType.Hide;
+                if (m_MapTsIcon == MapTsType.Left)
+                {
+                    button.Location = new Point(2, 2);
+                    button.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                }
+                else
+                {
+                    button.Location = new Point(Math.Max(2, map.ClientSize.Width - button.Width - 2), 2);
+                    button.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+                }
+                button.BringToFront();
+            }
+        }
+
+        private static IEnumerable<ObveDex.Mobile.Cad.CadControl> FindMaps(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                ObveDex.Mobile.Cad.CadControl map = child as ObveDex.Mobile.Cad.CadControl;
+                if (map != null)
+                {
+                    yield return map;
+                }
+                else if (!(child is BaseFormPageManage))
+                {
+                    foreach (ObveDex.Mobile.Cad.CadControl inner in FindMaps(child))
+                    {
+                        yield return inner;
+                    }
+                }
+            }
+        }
+
+        /// <summary>Places the work area, the lower area (or the OK/Cancel bar) and the function buttons.</summary>
+        private void LayoutPanels()
+        {
+            int width = m_PanelButton ? PageWidth - ButtonColumnWidth : PageWidth;
+            panel_Button.SetBounds(PageWidth - ButtonColumnWidth, 0, ButtonColumnWidth, PageHeight);
+            panel_Button.Visible = m_PanelButton;
+            if (m_PanelBottom)
+            {
+                panel_Top.SetBounds(0, 0, width, PageHeight - BottomHeight);
+                panel_Bottom.SetBounds(0, PageHeight - BottomHeight, width, BottomHeight);
+                panel_Bottom.Visible = true;
+                if (panel_ButtonOK.Parent != panel_Bottom) panel_Bottom.Controls.Add(panel_ButtonOK);
+                panel_ButtonOK.SetBounds(width - 56, 0, 56, BottomHeight - 1);
+                button_OK.SetBounds(1, 1, 54, 40);
+                button_Cancel.SetBounds(1, 43, 54, 40);
+            }
+            else
+            {
+                panel_Top.SetBounds(0, 0, width, PageHeight - OKBarHeight);
+                panel_Bottom.Visible = false;
+                if (panel_ButtonOK.Parent != this) Controls.Add(panel_ButtonOK);
+                panel_ButtonOK.SetBounds(width - 116, PageHeight - OKBarHeight, 116, OKBarHeight);
+                button_OK.SetBounds(1, 1, 56, OKBarHeight - 2);
+                button_Cancel.SetBounds(59, 1, 56, OKBarHeight - 2);
+                panel_ButtonOK.BringToFront();
+            }
         }
 
         private void Raise(EventHandler handler, EventArgs e)
@@ -132,6 +281,8 @@ namespace ObveDex.Mobile.UIParts
                     return "Next";
                 case ButtonOKType.Measure:
                     return "Meas";
+                case ButtonOKType.Stakeout:
+                    return "Stakeout";
                 default:
                     return "OK";
             }
@@ -146,7 +297,10 @@ namespace ObveDex.Mobile.UIParts
                 case ButtonCancelType.Terminate:
                     return "Quit";
                 case ButtonCancelType.Prev:
+                case ButtonCancelType.Back:
                     return "Back";
+                case ButtonCancelType.Close:
+                    return "Close";
                 default:
                     return "Esc";
             }

@@ -7,8 +7,10 @@ namespace ObveDex.Mobile.UIParts
     /// <summary>
     /// A window that runs a set of pages. The page manager is the window the program shows; each page
     /// (itself a BaseFormPageManage) is added to it and shown inside it, one at a time. Page moves called
-    /// on a page go to its manager. The menu's End item calls the current page's OnMenuItemEndClick.
-    /// A page moved to remembers the page it came from; its Close() goes back there.
+    /// on a page go to its manager. The menu's End item calls the current page's OnMenuItemEndClick;
+    /// the items a page adds to its BaseFormMenu are offered beside End while the page is shown.
+    /// A page moved to remembers the page it came from; its Close() goes back there. A page left for
+    /// another one is told so by OnDeactivate.
     /// </summary>
     public class BaseFormPageManage : Form
     {
@@ -23,7 +25,9 @@ namespace ObveDex.Mobile.UIParts
         private BaseFormPageManage m_StartPage;
         private BaseFormPageManage m_PreviousPage;
         private MainMenu m_Menu;
+        private MenuItem m_MenuTop;
         private MenuItem m_MenuItemEnd;
+        private MainMenu m_BaseFormMenu;
         private string m_MenuItemEndString = "End";
         private bool m_MenuItemEndVisible;
 
@@ -62,6 +66,25 @@ namespace ObveDex.Mobile.UIParts
                 if (m_Manager != null) m_Manager.UpdateMenu();
                 else if (Visible) UpdateMenu();
             }
+        }
+
+        /// <summary>
+        /// The page's own menu items. They are not shown on the page itself: while the page is shown,
+        /// the manager's menu offers them (in the order added) above its End item.
+        /// </summary>
+        protected MainMenu BaseFormMenu
+        {
+            get
+            {
+                if (m_BaseFormMenu == null) m_BaseFormMenu = new MainMenu();
+                return m_BaseFormMenu;
+            }
+        }
+
+        /// <summary>Whether this page is the one its manager shows now.</summary>
+        internal bool IsCurrentPage
+        {
+            get { return m_Manager != null && m_Manager.m_CurrentPage == this; }
         }
 
         /// <summary>The window that runs this page: the manager it was added to, or itself.</summary>
@@ -168,6 +191,16 @@ namespace ObveDex.Mobile.UIParts
         {
         }
 
+        /// <summary>Called each time the page stops being the one shown because another page is shown.</summary>
+        protected virtual void OnDeactivate()
+        {
+        }
+
+        /// <summary>Called just before the page is shown, before OnPageLoad and OnActivated.</summary>
+        internal virtual void OnDisplaying()
+        {
+        }
+
         /// <summary>The menu's End item; by default it closes everything.</summary>
         protected virtual void OnMenuItemEndClick(object sender, EventArgs e)
         {
@@ -214,30 +247,64 @@ namespace ObveDex.Mobile.UIParts
 
         private void Display(BaseFormPageManage page)
         {
-            if (m_CurrentPage != null && m_CurrentPage != page)
-            {
-                m_CurrentPage.Visible = false;
-            }
+            BaseFormPageManage previous = m_CurrentPage;
             m_CurrentPage = page;
+            if (previous != null && previous != page)
+            {
+                previous.OnDeactivate();
+                previous.Visible = false;
+            }
             Text = page.Text;
+            page.OnDisplaying();
             page.Visible = true;
             page.BringToFront();
             UpdateMenu();
         }
 
+        /// <summary>
+        /// Sets the menu for the page shown: its own items (see BaseFormMenu), then End when the page
+        /// offers it. The menu bar appears the first time a page has something to offer.
+        /// </summary>
         private void UpdateMenu()
         {
             if (m_Manager != null) return;
+            BaseFormPageManage source = m_CurrentPage ?? this;
             bool visible = (m_CurrentPage != null) ? m_CurrentPage.MenuItemEndVisible : m_MenuItemEndVisible;
+            List<MenuItem> pageItems = new List<MenuItem>();
+            if (source.m_BaseFormMenu != null)
+            {
+                foreach (MenuItem item in source.m_BaseFormMenu.MenuItems)
+                {
+                    pageItems.Add(item);
+                }
+            }
             if (m_Menu == null)
             {
-                if (!visible) return;
+                if (!visible && pageItems.Count == 0) return;
                 m_MenuItemEnd = new MenuItem(m_MenuItemEndString, MenuItemEnd_Click);
+                m_MenuTop = new MenuItem("Menu");
                 m_Menu = new MainMenu();
-                m_Menu.MenuItems.Add(new MenuItem("Menu", new MenuItem[] { m_MenuItemEnd }));
+                m_Menu.MenuItems.Add(m_MenuTop);
                 Menu = m_Menu;
             }
+            m_MenuTop.MenuItems.Clear();
+            foreach (MenuItem item in pageItems)
+            {
+                m_MenuTop.MenuItems.Add(CreateProxy(item));
+            }
+            m_MenuTop.MenuItems.Add(m_MenuItemEnd);
             m_MenuItemEnd.Visible = visible;
+            m_MenuTop.Visible = visible || pageItems.Count > 0;
+        }
+
+        /// <summary>A menu entry of the manager that stands for a page's item: same text and state, its click clicks the item.</summary>
+        private static MenuItem CreateProxy(MenuItem item)
+        {
+            MenuItem proxy = new MenuItem(item.Text, delegate(object sender, EventArgs e) { item.PerformClick(); });
+            proxy.Enabled = item.Enabled;
+            proxy.Checked = item.Checked;
+            proxy.Visible = item.Visible;
+            return proxy;
         }
 
         private void MenuItemEnd_Click(object sender, EventArgs e)

@@ -25,6 +25,10 @@ namespace ObveDex.Mobile.UIParts
         Terminate,
         /// <summary>Going back a page ("Back").</summary>
         Prev,
+        /// <summary>Going back to the page entered from ("Back").</summary>
+        Back,
+        /// <summary>Closing the pages ("Close").</summary>
+        Close,
     }
 
     /// <summary>What a page's OK button does (its text in brackets).</summary>
@@ -40,18 +44,30 @@ namespace ObveDex.Mobile.UIParts
         Next,
         /// <summary>Go on to measuring ("Meas").</summary>
         Measure,
+        /// <summary>Go on to staking the point out ("Stakeout").</summary>
+        Stakeout,
     }
 
     /// <summary>What a ComboBoxDistance holds.</summary>
     public enum ComboBoxDistanceType
     {
         Default,
+        /// <summary>A long distance, such as a search radius around the station.</summary>
+        Long,
     }
 
-    /// <summary>The instrument mark a page shows.</summary>
+    /// <summary>
+    /// The instrument mark a page shows. On a page with a map it is the map's "TS" button, which calls
+    /// the page's OnButtonTSClicked (station setup): at the map's top right corner, at its top left
+    /// corner (Left), or not shown (Hide).
+    /// </summary>
     public enum MapTsType
     {
         None,
         Dist,
+        /// <summary>The TS button at the map's top left corner.</summary>
+        Left,
+        /// <summary>No TS button.</summary>
+        Hide,
     }
 }

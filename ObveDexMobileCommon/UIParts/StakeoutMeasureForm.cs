@@ -1,13 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using ObveDex.Mobile.App;
+using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 
 namespace ObveDex.Mobile.UIParts
 {
+    using ObveDex.Mobile.App;
+
     /// <summary>
     /// The stakeout page the stakeout modules share. Each time it is loaded it turns the instrument from
     /// the Station to the target (TurnToCoord) and shows the target. Its OK button reads "MSR" until a
@@ -15,7 +19,11 @@ namespace ObveDex.Mobile.UIParts
     /// distance to go, height difference when both heights are known) and the measured point, and the OK
     /// button reads "Rec" and raises ButtonOKClick, on which the module records through Module. The MSR1
     /// key measures again at any time; Cancel ("Esc") stops a running measurement and goes back to the
-    /// page this one was entered from.
+    /// page this one was entered from. Beside "Rec" an "OK" button takes the measurement without
+    /// recording: IsRecord or IsOK tells the ButtonOKClick handler which was pressed. A measurement is
+    /// also handed to the module's data (MeasureOK, TSRawData). Given the map of the page it came from
+    /// (CadDraw, with its layer LayerName), the View button shows that map here, with the measured
+    /// point marked.
     /// </summary>
     public class StakeoutMeasureForm : BaseMeasureForm
     {
@@ -30,6 +38,16 @@ namespace ObveDex.Mobile.UIParts
         private bool m_Measured;
         private TSRawData m_TSRawData = new TSRawData();
         private Coordinate m_MeasureCoordinate;
+        private readonly BaseButton button_Accept;
+        private string m_LayerName;
+        private CadDraw m_CadDraw;
+        private CadIconEntity m_MeasureIcon;
+        private bool m_MapShown;
+        private Control m_MapParent;
+        private Rectangle m_MapBounds;
+        private DockStyle m_MapDock;
+        private AnchorStyles m_MapAnchor;
+        private int m_MapIndex;
 
         public StakeoutMeasureForm()
             : this(null)
@@ -51,6 +69,16 @@ namespace ObveDex.Mobile.UIParts
             label_Title4.Text = "Meas. Pt";
             ButtonOKType = ButtonOKType.MSR;
             ButtonCancelType = ButtonCancelType.ReDist;
+
+            button_Accept = new BaseButton();
+            button_Accept.Name = "button_Accept";
+            button_Accept.Text = "OK";
+            button_Accept.SetBounds(242, 98, 52, 28);
+            button_Accept.Visible = false;
+            button_Accept.Click += delegate(object sender, EventArgs e) { Accept(); };
+            Controls.Add(button_Accept);
+            button_Accept.BringToFront();
+            button_View.Click += delegate(object sender, EventArgs e) { ShowMap(!m_MapShown); };
         }
 
         /// <summary>The station the instrument stands on.</summary>
@@ -80,6 +108,35 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>The point last handed to Module, with the measurement.</summary>
         public BaseStakeoutInfo StakeoutInfo { get; private set; }
 
+        /// <summary>The layer of CadDraw that holds the page's target (shown with the map on this page).</summary>
+        public string LayerName
+        {
+            set { m_LayerName = value; }
+        }
+
+        /// <summary>The map of the page this one is entered from; when given, the View button shows it here.</summary>
+        public CadDraw CadDraw
+        {
+            set
+            {
+                ShowMap(false);
+                m_CadDraw = value;
+                button_View.Visible = value != null;
+            }
+        }
+
+        /// <summary>Whether the last OK asked to record the measurement ("Rec").</summary>
+        public bool IsRecord { get; private set; }
+
+        /// <summary>Whether the last OK took the measurement without recording it ("OK").</summary>
+        public bool IsOK { get; private set; }
+
+        /// <summary>The page's last measurement (empty before one).</summary>
+        public TSRawData TSRawData
+        {
+            get { return m_TSRawData; }
+        }
+
         /// <summary>
         /// Records the measured point for the info: copies this page's measurement into it, then asks the
         /// point name in the record form, which records the point and calls onRecordOK with itself as
@@ -91,9 +148,15 @@ namespace ObveDex.Mobile.UIParts
             info.TsRawData = new TSRawData(m_TSRawData);
             info.MeasureCoordinate.Coordinate = m_MeasureCoordinate;
             StakeoutInfo = info;
+            DialogResult result;
             using (CoordinateControlEx.RecordSuperClass recordForm = new CoordinateControlEx.RecordSuperClass(m_Data.DataCenter, info, onRecordOK))
             {
-                recordForm.ShowDialog(TopLevelControl);
+                result = recordForm.ShowDialog(TopLevelControl);
+            }
+            // A return page given is gone back to after a record, unless the callback already left.
+            if (result == DialogResult.OK && returnPage != null && IsCurrentPage)
+            {
+                Close(returnPage);
             }
         }
 
@@ -101,6 +164,9 @@ namespace ObveDex.Mobile.UIParts
         {
             base.OnPageLoad();
             m_Measured = false;
+            IsRecord = false;
+            IsOK = false;
+            button_Accept.Visible = false;
             ButtonOKType = ButtonOKType.MSR;
             ClearData();
             TurnToTarget();
@@ -108,11 +174,13 @@ namespace ObveDex.Mobile.UIParts
             label_Message.Text = (string.IsNullOrEmpty(name) ? "Target" : name) + ":  " + Format(m_TurnToCoord);
         }
 
-        /// <summary>OK measures until a measurement is taken, then raises ButtonOKClick.</summary>
+        /// <summary>OK measures until a measurement is taken, then ("Rec") asks to record it: IsRecord, ButtonOKClick.</summary>
         protected override void OnButtonOKClick(EventArgs e)
         {
             if (m_Measured)
             {
+                IsRecord = true;
+                IsOK = false;
                 base.OnButtonOKClick(e);
             }
             else
@@ -131,6 +199,23 @@ namespace ObveDex.Mobile.UIParts
         protected override void OnMSR1KeyDown()
         {
             Measure();
+        }
+
+        /// <summary>Gives the map back to its page and takes the measured point's mark off it.</summary>
+        protected override void OnDeactivate()
+        {
+            base.OnDeactivate();
+            ShowMap(false);
+            DeleteMeasureIcon();
+        }
+
+        /// <summary>"OK" takes the measurement without recording it: IsOK, ButtonOKClick.</summary>
+        private void Accept()
+        {
+            if (!m_Measured) return;
+            IsRecord = false;
+            IsOK = true;
+            base.OnButtonOKClick(EventArgs.Empty);
         }
 
         protected override void OnMenuItemEndClick(object sender, EventArgs e)
@@ -152,23 +237,29 @@ namespace ObveDex.Mobile.UIParts
             base.Dispose(disposing);
         }
 
+        /// <summary>The station: the one given, else the module's.</summary>
+        private Station CurrentStation
+        {
+            get { return m_Station ?? ((m_Data != null) ? m_Data.Station : null); }
+        }
+
         /// <summary>Whether heights are compared.</summary>
         private bool Is3D
         {
-            get { return m_CheckDimention && m_TurnToCoord.Z.HasValue && m_Station != null && m_Station.InstrumentCoordinate.Z.HasValue; }
+            get { return m_CheckDimention && m_TurnToCoord.Z.HasValue && CurrentStation != null && CurrentStation.InstrumentCoordinate.Z.HasValue; }
         }
 
         /// <summary>The instrument height, 0 when not known.</summary>
         private double InstrumentHeight
         {
-            get { return m_Station.InstrumentHeight.HasValue ? (double)m_Station.InstrumentHeight : 0; }
+            get { return CurrentStation.InstrumentHeight.HasValue ? (double)CurrentStation.InstrumentHeight : 0; }
         }
 
         /// <summary>Turns the instrument to the target: HA the azimuth, VA level or along the height difference.</summary>
         private void TurnToTarget()
         {
-            if (m_Station == null || !CommPortTool.AutoConnect(m_TSControl)) return;
-            Coordinate from = m_Station.InstrumentCoordinate;
+            if (CurrentStation == null || !CommPortTool.AutoConnect(m_TSControl)) return;
+            Coordinate from = CurrentStation.InstrumentCoordinate;
             double dN = (double)m_TurnToCoord.N - (double)from.N, dE = (double)m_TurnToCoord.E - (double)from.E;
             double va = Math.PI / 2;
             if (Is3D)
@@ -182,7 +273,7 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Starts a distance measurement unless one runs.</summary>
         private void Measure()
         {
-            if (m_Station == null || m_TSControl.MeasureDistStatus.Measuring == TSControl.MeasuringType.MsrDistStatus) return;
+            if (CurrentStation == null || m_TSControl.MeasureDistStatus.Measuring == TSControl.MeasuringType.MsrDistStatus) return;
             if (!CommPortTool.AutoConnect(m_TSControl)) return;
             m_Measuring = true;
             m_Measured = false;
@@ -210,11 +301,14 @@ namespace ObveDex.Mobile.UIParts
                     m_TSRawData.HA = data.HA;
                     m_TSRawData.VA = data.VA;
                     m_TSRawData.SlopeDistance = data.SD;
-                    m_MeasureCoordinate = m_Station.GetTargetCoordinate(m_TSRawData);
+                    m_MeasureCoordinate = CurrentStation.GetTargetCoordinate(m_TSRawData);
                     m_Measured = true;
+                    HandOverMeasurement();
                     ShowData();
                     ButtonOKType = ButtonOKType.OK;
                     ButtonOK.Text = "Rec";
+                    button_Accept.Visible = true;
+                    DrawMeasureIcon();
                 }
                 else if (e.EventType == MsrDistEventType.Stopped)
                 {
@@ -230,7 +324,7 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Shows what is left to the target after the measurement, and the measured point.</summary>
         private void ShowData()
         {
-            Coordinate from = m_Station.InstrumentCoordinate;
+            Coordinate from = CurrentStation.InstrumentCoordinate;
             double dHA = Angle.Normalization((double)(Azimuth(from, m_TurnToCoord) - m_TSRawData.HA)) * 180 / Math.PI;
             if (dHA > 180) dHA -= 360;
             dHA = Math.Round(dHA, 4);
@@ -256,6 +350,76 @@ namespace ObveDex.Mobile.UIParts
 
             label_Data4.Text = "N " + m_MeasureCoordinate.N.ToString("M3");
             label_Info4.Text = "E " + m_MeasureCoordinate.E.ToString("M3") + "  Z " + m_MeasureCoordinate.Z.ToString("M3");
+        }
+
+        /// <summary>Hands the measurement to the module's data: MeasureOK and a copy in its TSRawData.</summary>
+        private void HandOverMeasurement()
+        {
+            if (m_Data == null) return;
+            m_Data.TSRawData = new TSRawData(m_TSRawData);
+            m_Data.MeasureOK = true;
+        }
+
+        /// <summary>Marks the measured point on the map given.</summary>
+        private void DrawMeasureIcon()
+        {
+            if (m_CadDraw == null) return;
+            DeleteMeasureIcon();
+            m_MeasureIcon = m_CadDraw.DrawIcon(IconType.MeasurementIcon, m_MeasureCoordinate);
+            m_CadDraw.CadControl.Invalidate();
+        }
+
+        private void DeleteMeasureIcon()
+        {
+            if (m_CadDraw == null || m_MeasureIcon == null) return;
+            m_CadDraw.DeleteIcon(m_MeasureIcon);
+            m_MeasureIcon = null;
+        }
+
+        /// <summary>
+        /// Shows the map given in place of the rows, with its layer shown and fitted to the station, the
+        /// target and the measured point; or gives the map back to its page as it was.
+        /// </summary>
+        private void ShowMap(bool show)
+        {
+            if (m_CadDraw == null || show == m_MapShown) return;
+            Control map = m_CadDraw.CadControl;
+            if (show)
+            {
+                m_MapParent = map.Parent;
+                m_MapBounds = map.Bounds;
+                m_MapDock = map.Dock;
+                m_MapAnchor = map.Anchor;
+                m_MapIndex = (m_MapParent != null) ? m_MapParent.Controls.GetChildIndex(map) : 0;
+                map.Dock = DockStyle.None;
+                Controls.Add(map);
+                map.Bounds = panel_Back.Bounds;
+                map.Visible = true;
+                map.BringToFront();
+                panel_Back.Visible = false;
+                if (!string.IsNullOrEmpty(m_LayerName)) m_CadDraw.VisibleLayer(m_LayerName, true);
+                List<SurveyCoordinate> points = new List<SurveyCoordinate>();
+                if (CurrentStation != null && CurrentStation.SetupDone) points.Add(new SurveyCoordinate(CurrentStation.InstrumentCoordinate));
+                points.Add(new SurveyCoordinate(m_TurnToCoord));
+                if (m_Measured) points.Add(new SurveyCoordinate(m_MeasureCoordinate));
+                m_CadDraw.ZoomWindow(points);
+                button_View.Text = "Data";
+            }
+            else
+            {
+                if (!string.IsNullOrEmpty(m_LayerName)) m_CadDraw.VisibleLayer(m_LayerName, false);
+                map.Dock = m_MapDock;
+                map.Anchor = m_MapAnchor;
+                if (m_MapParent != null)
+                {
+                    m_MapParent.Controls.Add(map);
+                    m_MapParent.Controls.SetChildIndex(map, m_MapIndex);
+                }
+                map.Bounds = m_MapBounds;
+                panel_Back.Visible = true;
+                button_View.Text = "View";
+            }
+            m_MapShown = show;
         }
 
         private void ClearData()

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace ObveDex.Mobile.UIParts
+{
+    /// <summary>A framed group of a page's controls (such as radio buttons), its caption in the frame.</summary>
+    public class BaseGroupBox : GroupBox
+    {
+    }
+}
