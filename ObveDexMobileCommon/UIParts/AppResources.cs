@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using ObveDex.Mobile.Common;
 
 namespace ObveDex.Mobile.UIParts
@@ -183,16 +182,6 @@ namespace ObveDex.Mobile.UIParts
             if (!s_BitMaps.TryGetValue(type, out bitmap))
             {
                 bitmap = new Bitmap(64, 64);
-                if (type == BitMapType.Arrow_Green_Right)
-                {
-                    using (Graphics g = Graphics.FromImage(bitmap))
-                    {
-                        g.SmoothingMode = SmoothingMode.AntiAlias;
-                        Point[] arrow = { new Point(6, 24), new Point(34, 24), new Point(34, 10), new Point(58, 32), new Point(34, 54), new Point(34, 40), new Point(6, 40) };
-                        g.FillPolygon(Brushes.LimeGreen, arrow);
-                        g.DrawPolygon(Pens.DarkGreen, arrow);
-                    }
-                }
                 s_BitMaps[type] = bitmap;
             }
             return bitmap;
@@ -205,66 +194,11 @@ namespace ObveDex.Mobile.UIParts
             {
                 using (Bitmap image = new Bitmap(16, 16))
                 {
-                    if (type is ObveDex.Mobile.UIParts.IconType)
-                    {
-                        using (Graphics g = Graphics.FromImage(image))
-                        {
-                            DrawMark(g, (ObveDex.Mobile.UIParts.IconType)type);
-                        }
-                    }
                     icon = Icon.FromHandle(image.GetHicon());
                 }
                 s_Icons[type] = icon;
             }
             return icon;
-        }
-
-        /// <summary>The simple shape standing for a map or list mark; other icons stay blank.</summary>
-        private static void DrawMark(Graphics g, ObveDex.Mobile.UIParts.IconType type)
-        {
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-            Rectangle circle = new Rectangle(3, 3, 10, 10);
-            Point[] triangle = { new Point(8, 1), new Point(15, 14), new Point(1, 14) };
-            switch (type)
-            {
-                case ObveDex.Mobile.UIParts.IconType.StationIcon:
-                case ObveDex.Mobile.UIParts.IconType.TS:
-                    g.FillPolygon(Brushes.Gold, triangle);
-                    g.DrawPolygon(Pens.Black, triangle);
-                    break;
-                case ObveDex.Mobile.UIParts.IconType.MeasurementIcon:
-                    using (Pen pen = new Pen(Color.Red, 2))
-                    {
-                        g.DrawLine(pen, 3, 3, 13, 13);
-                        g.DrawLine(pen, 13, 3, 3, 13);
-                    }
-                    break;
-                case ObveDex.Mobile.UIParts.IconType.Select:
-                case ObveDex.Mobile.UIParts.IconType.FromTBC:
-                    using (Pen pen = new Pen(type == ObveDex.Mobile.UIParts.IconType.Select ? Color.Magenta : Color.DarkOrange, 2))
-                    {
-                        g.DrawRectangle(pen, 1, 1, 14, 14);
-                    }
-                    break;
-                case ObveDex.Mobile.UIParts.IconType.SO_Selected:
-                    g.FillEllipse(Brushes.Red, circle);
-                    g.DrawEllipse(Pens.Black, circle);
-                    break;
-                case ObveDex.Mobile.UIParts.IconType.SO_Candidate:
-                    g.FillEllipse(Brushes.White, circle);
-                    g.DrawEllipse(Pens.Black, circle);
-                    break;
-                case ObveDex.Mobile.UIParts.IconType.ListPoint:
-                    for (int y = 3; y <= 12; y += 3)
-                    {
-                        g.DrawLine(Pens.Black, 2, y, 14, y);
-                    }
-                    break;
-                case ObveDex.Mobile.UIParts.IconType.MapPoint:
-                    g.DrawRectangle(Pens.Black, 1, 1, 14, 14);
-                    g.FillEllipse(Brushes.Red, 6, 6, 5, 5);
-                    break;
-            }
         }
     }
 }
