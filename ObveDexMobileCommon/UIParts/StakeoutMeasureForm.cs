@@ -296,11 +296,7 @@ namespace ObveDex.Mobile.UIParts
             {
                 if (e.EventType == MsrDistEventType.Finished)
                 {
-                    TSControl.TMeasureDistData data = m_TSControl.MeasureDistData;
-                    m_TSRawData = new TSRawData();
-                    m_TSRawData.HA = data.HA;
-                    m_TSRawData.VA = data.VA;
-                    m_TSRawData.SlopeDistance = data.SD;
+                    m_TSRawData = ObveDex.Mobile.TSMeasure.BaseMeasure.GetTSRawData(m_TSControl);
                     m_MeasureCoordinate = CurrentStation.GetTargetCoordinate(m_TSRawData);
                     m_Measured = true;
                     HandOverMeasurement();
