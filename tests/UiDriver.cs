@@ -38,6 +38,7 @@ namespace ObveDex.Tests
                     failure = failure ?? e;
                     queue.Clear();
                     foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList()) form.Close();
+                    Application.ExitThread();
                 }
             };
             timer.Start();

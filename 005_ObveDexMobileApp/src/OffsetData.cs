@@ -6,6 +6,7 @@ using ObveDex.Mobile.Common.Calculation;
 using ObveDex.Mobile.Common.Survey;
 using ObveDex.Mobile.TSMeasure;
 using ObveDex.Mobile.UIParts;
+using System.Windows.Forms;
 
 namespace ObveDex.Mobile.App
 {

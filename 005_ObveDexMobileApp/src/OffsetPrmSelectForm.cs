@@ -265,7 +265,7 @@ namespace ObveDex.Mobile.App
             {
                 // The line and icon are created once and then moved through EditEntity. This keeps
                 // a single copy of each on the canvas across redraws.
-                this.m_LineEntity = m_CadDraw.DrawLine(coordStart, coordEnd, CadDraw.CadDrawColor.RedCrayon, CadLineEntity.LineStyle.DashedLine);
+                this.m_LineEntity = m_CadDraw.DrawLine(coordStart, coordEnd, CadDraw.CadDrawColor.RedCrayon, CadEntity.LineStyle.DASHED);
             }
             else
             {

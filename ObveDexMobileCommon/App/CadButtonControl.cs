@@ -9,8 +9,8 @@ namespace ObveDex.Mobile.App
     /// <summary>
     /// A small tool bar for a CAD view: a button switching what a click does (Sel: select, Pan: only
     /// look), zoom in (+), zoom out (-) and zoom to the extent (All); ButtonType ViewSetting adds a
-    /// button (Lyr) that shows or hides the view's layers. The buttons are square, in a row when the
-    /// bar is wider than high, else in a column.
+    /// button (Lyr) that shows or hides the view's layers, and Simple leaves out the mode button. The
+    /// buttons are square, in a row when the bar is wider than high, else in a column.
     /// </summary>
     public class CadButtonControl : Control
     {
@@ -22,6 +22,9 @@ namespace ObveDex.Mobile.App
 
             /// <summary>Those and the view setting (the layers shown).</summary>
             ViewSetting,
+
+            /// <summary>Only zoom in, zoom out and zoom to the extent (for a view that is only looked at).</summary>
+            Simple,
         }
 
         private readonly Button m_ButtonMode;
@@ -55,6 +58,7 @@ namespace ObveDex.Mobile.App
             {
                 m_ButtonType = value;
                 m_ButtonViewSetting.Visible = (value == CadButtonType.ViewSetting);
+                m_ButtonMode.Visible = (value != CadButtonType.Simple);
                 PerformLayout();
             }
         }
@@ -92,7 +96,8 @@ namespace ObveDex.Mobile.App
             List<Button> buttons = new List<Button>();
             foreach (Button button in new[] { m_ButtonMode, m_ButtonZoomIn, m_ButtonZoomOut, m_ButtonExtent, m_ButtonViewSetting })
             {
-                if (button != null && (button != m_ButtonViewSetting || m_ButtonType == CadButtonType.ViewSetting)) buttons.Add(button);
+                if (button == null || (button == m_ButtonViewSetting && m_ButtonType != CadButtonType.ViewSetting)) continue;
+                if (button != m_ButtonMode || m_ButtonType != CadButtonType.Simple) buttons.Add(button);
             }
             if (buttons.Count == 0) return;
             Size size = ClientSize;

@@ -13,6 +13,7 @@ namespace ObveDex.Mobile.App
         {
             PlatformStakeout,
             Coord,
+            Offset,
         }
 
         /// <summary>A point of the job as a SurveyCoordinate, with its CoordID, name and coordinate.</summary>

@@ -3,6 +3,7 @@ using System.Data.SqlServerCe;
 using System.IO;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataCenter;
+using ObveDex.Mobile.DataOperation;
 using ObveDex.Mobile.DBManager;
 
 namespace ObveDex.Mobile.App
@@ -11,21 +12,13 @@ namespace ObveDex.Mobile.App
     /// The program's data: the current job (one database file) with its points, the station in use and
     /// the survey log.
     /// </summary>
-    public class DataCenter : IDisposable
+    public class DataCenter : BaseDataCenter, IDisposable
     {
-        public DataCenter()
-        {
-            CurrentStation = new Station();
-        }
-
         /// <summary>The current job's database; null while no job is selected.</summary>
         public DBConnection DBConnection { get; private set; }
 
         /// <summary>The current job's name: its file name without extension.</summary>
         public string JobName { get; private set; }
-
-        /// <summary>The station set up last in the job.</summary>
-        public Station CurrentStation { get; private set; }
 
         public LogWriter LogWriter { get; private set; }
 

@@ -55,5 +55,6 @@ namespace ObveDex.Mobile.App
         MENU_STAKEOUT_COORD,
         MENU_STAKEOUT_COORD_POINT,
         MENU_STAKEOUT_COORD_LIST,
+        MainIndex92,
     }
 }

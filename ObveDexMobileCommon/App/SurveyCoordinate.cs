@@ -47,5 +47,11 @@ namespace ObveDex.Mobile.App
         {
             return Coordinate.N.HasValue && Coordinate.E.HasValue;
         }
+
+        /// <summary>Whether the point has a position in 3D (N, E and Z).</summary>
+        public bool IsExist3D()
+        {
+            return IsExist2D() && Coordinate.Z.HasValue;
+        }
     }
 }

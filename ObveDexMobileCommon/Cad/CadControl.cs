@@ -43,7 +43,7 @@ namespace ObveDex.Mobile.Cad
         }
 
         /// <summary>Gap between the drawing and the edge of the control, in pixels.</summary>
-        private const int MarginPixels = 10;
+        protected int MarginPixels = 10;
 
         /// <summary>Half the size of a point's mark, in pixels.</summary>
         private const int PointMarkPixels = 3;

@@ -65,6 +65,12 @@ namespace ObveDex.Mobile.Cad
 
             /// <summary>The circle round the station of the coordinate list (magenta).</summary>
             CoordList_Circle,
+
+            /// <summary>A line marking what is being worked out (red).</summary>
+            RedCrayon,
+
+            /// <summary>A line drawn for reference (black).</summary>
+            CommonLine,
         }
 
         public CadDraw(RoadCadControl cadControl)
@@ -185,6 +191,27 @@ namespace ObveDex.Mobile.Cad
             return Add(line);
         }
 
+        /// <summary>Draws a line of a colour and line style from one point to another.</summary>
+        public CadLineEntity DrawLine(Coordinate start, Coordinate end, CadDrawColor color, CadEntity.LineStyle style)
+        {
+            CadLineEntity line = new CadLineEntity(start, end);
+            line.ColorNumber = GetColorNumber(color);
+            line.LineStyle = style;
+            return Add(line);
+        }
+
+        /// <summary>Draws a solid line of a colour from one point to another.</summary>
+        public CadLineEntity DrawLine(Coordinate start, Coordinate end, CadDrawColor color)
+        {
+            return DrawLine(start, end, color, CadEntity.LineStyle.SOLID);
+        }
+
+        /// <summary>Shows the changes made to a line drawn before (its ends).</summary>
+        public void EditEntity(CadLineEntity line)
+        {
+            m_CadControl.Invalidate();
+        }
+
         /// <summary>Draws a solid circle of a colour; nothing (null) when the radius is empty or not positive.</summary>
         public CadCircleEntity DrawCircle(Coordinate center, Distance radius, CadDrawColor color)
         {
@@ -227,6 +254,12 @@ namespace ObveDex.Mobile.Cad
             });
         }
 
+        /// <summary>Zooms the view to the window round the points (see CadControl.ZoomWindow).</summary>
+        public void ZoomWindow(Coordinate[] corners)
+        {
+            m_CadControl.ZoomWindow(corners);
+        }
+
         /// <summary>Adds an entity on the current layer.</summary>
         private T Add<T>(T entity) where T : CadEntity
         {
@@ -241,6 +274,7 @@ namespace ObveDex.Mobile.Cad
             {
                 case CadDrawColor.Blue: return 5;
                 case CadDrawColor.CoordList_Circle: return 6;
+                case CadDrawColor.RedCrayon: return LineColor;
                 default: return LayerColor;
             }
         }

@@ -21,6 +21,18 @@ namespace ObveDex.Mobile.Cad
 
         public Coordinate P2 { get; private set; }
 
+        /// <summary>Moves the start (P1).</summary>
+        public Coordinate LocationStart
+        {
+            set { P1 = value; }
+        }
+
+        /// <summary>Moves the end (P2).</summary>
+        public Coordinate LocationEnd
+        {
+            set { P2 = value; }
+        }
+
         public CadEntity.LineStyle LineStyle { get; set; }
 
         /// <summary>

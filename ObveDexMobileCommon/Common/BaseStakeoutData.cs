@@ -43,6 +43,12 @@ namespace ObveDex.Mobile.Common
             return DataCenter.CurrentStation.SetupDone || StationSetupModule();
         }
 
+        /// <summary>Whether a measurement may go on: a station is set up, when none is after the station setup page.</summary>
+        public bool CheckStationSetupDone()
+        {
+            return CheckStationSetup();
+        }
+
         /// <summary>Runs the station setup page; true when a station was set up (the job's current station changed).</summary>
         public bool StationSetupModule()
         {

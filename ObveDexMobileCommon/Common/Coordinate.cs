@@ -13,6 +13,12 @@ namespace ObveDex.Mobile.Common
             Z = z;
         }
 
+        /// <summary>A point in plan: no height.</summary>
+        public Coordinate(Distance n, Distance e)
+            : this(n, e, Distance.DataEmpty)
+        {
+        }
+
         public Distance N { get; set; }
 
         public Distance E { get; set; }

@@ -28,6 +28,13 @@ namespace ObveDex.Mobile.UIParts
             return true;
         }
 
+        /// <summary>The point an observation from the station hits, with the name given.</summary>
+        public static void CalcMsrPoint3D(Station station, TSRawData raw, string name, out SurveyCoordinate coord)
+        {
+            coord = new SurveyCoordinate(station.GetTargetCoordinate(raw));
+            coord.PointName = name;
+        }
+
         /// <summary>Whether any of the points has been measured (staked out).</summary>
         public static bool CheckExitStakeoutFinished(List<BaseStakeoutInfo> infoList)
         {

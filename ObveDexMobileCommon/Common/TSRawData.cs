@@ -12,9 +12,7 @@ namespace ObveDex.Mobile.Common
 
         public TSRawData(TSRawData source)
         {
-            HA = source.HA;
-            VA = source.VA;
-            SlopeDistance = source.SlopeDistance;
+            Copy(source);
         }
 
         public Angle HA { get; set; }
@@ -22,5 +20,19 @@ namespace ObveDex.Mobile.Common
         public Angle VA { get; set; }
 
         public Distance SlopeDistance { get; set; }
+
+        /// <summary>Takes the values of another observation.</summary>
+        public void Copy(TSRawData source)
+        {
+            HA = source.HA;
+            VA = source.VA;
+            SlopeDistance = source.SlopeDistance;
+        }
+
+        /// <summary>Back to no observation.</summary>
+        public void Empty()
+        {
+            Copy(new TSRawData());
+        }
     }
 }

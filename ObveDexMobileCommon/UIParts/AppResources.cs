@@ -52,6 +52,14 @@ namespace ObveDex.Mobile.UIParts
         SO_Candidate,
         /// <summary>Map: a point taken from another list.</summary>
         FromTBC,
+        /// <summary>Menu: offset stakeout.</summary>
+        Stakeout_Offset,
+        /// <summary>Map: the point to stake out.</summary>
+        Stakeout_Point,
+        /// <summary>Button: pick a point from the list (as ListPoint).</summary>
+        List = ListPoint,
+        /// <summary>Button: pick a point on the map (as MapPoint).</summary>
+        Map = MapPoint,
     }
 
     /// <summary>The bitmaps the pages show.</summary>
@@ -83,6 +91,60 @@ namespace ObveDex.Mobile.UIParts
         public static string ComboBox_NewPoint
         {
             get { return "<New point>"; }
+        }
+
+        /// <summary>The entry of a point combo box that measures the point.</summary>
+        public static string ComboBox_Measure
+        {
+            get { return "<Measure>"; }
+        }
+
+        /// <summary>The state of a point measured.</summary>
+        public static string ComboBox_MeasureCompleted
+        {
+            get { return "Measured"; }
+        }
+
+        /// <summary>The state of a point not yet measured.</summary>
+        public static string ComboBox_MSRNotFinished
+        {
+            get { return "Not measured"; }
+        }
+
+        /// <summary>The side button's text: to the left.</summary>
+        public static string ButtonLabel_Left
+        {
+            get { return "Left"; }
+        }
+
+        /// <summary>The side button's text: to the right.</summary>
+        public static string ButtonLabel_Right
+        {
+            get { return "Right"; }
+        }
+
+        /// <summary>A sketch's label of the first point of a line (also the name of that point measured).</summary>
+        public static string Draw_P1
+        {
+            get { return "P1"; }
+        }
+
+        /// <summary>A sketch's label of the second point of a line (also the name of that point measured).</summary>
+        public static string Draw_P2
+        {
+            get { return "P2"; }
+        }
+
+        /// <summary>A sketch's label of a width across a line.</summary>
+        public static string Draw_Width
+        {
+            get { return "Width"; }
+        }
+
+        /// <summary>A sketch's label of a length along a line.</summary>
+        public static string Draw_Length
+        {
+            get { return "Length"; }
         }
 
         /// <summary>Sort order by point ID: newest first.</summary>

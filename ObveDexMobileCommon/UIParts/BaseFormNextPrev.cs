@@ -278,7 +278,13 @@ namespace ObveDex.Mobile.UIParts
                 case ButtonOKType.MSR:
                     return "MSR";
                 case ButtonOKType.Next:
+                case ButtonOKType.RightEnd:
+                case ButtonOKType.NextPage:
+                case ButtonOKType.NextMeasurePage:
+                case ButtonOKType.NextArrow:
                     return "Next";
+                case ButtonOKType.Save:
+                    return "Save";
                 case ButtonOKType.Measure:
                     return "Meas";
                 case ButtonOKType.Stakeout:
@@ -298,7 +304,11 @@ namespace ObveDex.Mobile.UIParts
                     return "Quit";
                 case ButtonCancelType.Prev:
                 case ButtonCancelType.Back:
+                case ButtonCancelType.Right:
+                case ButtonCancelType.PrevPage:
                     return "Back";
+                case ButtonCancelType.Cancel:
+                    return "Cancel";
                 case ButtonCancelType.Close:
                     return "Close";
                 default:

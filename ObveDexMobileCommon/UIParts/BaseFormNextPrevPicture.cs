@@ -4,7 +4,8 @@ namespace ObveDex.Mobile.UIParts
 {
     /// <summary>
     /// A page with a work area on top, a guide picture and guide text below it, the OK and Cancel
-    /// buttons at the lower right and four function buttons at the right edge.
+    /// buttons at the lower right and four function buttons at the right edge. A page draws a sketch in
+    /// the guide picture through OnPaintDraw.
     /// </summary>
     public class BaseFormNextPrevPicture : BaseFormNextPrev
     {
@@ -26,6 +27,12 @@ namespace ObveDex.Mobile.UIParts
             panel_Bottom.Controls.Add(pictureBox_Mes);
             panel_Bottom.Controls.Add(textBox_Mes);
             ResumeLayout(false);
+            pictureBox_Mes.Paint += delegate(object sender, PaintEventArgs e) { OnPaintDraw(new DrawDraw(e.Graphics)); };
+        }
+
+        /// <summary>Draws the page's sketch in the guide picture; nothing here.</summary>
+        protected virtual void OnPaintDraw(DrawDraw draw)
+        {
         }
     }
 }

@@ -147,6 +147,13 @@ namespace ObveDex.Mobile.UIParts
             manager.ShowPage(page);
         }
 
+        /// <summary>Moves to the page added as the index-th (from 0), as MoveToThePage(page); nothing when there is none.</summary>
+        public void MoveToThePage(int index)
+        {
+            List<BaseFormPageManage> pages = Manager.m_Pages;
+            if (index >= 0 && index < pages.Count) MoveToThePage(pages[index]);
+        }
+
         /// <summary>
         /// On a page: goes back to the page it was entered from (see Close(page)); a page entered from
         /// none closes the manager with Cancel. On the manager itself: closes the window.

@@ -68,6 +68,7 @@ namespace ObveDex.Mobile.UIParts
 
             SuspendLayout();
             panel_Top.SetBounds(0, 0, 296, 22);
+            label_Message.Name = "label_Message";
             label_Message.SetBounds(2, 2, 292, 18);
             label_Message.Font = new Font("Tahoma", 8F, FontStyle.Regular);
             panel_Top.Controls.Add(label_Message);

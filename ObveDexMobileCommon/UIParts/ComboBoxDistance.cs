@@ -23,6 +23,12 @@ namespace ObveDex.Mobile.UIParts
 
         public ComboBoxDistanceType Type { get; set; }
 
+        /// <summary>Whether the value is a distance in the distance unit (false for a ratio such as a percentage).</summary>
+        public bool Unit { get; set; }
+
+        /// <summary>The unit the value is given in, when it is not a distance.</summary>
+        public string UnitString { get; set; }
+
         protected override string Format(Distance value)
         {
             return value.ToString("M3");

@@ -39,6 +39,12 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Whether the stack is kept per job (under RegistryMgr.JobName) rather than for all jobs.</summary>
         public bool JobDepend { get; set; }
 
+        /// <summary>Which characters the box takes.</summary>
+        public StringType TwoByte { get; set; }
+
+        /// <summary>What the box holds.</summary>
+        public ComboBoxStringType Type { get; set; }
+
         /// <summary>Whether the box may be left empty.</summary>
         public bool Null { get; set; }
 

@@ -13,7 +13,8 @@ namespace ObveDex.Mobile.UIParts
     /// page. The point taken is SurveyCoordinate. A pick on the list, the map or the new point page
     /// goes back to the page and raises ButtonOKClick; the page then shows the point with
     /// SetComboBoxItems, which raises the combo box's SelectedIndexChanged, on which the page calls
-    /// SelectedIndexChanged to get the point of the combo box.
+    /// SelectedIndexChanged to get the point of the combo box. The second fixed entry (such as "measure")
+    /// asks the page through SelectedIndexChangedSecond, which may give the point (see MsrForm).
     /// </summary>
     public class CoordSelectModule
     {
@@ -43,8 +44,14 @@ namespace ObveDex.Mobile.UIParts
         private CoordSelectListForm m_ListPage;
         private CoordSelectMapForm m_MapPage;
 
+        /// <summary>Asked for the point of the second fixed entry: true when it was given.</summary>
+        public delegate bool SelectedIndexChangedSecondDelegete(ref SurveyCoordinate coordinate);
+
         /// <summary>Raised when a point was picked on the list, the map or the new point page.</summary>
         public event EventHandler ButtonOKClick;
+
+        /// <summary>Raised when the combo box's second fixed entry is chosen.</summary>
+        public event SelectedIndexChangedSecondDelegete SelectedIndexChangedSecond;
 
         /// <summary>A picker of the data center's job points.</summary>
         public CoordSelectModule(DataCenter dataCenter)
@@ -82,7 +89,8 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>
         /// The point of the combo box's text: the point taken last when the name is its name, else the
         /// job's first point of that name. An empty text, a name the job lacks, or the "new point" entry
-        /// (which opens the page to enter a new point) give an empty point.
+        /// (which opens the page to enter a new point) give an empty point; the second fixed entry gives
+        /// the point SelectedIndexChangedSecond gives, if any.
         /// </summary>
         public SurveyCoordinate SelectedIndexChanged()
         {
@@ -92,6 +100,15 @@ namespace ObveDex.Mobile.UIParts
                 if ((string)m_ComboBox.Items[m_ComboBox.SelectedIndex] == AppResources.ComboBox_NewPoint)
                 {
                     InputNewPoint();
+                }
+                else if (m_ComboBox.SelectedIndex == 1 && SelectedIndexChangedSecond != null)
+                {
+                    SurveyCoordinate given = new SurveyCoordinate();
+                    if (SelectedIndexChangedSecond(ref given))
+                    {
+                        m_SurveyCoordinate = new SurveyCoordinate(given);
+                        return SurveyCoordinate;
+                    }
                 }
                 return new SurveyCoordinate();
             }
@@ -144,6 +161,28 @@ namespace ObveDex.Mobile.UIParts
             {
                 m_ComboBox.ChooseText((coordinate == null) ? string.Empty : coordinate.PointName);
             }
+        }
+
+        /// <summary>
+        /// Measures a point from the station: a measuring page in a window of its own (MeasureForm); true
+        /// and the point hit when a measurement was taken, false when the window was left without one.
+        /// </summary>
+        public bool MsrForm(Station station, ref SurveyCoordinate coordinate)
+        {
+            TSRawData raw = new TSRawData();
+            using (BaseFormPageManage window = new BaseFormPageManage())
+            using (MeasureForm page = new MeasureForm(m_DataCenter, raw))
+            {
+                Form owner = (m_ComboBox != null) ? m_ComboBox.FindForm() : null;
+                page.Text = (owner != null) ? owner.Text : string.Empty;
+                window.ClientSize = page.ClientSize;
+                window.Add(page);
+                window.MoveToTheStartPage(page);
+                window.ShowDialog((owner != null) ? owner.TopLevelControl : null);
+            }
+            if (!raw.SlopeDistance.HasValue) return false;
+            StakeoutTools.CalcMsrPoint3D(station, raw, string.Empty, out coordinate);
+            return true;
         }
 
         /// <summary>Opens the page entering a new point on top of the combo box's page.</summary>

@@ -5,6 +5,10 @@ namespace ObveDex.Mobile.UIParts
     {
         Normal,
         OnTouch,
+        /// <summary>A small button.</summary>
+        Small,
+        /// <summary>A button that switches between texts (such as Right and Left).</summary>
+        ABC,
     }
 
     /// <summary>Where a button's icon stands beside its text.</summary>
@@ -12,6 +16,8 @@ namespace ObveDex.Mobile.UIParts
     {
         Left,
         Top,
+        /// <summary>Before the text, as Left.</summary>
+        TopLeftPillar,
     }
 
     /// <summary>What a page's Cancel button offers (its text in brackets).</summary>
@@ -29,6 +35,12 @@ namespace ObveDex.Mobile.UIParts
         Back,
         /// <summary>Closing the pages ("Close").</summary>
         Close,
+        /// <summary>Going back a page ("Back").</summary>
+        Right,
+        /// <summary>Going back a page ("Back").</summary>
+        PrevPage,
+        /// <summary>Leaving without taking the changes ("Cancel").</summary>
+        Cancel,
     }
 
     /// <summary>What a page's OK button does (its text in brackets).</summary>
@@ -46,6 +58,16 @@ namespace ObveDex.Mobile.UIParts
         Measure,
         /// <summary>Go on to staking the point out ("Stakeout").</summary>
         Stakeout,
+        /// <summary>Go on to the next page ("Next").</summary>
+        RightEnd,
+        /// <summary>Go on to the next page ("Next").</summary>
+        NextPage,
+        /// <summary>Go on to the next page, a measuring one ("Next").</summary>
+        NextMeasurePage,
+        /// <summary>Take the changes ("Save").</summary>
+        Save,
+        /// <summary>Go on to the next page ("Next").</summary>
+        NextArrow,
     }
 
     /// <summary>What a ComboBoxDistance holds.</summary>
@@ -54,6 +76,12 @@ namespace ObveDex.Mobile.UIParts
         Default,
         /// <summary>A long distance, such as a search radius around the station.</summary>
         Long,
+        /// <summary>A length in metres.</summary>
+        ComboBoxDist_Length_M,
+        /// <summary>A height difference (may be negative).</summary>
+        OffsetHeight,
+        /// <summary>A ratio in percent, not a distance.</summary>
+        Percent,
     }
 
     /// <summary>
@@ -69,5 +97,23 @@ namespace ObveDex.Mobile.UIParts
         Left,
         /// <summary>No TS button.</summary>
         Hide,
+        /// <summary>As None.</summary>
+        Normal = None,
+    }
+
+    /// <summary>Which characters a ComboBoxString takes: single-byte only, half-width only, or any.</summary>
+    public enum StringType
+    {
+        Single,
+        HalfOnly,
+        Both,
+    }
+
+    /// <summary>What a ComboBoxString holds: a point name, a fixed choice, or any text.</summary>
+    public enum ComboBoxStringType
+    {
+        PointName,
+        Noting,
+        Normal,
     }
 }

@@ -18,6 +18,12 @@ namespace ObveDex.Mobile.UIParts
             return Equals(a.N, b.N) && Equals(a.E, b.E);
         }
 
+        /// <summary>The difference a - b of each of N, E and Z (empty where either is).</summary>
+        public static Coordinate Subtract(Coordinate a, Coordinate b)
+        {
+            return new Coordinate(a.N - b.N, a.E - b.E, a.Z - b.Z);
+        }
+
         private static bool Equals(Distance a, Distance b)
         {
             if (a == Distance.DataEmpty || b == Distance.DataEmpty) return a == b;

@@ -1,0 +1,166 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Windows.Forms;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.Communications;
+
+namespace ObveDex.Mobile.UIParts
+{
+    using ObveDex.Mobile.App;
+
+    /// <summary>
+    /// A page that observes one point into the TSRawData it is given. OK ("MSR") asks the module through
+    /// CheckStationSetupDone whether measuring may go on, then measures; the rows show the observation
+    /// and OK goes back with it in the TSRawData. Cancel stops a running measurement and goes back
+    /// without it. The first function button ("0 Set") makes the instrument's HA read 0 and raises
+    /// DataHAReset, asking first when CheckTSRawData tells that observations are held.
+    /// </summary>
+    public class MeasureForm : BaseMeasureForm
+    {
+        public delegate void DataHAResetDelegate();
+
+        public delegate bool CheckStationSetupDoneDelegate();
+
+        public delegate bool CheckTSRawDataDelegate();
+
+        private readonly DataCenter m_DataCenter;
+        private readonly TSRawData m_Target;
+        private readonly IContainer components = new Container();
+        private readonly TSControl m_TSControl;
+        private bool m_Measuring;
+        private TSRawData m_Measured;
+
+        public MeasureForm(DataCenter dataCenter, TSRawData target)
+        {
+            m_DataCenter = dataCenter;
+            m_Target = target;
+            m_TSControl = new TSControl(components);
+            m_TSControl.SynchronizationObject = this;
+            m_TSControl.MsrDistChanged += tsControl_MsrDistChanged;
+            label_Title1.Text = "HA";
+            label_Title2.Text = "VA";
+            label_Title3.Text = "SD";
+            button_First.Text = "0 Set";
+            button_First.Click += delegate(object sender, EventArgs e) { HAReset(); };
+            ButtonOKType = ButtonOKType.MSR;
+            ButtonCancelType = ButtonCancelType.ReDist;
+        }
+
+        /// <summary>The HA has been set to 0: what was observed from the station no longer holds.</summary>
+        public event DataHAResetDelegate DataHAReset;
+
+        /// <summary>Asked before measuring: true lets the measurement go on.</summary>
+        public event CheckStationSetupDoneDelegate CheckStationSetupDone;
+
+        /// <summary>Asked before the HA is set to 0: true when observations are held that it clears.</summary>
+        public event CheckTSRawDataDelegate CheckTSRawData;
+
+        protected override void OnPageLoad()
+        {
+            base.OnPageLoad();
+            m_Measured = null;
+            ButtonOKType = ButtonOKType.MSR;
+            label_Message.Text = "Sight the point and measure.";
+            ShowData(m_Target);
+        }
+
+        /// <summary>OK measures; once measured, goes back with the observation.</summary>
+        protected override void OnButtonOKClick(EventArgs e)
+        {
+            if (m_Measured != null)
+            {
+                m_Target.Copy(m_Measured);
+                Close();
+                return;
+            }
+            if (m_Measuring || (CheckStationSetupDone != null && !CheckStationSetupDone())) return;
+            if (!CommPortTool.AutoConnect(m_TSControl)) return;
+            m_Measuring = true;
+            TSControl.MeasureStartDist(TSControl.MsrMode.NoPrism, TSControl.MsrTarget.Direct, 1, false);
+        }
+
+        protected override void OnButtonCancelClick(EventArgs e)
+        {
+            StopMeasuring();
+            Close();
+        }
+
+        protected override void OnMSR1KeyDown()
+        {
+            m_Measured = null;
+            OnButtonOKClick(EventArgs.Empty);
+        }
+
+        protected override void OnDeactivate()
+        {
+            base.OnDeactivate();
+            StopMeasuring();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        private void HAReset()
+        {
+            if (CheckTSRawData != null && CheckTSRawData()
+                && MesBox.Show("Setting HA to 0 clears the observations and the station setup. Continue?", MessageBoxIcon.Question) != DialogResult.Yes)
+            {
+                return;
+            }
+            if (!CommPortTool.AutoConnect(m_TSControl)) return;
+            m_TSControl.SetHAngle(0);
+            if (DataHAReset != null) DataHAReset();
+            m_Measured = null;
+            ButtonOKType = ButtonOKType.MSR;
+            ShowData(m_Target);
+        }
+
+        private void StopMeasuring()
+        {
+            if (!m_Measuring) return;
+            m_Measuring = false;
+            TSControl.MeasureStopDist();
+        }
+
+        private void tsControl_MsrDistChanged(object sender, MsrDistEventArgs e)
+        {
+            if (!m_Measuring) return;
+            try
+            {
+                if (e.EventType == MsrDistEventType.Finished)
+                {
+                    m_Measuring = false;
+                    m_Measured = ObveDex.Mobile.TSMeasure.BaseMeasure.GetTSRawData(m_TSControl);
+                    ShowData(m_Measured);
+                    ButtonOKType = ButtonOKType.OK;
+                }
+                else if (e.EventType == MsrDistEventType.Stopped)
+                {
+                    m_Measuring = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionMessage.Show(ex);
+            }
+        }
+
+        /// <summary>Shows an observation (nothing for one not yet made).</summary>
+        private void ShowData(TSRawData raw)
+        {
+            bool observed = raw.SlopeDistance.HasValue;
+            label_Data1.Text = observed ? Degrees(raw.HA) : string.Empty;
+            label_Data2.Text = observed ? Degrees(raw.VA) : string.Empty;
+            label_Data3.Text = observed ? raw.SlopeDistance.ToString("M3") + " m" : string.Empty;
+        }
+
+        private static string Degrees(Angle angle)
+        {
+            return ((double)angle * 180 / Math.PI).ToString("0.0000", CultureInfo.InvariantCulture) + "°";
+        }
+    }
+}
