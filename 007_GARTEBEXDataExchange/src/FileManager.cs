@@ -668,6 +668,7 @@ namespace GARTEBEX.DataExchange
                         localFile.Tag = remoteFile.Tag;
                         remoteFile.Tag = localFile.Tag;
                         localFile.ModifiedOnRemote = remoteFile.ModifiedOnRemote;
+                        localFile.Identifier = remoteFile.Identifier;
 
                         SetSyncAction(localFile, remoteFile);
                         syncList.Add(localFile);

@@ -43,7 +43,7 @@ namespace GARTEBEX.DataExchange.Devices
 
         /// <summary>途中DL用のパス</summary>
         private static string _tempDownloadFile =
-            Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), "tempFile.yyy");
+            Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "tempFile.yyy");
 
         //デバイスからの受信で動作する処理
         public delegate void ReceiveEventHandler(object sender, ReceiveEventArgs e);

@@ -24,7 +24,7 @@ namespace GARTEBEX.DataExchange.Devices
         /// Every read goes to the same temp file next to the assembly, so only one download per
         /// device can be open at a time; PostCleanup deletes it.
         /// </summary>
-        private string _tempDownloadFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), "tempFile.zzz");
+        private string _tempDownloadFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "tempFile.zzz");
 
         private LoginContext.ConnectLoginContext _context;
         private string _projectID = String.Empty;

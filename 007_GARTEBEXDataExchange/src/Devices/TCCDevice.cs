@@ -19,7 +19,7 @@ namespace GARTEBEX.DataExchange.Devices
         /// Every transfer shares this one temp file beside the assembly, so only one download per
         /// instance can be open at a time.
         /// </summary>
-        readonly string _tempDownloadFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), "tempFile.zzz");
+        readonly string _tempDownloadFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "tempFile.zzz");
 
         LoginContext.TCCLoginContext _currentContext;
         private FileDownloaderUploaderHelper<string> _readHelper;

@@ -49,7 +49,7 @@ namespace GARTEBEX.DataExchange.WebClient
                 var key = Convert.ToBase64String(val);
                 httpWebRequest.Headers.Add("Cache-Control", "no-cache");
                 httpWebRequest.Headers.Add("Authorization", "Basic " + key);
-                  
+                httpWebRequest.ContentLength = 0;
 
                 using (WebResponse httpWebResponse = httpWebRequest.GetResponse())
                 using (StreamReader reader = new StreamReader(httpWebResponse.GetResponseStream()))
