@@ -26,7 +26,7 @@ namespace ObveDex.Mobile.Menu
                     dataCenter.OpenJob(job);
                 }
                 AppInstanceData appInstanceData = new AppInstanceData(dataCenter, new StationSetup());
-                RootModule[] modules = { new StakeoutAngleDist(), new StakeoutCoord(), new StakeoutOffset() };
+                RootModule[] modules = { new StakeoutAngleDist(), new StakeoutCoord(), new StakeoutOffset(), new SurveyXSection() };
                 Application.Run(new MainMenuForm(appInstanceData, modules));
             }
         }

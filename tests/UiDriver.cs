@@ -36,6 +36,7 @@ namespace ObveDex.Tests
                 catch (Exception e)
                 {
                     failure = failure ?? e;
+                    Console.Error.WriteLine(e);
                     queue.Clear();
                     foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList()) form.Close();
                     Application.ExitThread();

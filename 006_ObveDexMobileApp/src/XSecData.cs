@@ -16,6 +16,7 @@ namespace ObveDex.Mobile.App
     internal enum InstrumentPosition
     {
         XSection = 0,
+        Pole = 0,
 
         Other = 1
     }

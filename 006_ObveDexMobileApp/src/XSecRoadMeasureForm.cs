@@ -563,7 +563,7 @@ namespace ObveDex.Mobile.App
 		{
 			if( dc != null && dc.LogWriter != null && dc.CurrentStation != null && roadPosition != null )
 			{
-				LogRecord.LogRecord logRec = new LogRecord.LogRecord( dc.LogWriter, dc.CurrentStation );
+				LogRecord logRec = new LogRecord( dc.LogWriter, dc.CurrentStation );
 
 				logRec.LogStart( TagNo.MsrXSection );
 				logRec.LogOutValue( AtrNo.CumulativeDist, roadPosition.CumulativeDist );
@@ -586,7 +586,7 @@ namespace ObveDex.Mobile.App
 		{
 			if( dc != null && dc.LogWriter != null && dc.CurrentStation != null && coord != null )
 			{
-				LogRecord.LogRecord logRec = new LogRecord.LogRecord( dc.LogWriter, dc.CurrentStation );
+				LogRecord logRec = new LogRecord( dc.LogWriter, dc.CurrentStation );
 				logRec.LogStart( TagNo.MsrCoord );
 				logRec.LogOutCoord( coord.PointName, coord.Coordinate );
 				logRec.LogEnd();

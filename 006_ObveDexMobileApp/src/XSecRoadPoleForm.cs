@@ -1,5 +1,5 @@
 using ObveDex.Mobile.UIParts;
-using ObveDex.Mobile.Cad.CadControl;
+using static ObveDex.Mobile.Cad.CadControl;
 
 namespace ObveDex.Mobile.App
 {

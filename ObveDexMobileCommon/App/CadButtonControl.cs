@@ -12,7 +12,7 @@ namespace ObveDex.Mobile.App
     /// button (Lyr) that shows or hides the view's layers, and Simple leaves out the mode button. The
     /// buttons are square, in a row when the bar is wider than high, else in a column.
     /// </summary>
-    public class CadButtonControl : Control
+    public partial class CadButtonControl : Control
     {
         /// <summary>Which buttons the bar has.</summary>
         public enum CadButtonType
@@ -25,6 +25,9 @@ namespace ObveDex.Mobile.App
 
             /// <summary>Only zoom in, zoom out and zoom to the extent (for a view that is only looked at).</summary>
             Simple,
+
+            /// <summary>As All.</summary>
+            Normal = All,
         }
 
         private readonly Button m_ButtonMode;

@@ -6,7 +6,7 @@ using ObveDex.Mobile.DBManager;
 namespace ObveDex.Mobile.App
 {
     /// <summary>The points of a job.</summary>
-    public class CoordinateControl
+    public partial class CoordinateControl
     {
         /// <summary>What a recorded point was staked out by.</summary>
         public enum StakeoutType
@@ -26,12 +26,12 @@ namespace ObveDex.Mobile.App
         }
 
         /// <summary>
-        /// Stores a point typed in by the user in the job, as a user-defined point (UDF); the point gets
+        /// Stores a point typed in by the user in the job, with its Type (0: a user-defined point, UDF); the point gets
         /// its CoordID, and the job's point lists are read again.
         /// </summary>
         public static void AddToDB_Coordinate(DataCenter dataCenter, SurveyCoordinate coordinate)
         {
-            coordinate.CoordID = InsertCoordinate(dataCenter.DBConnection, coordinate.PointName, coordinate.Coordinate, DbPointType.UDF);
+            coordinate.CoordID = InsertCoordinate(dataCenter.DBConnection, coordinate.PointName, coordinate.Coordinate, coordinate.Type);
             dataCenter.CoordinateControlList.Refresh();
         }
 

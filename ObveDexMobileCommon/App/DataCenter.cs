@@ -12,7 +12,7 @@ namespace ObveDex.Mobile.App
     /// The program's data: the current job (one database file) with its points, the station in use and
     /// the survey log.
     /// </summary>
-    public class DataCenter : BaseDataCenter, IDisposable
+    public partial class DataCenter : BaseDataCenter, IDisposable
     {
         /// <summary>The current job's database; null while no job is selected.</summary>
         public DBConnection DBConnection { get; private set; }

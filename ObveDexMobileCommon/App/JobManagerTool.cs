@@ -4,7 +4,7 @@ using ObveDex.Mobile.UIParts;
 namespace ObveDex.Mobile.App
 {
     /// <summary>Checks on the current job.</summary>
-    public class JobManagerTool
+    public partial class JobManagerTool
     {
         private readonly DataCenter m_DataCenter;
 

@@ -9,6 +9,8 @@ namespace ObveDex.Mobile.App
     public enum TagNo
     {
         StakeoutOffset,
+        MsrXSection,
+        MsrCoord,
     }
 
     /// <summary>The attributes a header record holds.</summary>
@@ -19,13 +21,15 @@ namespace ObveDex.Mobile.App
         Length,
         Width,
         BsPntZ,
+        CumulativeDist,
+        CenterName,
     }
 
     /// <summary>
     /// Puts survey records into the log: what was staked out, from which station, and how far off. A
     /// header record (the values a series of records shares) is made between LogStart and LogEnd.
     /// </summary>
-    public class LogRecord
+    public partial class LogRecord
     {
         private readonly LogWriter m_Writer;
         private readonly Station m_Station;

@@ -13,7 +13,7 @@ namespace ObveDex.Mobile.App
     /// on a layer of its own, and can show a north arrow (ShowAzimuth). Its layers are named "@Road:" and the
     /// LayerType; the right-click menu shows or hides them when the page adds their items.
     /// </summary>
-    public class RoadCadControl : CadControl
+    public partial class RoadCadControl : CadControl
     {
         /// <summary>The layers the control draws on; None for any other layer.</summary>
         public enum LayerType
@@ -22,6 +22,7 @@ namespace ObveDex.Mobile.App
             Coordinate,
             XSection,
             Station,
+            Alignment,
         }
 
         /// <summary>The start of the names of the control's own layers.</summary>

@@ -56,5 +56,9 @@ namespace ObveDex.Mobile.App
         MENU_STAKEOUT_COORD_POINT,
         MENU_STAKEOUT_COORD_LIST,
         MainIndex92,
+        MenuItem_Survey_3DA,
+        MenuItem_Survey_4aSk,
+        MenuItem_Survey_4aRd,
+        MenuItem_Survey_4aWH,
     }
 }

@@ -21,6 +21,9 @@ namespace ObveDex.Mobile.App
             /// <summary>Something failed.</summary>
             Fail,
 
+            /// <summary>As Fail.</summary>
+            Error = Fail,
+
             /// <summary>A target was picked.</summary>
             Target,
 

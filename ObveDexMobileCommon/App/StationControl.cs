@@ -6,9 +6,9 @@ using ObveDex.Mobile.DBManager;
 namespace ObveDex.Mobile.App
 {
     /// <summary>The stations of a job.</summary>
-    public static class StationControl
+    public static partial class StationControl
     {
-        /// <summary>Stores a station set up in the job, with the name of the point it stands on.</summary>
+        /// <summary>Stores a station set up in the job, with the name of the point it stands on; the station gets its StationID.</summary>
         public static void AddToDBLocalStation(DataCenter dataCenter, Station station)
         {
             DBConnection connection = dataCenter.DBConnection;
@@ -30,6 +30,7 @@ namespace ObveDex.Mobile.App
                 SqlTool.SetObject(command, "@PointName", station.PointName);
                 SqlCeCommandTool.ExecuteNonQuery(command);
             }
+            station.StationID = DBEngine.GetLastIndentity(connection);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace ObveDex.Mobile.App
     /// <summary>
     /// A named point. A point read from the job keeps its CoordID there; any other point has CoordID 0.
     /// </summary>
-    public class SurveyCoordinate
+    public partial class SurveyCoordinate
     {
         /// <summary>An empty point: no name, no coordinate.</summary>
         public SurveyCoordinate()

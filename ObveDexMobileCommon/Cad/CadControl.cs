@@ -15,7 +15,7 @@ namespace ObveDex.Mobile.Cad
     /// (ZoomWindow, the zoom buttons or a drag, which pans); ZoomExtent goes back to the extent.
     /// A click in Select mode raises SelectEntity with the entities under it.
     /// </summary>
-    public class CadControl : Control
+    public partial class CadControl : Control
     {
         /// <summary>What a click on the view does.</summary>
         public enum OpeMode
@@ -25,6 +25,12 @@ namespace ObveDex.Mobile.Cad
 
             /// <summary>Only looking: a drag pans, a click does nothing.</summary>
             View,
+
+            /// <summary>As View.</summary>
+            Map = View,
+
+            /// <summary>As View.</summary>
+            Pan = View,
         }
 
         /// <summary>Handles SelectEntity.</summary>
@@ -703,6 +709,7 @@ namespace ObveDex.Mobile.Cad
             using (Pen pen = new Pen(figure.Color))
             {
                 SetDashPattern(pen, figure.Style);
+                if (figure.Entity is CadLineEntity) pen.Width = Math.Max(1, ((CadLineEntity)figure.Entity).LineWidth);
                 switch (figure.Kind)
                 {
                     case FigureKind.Path:

@@ -25,7 +25,7 @@ namespace ObveDex.Mobile.Cad
     /// Draws a page's data on a CAD view: points, icons, lines and circles on named layers. What is drawn
     /// goes on the current layer, the one created last (layer "0" before any).
     /// </summary>
-    public class CadDraw
+    public partial class CadDraw
     {
         /// <summary>The colour index of layers made here, and of their points (black).</summary>
         private const int LayerColor = 7;
@@ -54,7 +54,7 @@ namespace ObveDex.Mobile.Cad
         /// <summary>The IconType of each icon AppResources gives, to tell the icons apart.</summary>
         private static Dictionary<Icon, IconType> s_IconTypes;
 
-        private readonly RoadCadControl m_CadControl;
+        private readonly CadControl m_CadControl;
         private string m_CurrentLayer = "0";
 
         /// <summary>The colours a page draws with.</summary>
@@ -71,6 +71,9 @@ namespace ObveDex.Mobile.Cad
 
             /// <summary>A line drawn for reference (black).</summary>
             CommonLine,
+
+            /// <summary>A line of a road cross-section to stake out (light green).</summary>
+            LightGreen,
         }
 
         public CadDraw(RoadCadControl cadControl)

@@ -3,7 +3,7 @@ using ObveDex.Mobile.Common;
 namespace ObveDex.Mobile.Cad
 {
     /// <summary>A straight line from P1 to P2, or an arc when Bulge is not 0.</summary>
-    public class CadLineEntity : CadEntity
+    public partial class CadLineEntity : CadEntity
     {
         public CadLineEntity(Coordinate p1, Coordinate p2)
         {

@@ -25,6 +25,12 @@ namespace ObveDex.Mobile.Common
             get { return m_HasValue; }
         }
 
+        /// <summary>A right angle.</summary>
+        public static Angle Const_90
+        {
+            get { return Math.PI / 2; }
+        }
+
         public static implicit operator Angle(double radians)
         {
             return new Angle(radians);

@@ -8,7 +8,7 @@ namespace ObveDex.Mobile.Common
     }
 
     /// <summary>The angle settings, kept with the program's settings.</summary>
-    public class AnglePrmIO
+    public partial class AnglePrmIO
     {
         public AngleH0Direction H0Direction { get; private set; }
 

@@ -7,7 +7,7 @@ namespace ObveDex.Mobile.Common
     /// What a stakeout module works on: the job, the station setup and the target, and the measurement the
     /// stakeout page took last.
     /// </summary>
-    public class BaseStakeoutData
+    public partial class BaseStakeoutData
     {
         public DataCenter DataCenter { get; set; }
 

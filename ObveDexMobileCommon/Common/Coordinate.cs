@@ -3,7 +3,7 @@ using System;
 namespace ObveDex.Mobile.Common
 {
     /// <summary>A point: northing, easting and height, each a Distance that may be empty.</summary>
-    public struct Coordinate
+    public partial struct Coordinate
     {
         public Coordinate(Distance n, Distance e, Distance z)
             : this()

@@ -7,7 +7,7 @@ namespace ObveDex.Mobile.Common
     /// height and the HA it reads towards the backsight. Until it is set up it stands at 0,0,0 with HA
     /// read as azimuth.
     /// </summary>
-    public class Station
+    public partial class Station
     {
         public Station()
         {
@@ -72,13 +72,13 @@ namespace ObveDex.Mobile.Common
             PointName = source.PointName;
         }
 
-        /// <summary>The point an observation hits: HA as azimuth, VA from the zenith, height above the station mark.</summary>
+        /// <summary>The point an observation hits: HA as azimuth, VA from the zenith, height above the station mark, less the target height.</summary>
         public Coordinate GetTargetCoordinate(TSRawData raw)
         {
             double sd = (double)raw.SlopeDistance, ha = (double)raw.HA, va = (double)raw.VA;
             double hd = sd * Math.Sin(va);
             Coordinate origin = InstrumentCoordinate;
-            return new Coordinate((double)origin.N + hd * Math.Cos(ha), (double)origin.E + hd * Math.Sin(ha), origin.Z + InstrumentHeight + sd * Math.Cos(va));
+            return new Coordinate((double)origin.N + hd * Math.Cos(ha), (double)origin.E + hd * Math.Sin(ha), origin.Z + InstrumentHeight + sd * Math.Cos(va) - raw.TargetHeight);
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace ObveDex.Mobile.Common
 {
     /// <summary>One observation of the instrument: horizontal and vertical (zenith) angle, slope distance.</summary>
-    public class TSRawData
+    public partial class TSRawData
     {
         public TSRawData()
         {
@@ -27,7 +27,10 @@ namespace ObveDex.Mobile.Common
             HA = source.HA;
             VA = source.VA;
             SlopeDistance = source.SlopeDistance;
+            CopyExtra(source);
         }
+
+        partial void CopyExtra(TSRawData source);
 
         /// <summary>Back to no observation.</summary>
         public void Empty()

@@ -34,6 +34,8 @@ namespace ObveDex.Mobile.DBManager
         public static void AddJobTables(DBConnection conDB)
         {
             RunScript(conDB, "Job.sql");
+            RunScript(conDB, "JobRoad.sql");
+            RunScript(conDB, "JobXSection.sql");
         }
 
         private static void RunScript(DBConnection conDB, string name)

@@ -50,7 +50,7 @@ namespace ObveDex.Mobile.DBManager
     }
 
     /// <summary>A user-defined point, a side shot or a calculated coordinate.</summary>
-    public class DbCoordinate : DbCoordBase
+    public partial class DbCoordinate : DbCoordBase
     {
         public DbCoordinate(int coordID, int pointType, string pointName, Coordinate coordValue)
             : base(coordID, pointType, pointName, coordValue)

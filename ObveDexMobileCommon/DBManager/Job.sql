@@ -45,3 +45,22 @@ CREATE TABLE IF NOT EXISTS CoordSOInfo (
     Recorded bit NOT NULL DEFAULT 0,
     SO_ID int NOT NULL DEFAULT 0
 );
+
+-- The cross-section sections (a road section at a cumulative distance, with its name) and the points
+-- measured on them: each point is a job point with its observation (RawData); a point measured by
+-- coordinates belongs to no section. CLLength is the distance across (from the centre line, or from
+-- the station for a point by coordinates), Height its height.
+CREATE TABLE IF NOT EXISTS XRadialMeasurePnts (
+    XRadialMeasurePntsID INTEGER PRIMARY KEY AUTOINCREMENT,
+    CumulativeDist float NULL,
+    Name nvarchar(32) NULL
+);
+
+CREATE TABLE IF NOT EXISTS XRadialMeasurePnt (
+    XRadialMeasurePntID INTEGER PRIMARY KEY AUTOINCREMENT,
+    XRadialMeasurePntsID int NULL REFERENCES XRadialMeasurePnts (XRadialMeasurePntsID) ON DELETE CASCADE,
+    CoordID int NOT NULL REFERENCES Coordinate (CoordID) ON DELETE CASCADE,
+    CLLength float NOT NULL,
+    Height float NOT NULL,
+    PoleExist bit NOT NULL DEFAULT 0
+);

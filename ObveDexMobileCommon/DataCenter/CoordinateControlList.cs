@@ -12,7 +12,7 @@ namespace ObveDex.Mobile.DataCenter
     /// with the user-defined points. Refresh reads the table again; the framework calls it whenever
     /// it adds a point to the job.
     /// </summary>
-    public class CoordinateControlList
+    public partial class CoordinateControlList
     {
         private readonly DBConnection m_Connection;
         private readonly List<DbCoordBase> m_All = new List<DbCoordBase>();

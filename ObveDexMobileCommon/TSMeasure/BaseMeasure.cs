@@ -4,7 +4,7 @@ using ObveDex.Mobile.Communications;
 namespace ObveDex.Mobile.TSMeasure
 {
     /// <summary>Measurements with the instrument.</summary>
-    public static class BaseMeasure
+    public static partial class BaseMeasure
     {
         /// <summary>The observation of the instrument's last distance measurement: HA, VA and slope distance.</summary>
         public static TSRawData GetTSRawData(TSControl tsControl)

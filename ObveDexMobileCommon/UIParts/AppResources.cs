@@ -60,6 +60,20 @@ namespace ObveDex.Mobile.UIParts
         List = ListPoint,
         /// <summary>Button: pick a point on the map (as MapPoint).</summary>
         Map = MapPoint,
+        /// <summary>Menu: cross-section survey.</summary>
+        Xsec1,
+        /// <summary>Menu: cross-section radial survey by coordinates.</summary>
+        Xsec2,
+        /// <summary>Menu: road cross-section survey.</summary>
+        Xsec3,
+        /// <summary>Menu: manual width-stake cross-section survey.</summary>
+        Xsec4,
+        /// <summary>Sketch: the instrument.</summary>
+        Draw_iTs,
+        /// <summary>Button: pick a point from the list (a value of its own: the count above restarts after the aliases).</summary>
+        NODELIST = 100,
+        /// <summary>Button: pick a point on the map.</summary>
+        NODEMAP = 101,
     }
 
     /// <summary>The bitmaps the pages show.</summary>
@@ -68,6 +82,8 @@ namespace ObveDex.Mobile.UIParts
         MSR_HandS,
         /// <summary>A green arrow pointing right: go on.</summary>
         Arrow_Green_Right,
+        /// <summary>The road cross-section survey's first page: a centre stake on the road.</summary>
+        XB_INITIAL,
     }
 
     /// <summary>
@@ -76,7 +92,7 @@ namespace ObveDex.Mobile.UIParts
     /// their own so that their states can be told apart. The menu icons have their own IconType,
     /// nested here.
     /// </summary>
-    public static class AppResources
+    public static partial class AppResources
     {
         /// <summary>The icons of the menu entries.</summary>
         public enum IconType

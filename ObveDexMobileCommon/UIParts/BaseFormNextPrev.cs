@@ -12,7 +12,7 @@ namespace ObveDex.Mobile.UIParts
     /// buttons (PanelButton false) the page uses their width too. A map (CadControl) on the page gets
     /// a "TS" button, placed as MapTsIcon says, that calls OnButtonTSClicked.
     /// </summary>
-    public class BaseFormNextPrev : BaseFormPageManage
+    public partial class BaseFormNextPrev : BaseFormPageManage
     {
         /// <summary>Width and height of the page area.</summary>
         private const int PageWidth = 318;
@@ -286,6 +286,7 @@ namespace ObveDex.Mobile.UIParts
                 case ButtonOKType.Save:
                     return "Save";
                 case ButtonOKType.Measure:
+                case ButtonOKType.MEASURE_O:
                     return "Meas";
                 case ButtonOKType.Stakeout:
                     return "Stakeout";

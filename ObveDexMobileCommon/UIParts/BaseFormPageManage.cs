@@ -12,7 +12,7 @@ namespace ObveDex.Mobile.UIParts
     /// A page moved to remembers the page it came from; its Close() goes back there. A page left for
     /// another one is told so by OnDeactivate.
     /// </summary>
-    public class BaseFormPageManage : Form
+    public partial class BaseFormPageManage : Form
     {
         /// <summary>The upper part of a page's window. A page manager, whose window its pages fill, keeps it hidden.</summary>
         protected Panel panel_Top;
@@ -119,6 +119,19 @@ namespace ObveDex.Mobile.UIParts
             {
                 manager.m_StartPage = page;
             }
+        }
+
+        /// <summary>Which page a manager starts on.</summary>
+        public enum DoShowOrHide
+        {
+            /// <summary>The first page added.</summary>
+            Default,
+        }
+
+        /// <summary>Makes the page the value names the first one shown, as MoveToTheStartPage(int).</summary>
+        public bool MoveToTheStartPage(DoShowOrHide page)
+        {
+            return MoveToTheStartPage((int)page);
         }
 
         /// <summary>

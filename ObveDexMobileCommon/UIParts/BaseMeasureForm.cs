@@ -9,7 +9,7 @@ namespace ObveDex.Mobile.UIParts
     /// button beside the rows, the OK and Cancel buttons at the lower right and four function buttons
     /// at the right edge.
     /// </summary>
-    public class BaseMeasureForm : BaseFormNextPrev
+    public partial class BaseMeasureForm : BaseFormNextPrev
     {
         /// <summary>Height of one result row.</summary>
         private const int RowHeight = 48;
@@ -91,6 +91,11 @@ namespace ObveDex.Mobile.UIParts
             panel_Bottom.SetBounds(240, 129, 56, 86);
             panel_ButtonOK.SetBounds(0, 0, 56, 85);
             ResumeLayout(false);
+        }
+
+        /// <summary>Called when the page's angle changes.</summary>
+        protected virtual void OnAngleChanged()
+        {
         }
 
         private void AddRow(int index, BasePictureBox titleIcon, Label title, Label data, BasePictureBox dataIcon, Label info)

@@ -6,7 +6,7 @@ using ObveDex.Mobile.Common;
 namespace ObveDex.Mobile.UIParts
 {
     /// <summary>A combo box holding a distance, shown and typed in metres with three decimals.</summary>
-    public class ComboBoxDistance : BaseComboBoxValue<Distance>
+    public partial class ComboBoxDistance : BaseComboBoxValue<Distance>
     {
         public ComboBoxDistance(IContainer container)
             : base(container, Distance.DataEmpty)

@@ -12,7 +12,7 @@ namespace ObveDex.Mobile.UIParts
     /// program's settings: ReadStack fills it, WriteStack puts the current text first. A text typed
     /// and confirmed (Enter, or leaving the box) raises SelectedIndexChanged as a choice does.
     /// </summary>
-    public class ComboBoxString : ComboBox
+    public partial class ComboBoxString : ComboBox
     {
         private readonly List<string> m_AddStrings = new List<string>();
         private List<string> m_Stack = new List<string>();

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using ObveDex.Mobile.Common;
 
-namespace ObveDex.Mobile.UIParts
+namespace ObveDex.Mobile.App
 {
-    using ObveDex.Mobile.App;
+    using ObveDex.Mobile.UIParts;
 
     /// <summary>
     /// Picks a point of the job for a page: by name in the page's combo box (its history, or the
@@ -13,8 +13,9 @@ namespace ObveDex.Mobile.UIParts
     /// page. The point taken is SurveyCoordinate. A pick on the list, the map or the new point page
     /// goes back to the page and raises ButtonOKClick; the page then shows the point with
     /// SetComboBoxItems, which raises the combo box's SelectedIndexChanged, on which the page calls
-    /// SelectedIndexChanged to get the point of the combo box. The second fixed entry (such as "measure")
-    /// asks the page through SelectedIndexChangedSecond, which may give the point (see MsrForm).
+    /// SelectedIndexChanged to get the point of the combo box. The first fixed entry ("new point") asks
+    /// the page through SelectedIndexChangedFirst when it handles it, and the second (such as "measure")
+    /// through SelectedIndexChangedSecond; either may give the point (see MsrForm).
     /// </summary>
     public class CoordSelectModule
     {
@@ -44,11 +45,17 @@ namespace ObveDex.Mobile.UIParts
         private CoordSelectListForm m_ListPage;
         private CoordSelectMapForm m_MapPage;
 
+        /// <summary>Asked for the point of the first fixed entry: true when it was given.</summary>
+        public delegate bool SelectedIndexChangedFirstDelegete(ref SurveyCoordinate coordinate);
+
         /// <summary>Asked for the point of the second fixed entry: true when it was given.</summary>
         public delegate bool SelectedIndexChangedSecondDelegete(ref SurveyCoordinate coordinate);
 
         /// <summary>Raised when a point was picked on the list, the map or the new point page.</summary>
         public event EventHandler ButtonOKClick;
+
+        /// <summary>Raised, in place of the page entering a new point, when the first fixed entry is chosen.</summary>
+        public event SelectedIndexChangedFirstDelegete SelectedIndexChangedFirst;
 
         /// <summary>Raised when the combo box's second fixed entry is chosen.</summary>
         public event SelectedIndexChangedSecondDelegete SelectedIndexChangedSecond;
@@ -58,6 +65,7 @@ namespace ObveDex.Mobile.UIParts
         {
             m_DataCenter = dataCenter;
             SeachWay = SearchWayDefine.Manual;
+            SearchPointType = Type.StakeoutCoord;
         }
 
         /// <summary>The page's combo box of point names.</summary>
@@ -80,6 +88,9 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>How points are looked up.</summary>
         public SearchWayDefine SeachWay { get; set; }
 
+        /// <summary>Which points the list page offers: those with N and E (StakeoutCoord, the default) or all (NONE).</summary>
+        public Type SearchPointType { get; set; }
+
         /// <summary>The point taken last (a copy is handed out), empty before any.</summary>
         public SurveyCoordinate SurveyCoordinate
         {
@@ -97,13 +108,21 @@ namespace ObveDex.Mobile.UIParts
             if (m_ComboBox == null) return new SurveyCoordinate();
             if (m_ComboBox.IsAddString(m_ComboBox.SelectedIndex))
             {
+                SurveyCoordinate given = new SurveyCoordinate();
                 if ((string)m_ComboBox.Items[m_ComboBox.SelectedIndex] == AppResources.ComboBox_NewPoint)
                 {
-                    InputNewPoint();
+                    if (SelectedIndexChangedFirst == null)
+                    {
+                        InputNewPoint();
+                    }
+                    else if (SelectedIndexChangedFirst(ref given))
+                    {
+                        m_SurveyCoordinate = new SurveyCoordinate(given);
+                        return SurveyCoordinate;
+                    }
                 }
                 else if (m_ComboBox.SelectedIndex == 1 && SelectedIndexChangedSecond != null)
                 {
-                    SurveyCoordinate given = new SurveyCoordinate();
                     if (SelectedIndexChangedSecond(ref given))
                     {
                         m_SurveyCoordinate = new SurveyCoordinate(given);
@@ -133,6 +152,7 @@ namespace ObveDex.Mobile.UIParts
                 page.Add(m_ListPage);
             }
             m_ListPage.Text = page.Text;
+            m_ListPage.SearchPointType = SearchPointType;
             m_ListPage.Current = coordinate;
             page.MoveToThePage(m_ListPage);
         }

@@ -86,7 +86,7 @@ namespace ObveDex.Mobile.UIParts
                 if (m_SearchPage == null)
                 {
                     m_SearchPage = new SortPrmSettingsForm();
-                    m_SearchPage.SearchPointType = CoordSelectModule.Type.StakeoutCoord;
+                    m_SearchPage.SearchPointType = SearchPointType;
                     m_SearchPage.ButtonOKClick += searchPage_ButtonOKClick;
                     m_SearchPage.ButtonCancelClick += delegate(object s, EventArgs args) { m_SearchPage.Close(); };
                     Add(m_SearchPage);

@@ -7,7 +7,7 @@ namespace ObveDex.Mobile.UIParts
     /// The surface a page draws its explanatory sketch on (OnPaintDraw): lines, points, brackets and
     /// labels at pixel positions, each shifted by OffsetX and OffsetY.
     /// </summary>
-    public class DrawDraw
+    public partial class DrawDraw
     {
         /// <summary>Radius of a point's dot.</summary>
         private const int PointRadius = 2;
@@ -23,6 +23,14 @@ namespace ObveDex.Mobile.UIParts
         {
             /// <summary>Above and to the right of the position.</summary>
             TopRight,
+            /// <summary>Below the position, starting at it.</summary>
+            UnderLeft,
+            /// <summary>To the right of and below the position, starting at it.</summary>
+            RightBottom,
+            /// <summary>To the left of and below the position, ending at it.</summary>
+            LeftBottom,
+            /// <summary>Below the position, centred on it.</summary>
+            Down,
         }
 
         /// <summary>How a point or a bracket is marked.</summary>
@@ -33,6 +41,8 @@ namespace ObveDex.Mobile.UIParts
 
             /// <summary>A point marked by an arrow pointing down at it.</summary>
             Arrow,
+            /// <summary>A point marked by a red dot.</summary>
+            Red,
         }
 
         public DrawDraw(Graphics graphics)
@@ -52,6 +62,7 @@ namespace ObveDex.Mobile.UIParts
 
         public void DrawString(int x, int y, string text, TextPosition position)
         {
+            if (position != TextPosition.TopRight) { DrawStringAt(x, y, text, position); return; }
             SizeF size = m_Graphics.MeasureString(text, m_Font);
             m_Graphics.DrawString(text, m_Font, Brushes.Black, x + OffsetX, y + OffsetY - size.Height);
         }
@@ -74,6 +85,7 @@ namespace ObveDex.Mobile.UIParts
 
         public void DrawPoint(Point point, PointType type)
         {
+            if (type == PointType.Red) { DrawRedPoint(point); return; }
             if (type != PointType.Arrow)
             {
                 DrawPoint(point);

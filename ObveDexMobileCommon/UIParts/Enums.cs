@@ -41,6 +41,14 @@ namespace ObveDex.Mobile.UIParts
         PrevPage,
         /// <summary>Leaving without taking the changes ("Cancel").</summary>
         Cancel,
+        /// <summary>Leaving ("Cancel").</summary>
+        Cancel_E,
+        /// <summary>Only leaving, nothing else offered ("Cancel").</summary>
+        CancelOnly,
+        /// <summary>Taking back the changes made ("Undo").</summary>
+        Undo,
+        /// <summary>No text.</summary>
+        None,
     }
 
     /// <summary>What a page's OK button does (its text in brackets).</summary>
@@ -68,6 +76,16 @@ namespace ObveDex.Mobile.UIParts
         Save,
         /// <summary>Go on to the next page ("Next").</summary>
         NextArrow,
+        /// <summary>Go on to measuring ("Meas").</summary>
+        MEASURE_O,
+        /// <summary>Confirm ("OK").</summary>
+        Ok,
+        /// <summary>Survey ("Survey").</summary>
+        Survey,
+        /// <summary>Survey again ("Resurvey").</summary>
+        Resurvey,
+        /// <summary>No text.</summary>
+        None,
     }
 
     /// <summary>What a ComboBoxDistance holds.</summary>
@@ -82,6 +100,21 @@ namespace ObveDex.Mobile.UIParts
         OffsetHeight,
         /// <summary>A ratio in percent, not a distance.</summary>
         Percent,
+        Normal,
+        Plane,
+        Width,
+        Length,
+        Height,
+        Distance,
+        Zero,
+        Category,
+        DirectionCoord,
+        Instrument,
+        Target,
+        HtInstHeight,
+        HtRefHeight,
+        StackLength,
+        StakeHeight,
     }
 
     /// <summary>
@@ -99,6 +132,16 @@ namespace ObveDex.Mobile.UIParts
         Hide,
         /// <summary>As None.</summary>
         Normal = None,
+        /// <summary>As None.</summary>
+        A = None,
+        /// <summary>As None.</summary>
+        Right = None,
+        /// <summary>As None.</summary>
+        Map = None,
+        /// <summary>As None.</summary>
+        Stakeout = None,
+        /// <summary>As Hide.</summary>
+        Invisible = Hide,
     }
 
     /// <summary>Which characters a ComboBoxString takes: single-byte only, half-width only, or any.</summary>
@@ -107,6 +150,10 @@ namespace ObveDex.Mobile.UIParts
         Single,
         HalfOnly,
         Both,
+        Enable,
+        TwoByte,
+        ZenKaku,
+        UNICODE,
     }
 
     /// <summary>What a ComboBoxString holds: a point name, a fixed choice, or any text.</summary>
@@ -115,5 +162,6 @@ namespace ObveDex.Mobile.UIParts
         PointName,
         Noting,
         Normal,
+        None,
     }
 }

@@ -70,8 +70,7 @@ namespace ObveDex.Mobile.UIParts
         {
             if (m_Measured != null)
             {
-                m_Target.Copy(m_Measured);
-                Close();
+                Accept(m_Measured);
                 return;
             }
             if (m_Measuring || (CheckStationSetupDone != null && !CheckStationSetupDone())) return;
@@ -102,6 +101,21 @@ namespace ObveDex.Mobile.UIParts
         {
             if (disposing) components.Dispose();
             base.Dispose(disposing);
+        }
+
+        /// <summary>OK on a measurement: it goes into the page's TSRawData and the page goes back.</summary>
+        protected virtual void Accept(TSRawData measured)
+        {
+            m_Target.Copy(measured);
+            Close();
+        }
+
+        /// <summary>Back to measuring: the last measurement is dropped and OK measures again.</summary>
+        protected void Restart()
+        {
+            m_Measured = null;
+            ButtonOKType = ButtonOKType.MSR;
+            ShowData(m_Target);
         }
 
         private void HAReset()
@@ -150,7 +164,7 @@ namespace ObveDex.Mobile.UIParts
         }
 
         /// <summary>Shows an observation (nothing for one not yet made).</summary>
-        private void ShowData(TSRawData raw)
+        protected virtual void ShowData(TSRawData raw)
         {
             bool observed = raw.SlopeDistance.HasValue;
             label_Data1.Text = observed ? Degrees(raw.HA) : string.Empty;

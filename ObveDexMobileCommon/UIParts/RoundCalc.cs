@@ -4,7 +4,7 @@ using ObveDex.Mobile.Common;
 namespace ObveDex.Mobile.UIParts
 {
     /// <summary>Comparisons of survey values at the resolution the pages show them (millimetres).</summary>
-    public static class RoundCalc
+    public static partial class RoundCalc
     {
         /// <summary>Decimals of a metre kept.</summary>
         private const int Decimals = 3;

@@ -25,7 +25,7 @@ namespace ObveDex.Mobile.UIParts
     /// (CadDraw, with its layer LayerName), the View button shows that map here, with the measured
     /// point marked.
     /// </summary>
-    public class StakeoutMeasureForm : BaseMeasureForm
+    public partial class StakeoutMeasureForm : BaseMeasureForm
     {
         private readonly BaseStakeoutData m_Data;
         private readonly IContainer components;
@@ -84,6 +84,7 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>The station the instrument stands on.</summary>
         public Station Station
         {
+            get { return CurrentStation; }
             set { m_Station = value; }
         }
 

@@ -225,6 +225,36 @@ namespace ObveDex.Mobile.App.Properties {
             }
         }
         
+        internal static string Help_XSec_Pole {
+            get {
+                return ResourceManager.GetString("Help_XSec_Pole", resourceCulture);
+            }
+        }
+        
+        internal static string HELP_XSecCoord_WidthHeitCent_3 {
+            get {
+                return ResourceManager.GetString("HELP_XSecCoord_WidthHeitCent_3", resourceCulture);
+            }
+        }
+        
+        internal static string Label_XSecHeight {
+            get {
+                return ResourceManager.GetString("Label_XSecHeight", resourceCulture);
+            }
+        }
+        
+        internal static string Label_XSecHeight_Width {
+            get {
+                return ResourceManager.GetString("Label_XSecHeight_Width", resourceCulture);
+            }
+        }
+        
+        internal static string Label_XSecLength {
+            get {
+                return ResourceManager.GetString("Label_XSecLength", resourceCulture);
+            }
+        }
+        
         internal static string ListView_Colomn_Date {
             get {
                 return ResourceManager.GetString("ListView_Colomn_Date", resourceCulture);
@@ -282,6 +312,12 @@ namespace ObveDex.Mobile.App.Properties {
         internal static string MessageSightTarget {
             get {
                 return ResourceManager.GetString("MessageSightTarget", resourceCulture);
+            }
+        }
+        
+        internal static string Msg_EndXSection {
+            get {
+                return ResourceManager.GetString("Msg_EndXSection", resourceCulture);
             }
         }
         
@@ -375,6 +411,18 @@ namespace ObveDex.Mobile.App.Properties {
             }
         }
         
+        internal static string Title_OpenCenter {
+            get {
+                return ResourceManager.GetString("Title_OpenCenter", resourceCulture);
+            }
+        }
+        
+        internal static string Title_PerspectiveMeasure {
+            get {
+                return ResourceManager.GetString("Title_PerspectiveMeasure", resourceCulture);
+            }
+        }
+        
         internal static string Title_XSecCLOffset {
             get {
                 return ResourceManager.GetString("Title_XSecCLOffset", resourceCulture);
@@ -414,6 +462,18 @@ namespace ObveDex.Mobile.App.Properties {
         internal static string TitleSurveyXSecWL {
             get {
                 return ResourceManager.GetString("TitleSurveyXSecWL", resourceCulture);
+            }
+        }
+        
+        internal static string View_Button_Del {
+            get {
+                return ResourceManager.GetString("View_Button_Del", resourceCulture);
+            }
+        }
+        
+        internal static string View_Button_Edit {
+            get {
+                return ResourceManager.GetString("View_Button_Edit", resourceCulture);
             }
         }
         

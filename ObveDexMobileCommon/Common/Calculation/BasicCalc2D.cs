@@ -6,7 +6,7 @@ namespace ObveDex.Mobile.Common.Calculation
     /// Plane calculations. Directions here are mathematical angles: counter-clockwise from east,
     /// whereas the instrument's horizontal angles (HA) turn clockwise from north.
     /// </summary>
-    public static class BasicCalc2D
+    public static partial class BasicCalc2D
     {
         /// <summary>The outcome of a calculation.</summary>
         public enum Status
@@ -21,6 +21,9 @@ namespace ObveDex.Mobile.Common.Calculation
 
             /// <summary>A point lacks a value the calculation needs.</summary>
             InvalidCoordinate,
+
+            /// <summary>As Succeeded.</summary>
+            Normal = Succeeded,
         }
 
         /// <summary>Turns an HA into a mathematical direction, or a mathematical direction into an HA.</summary>

@@ -1,4 +1,4 @@
-namespace ObveDex.Mobile.Common
+namespace ObveDex.Mobile.App
 {
     /// <summary>Whether a survey works in plan (N, E) or in 3D (N, E and height).</summary>
     public enum Dimention
@@ -11,5 +11,11 @@ namespace ObveDex.Mobile.Common
 
         /// <summary>In 3D.</summary>
         DimentionD3 = 1,
+
+        /// <summary>A single dimension is enough (a station of any kind: as Plane).</summary>
+        _1 = Plane,
+
+        /// <summary>In plan (as Plane).</summary>
+        DIMENSION_2 = Plane,
     }
 }

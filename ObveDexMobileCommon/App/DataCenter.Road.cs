@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlServerCe;
+using ObveDex.Mobile.DBManager;
+
+namespace ObveDex.Mobile.App
+{
+    /// <summary>The road of the current job: its job information, vertical alignment and the validity of its horizontal alignment.</summary>
+    public partial class DataCenter
+    {
+        private DBConnection m_RoadConnection;
+        private JobInfo m_JobInfo;
+        private DbVertical m_Vertical;
+        private List<DbPVIPnt> m_PVIPntList;
+
+        /// <summary>The road information of the job; null when the job is not a road job (or none is selected).</summary>
+        public JobInfo JobInfo
+        {
+            get
+            {
+                ReadRoad();
+                return m_JobInfo;
+            }
+        }
+
+        /// <summary>The job's vertical alignment; its VerticalID is 0 when the job has none.</summary>
+        public DbVertical Vertical
+        {
+            get
+            {
+                ReadRoad();
+                return m_Vertical;
+            }
+        }
+
+        /// <summary>The PVI points of the job's vertical alignment, in the order of their cumulative distance.</summary>
+        public List<DbPVIPnt> PVIPntList
+        {
+            get
+            {
+                ReadRoad();
+                return m_PVIPntList;
+            }
+        }
+
+        /// <summary>The kind of design cross-sections the road job uses.</summary>
+        public XSectType XSectType
+        {
+            get { return (JobInfo != null) ? JobInfo.XSectType : XSectType.Plan; }
+        }
+
+        /// <summary>
+        /// Whether the job's horizontal alignment can be calculated: it has elements, each starting at an
+        /// element point of the job and with a length (and an arc with a radius).
+        /// </summary>
+        public bool AlignmentValid
+        {
+            get
+            {
+                if (CoordinateControlList == null || CoordinateControlList.ListGM.Count == 0) return false;
+                foreach (DbGmElement element in CoordinateControlList.ListGM)
+                {
+                    if (!CoordinateControlList.ListEM.Exists(p => p.CoordID == element.StartCoordID)) return false;
+                    if (!(element.Length > 0)) return false;
+                    if (element.ElementType == GmElementType.Arc && !(element.Radius.HasValue && (double)element.Radius != 0)) return false;
+                }
+                return true;
+            }
+        }
+
+        /// <summary>Reads the road of the job once for the job open.</summary>
+        private void ReadRoad()
+        {
+            if (m_RoadConnection == DBConnection && m_Vertical != null) return;
+            m_RoadConnection = DBConnection;
+            m_JobInfo = null;
+            m_Vertical = new DbVertical();
+            m_PVIPntList = new List<DbPVIPnt>();
+            if (DBConnection == null) return;
+
+            using (SqlCeCommand command = DBConnection.SqlConnection.CreateCommand())
+            {
+                SqlTool.SetTransaction(DBConnection, command);
+                command.CommandText = "SELECT StructureType, XSectType FROM JobInfo ORDER BY JobInfoID";
+                using (SqlCeDataReader reader = SqlCeCommandTool.ExecuteReader(command))
+                {
+                    if (reader.Read())
+                    {
+                        m_JobInfo = new JobInfo { StructureType = (StructureType)(int)reader["StructureType"], XSectType = (XSectType)(int)reader["XSectType"] };
+                    }
+                }
+            }
+            using (SqlCeCommand command = DBConnection.SqlConnection.CreateCommand())
+            {
+                SqlTool.SetTransaction(DBConnection, command);
+                command.CommandText = "SELECT VerticalID, Name FROM Vertical ORDER BY VerticalID";
+                using (SqlCeDataReader reader = SqlCeCommandTool.ExecuteReader(command))
+                {
+                    if (reader.Read())
+                    {
+                        m_Vertical = new DbVertical { VerticalID = (int)reader["VerticalID"], Name = reader["Name"] as string };
+                    }
+                }
+            }
+            if (m_Vertical.VerticalID == 0) return;
+            using (SqlCeCommand command = DBConnection.SqlConnection.CreateCommand())
+            {
+                SqlTool.SetTransaction(DBConnection, command);
+                command.CommandText = "SELECT CumulativeDist, Elevation, VCL FROM PVIPnt WHERE VerticalID = @VerticalID ORDER BY CumulativeDist";
+                command.Parameters.Add(new SqlCeParameter("@VerticalID", SqlDbType.Int));
+                SqlTool.SetObject(command, "@VerticalID", m_Vertical.VerticalID);
+                using (SqlCeDataReader reader = SqlCeCommandTool.ExecuteReader(command))
+                {
+                    while (reader.Read())
+                    {
+                        m_PVIPntList.Add(new DbPVIPnt
+                        {
+                            CumulativeDist = (double)reader["CumulativeDist"],
+                            Elevation = (double)reader["Elevation"],
+                            VCL = (double)reader["VCL"],
+                        });
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace ObveDex.Mobile.Cad
+{
+    /// <summary>Drawing on a plain CAD view (such as a cross-section view).</summary>
+    public partial class CadDraw
+    {
+        public CadDraw(CadControl cadControl)
+        {
+            if (cadControl == null) throw new ArgumentNullException("cadControl");
+            m_CadControl = cadControl;
+        }
+    }
+}
