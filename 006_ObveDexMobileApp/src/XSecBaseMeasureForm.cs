@@ -112,7 +112,7 @@ namespace ObveDex.Mobile.App
             if (OnGetListXSecRoadDispData == null) return;
             List<XSecRoadDispData> rows = OnGetListXSecRoadDispData();
             int count = (rows == null) ? 0 : rows.FindAll(r => r.XRadialMeasurePnt != null).Count;
-            Message = count + " pts recorded";
+            Message = "Recorded: " + count;
         }
     }
 }

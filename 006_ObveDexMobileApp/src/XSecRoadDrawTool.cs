@@ -68,12 +68,6 @@ namespace ObveDex.Mobile.App
         /// <summary>The drawing of the cross-section.</summary>
         public CadDraw CadDrawXSec { get; private set; }
 
-        /// <summary>The drawing of the road in plan.</summary>
-        public CadDraw CadDrawRoad
-        {
-            get { return m_CadDrawRoad; }
-        }
-
         /// <summary>The rows of the section: its measured points from left to right, each with its poles (read by GetXSecData).</summary>
         public List<XSecRoadDispData> ListData
         {

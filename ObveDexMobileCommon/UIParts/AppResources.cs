@@ -56,10 +56,6 @@ namespace ObveDex.Mobile.UIParts
         Stakeout_Offset,
         /// <summary>Map: the point to stake out.</summary>
         Stakeout_Point,
-        /// <summary>Button: pick a point from the list (as ListPoint).</summary>
-        List = ListPoint,
-        /// <summary>Button: pick a point on the map (as MapPoint).</summary>
-        Map = MapPoint,
         /// <summary>Menu: cross-section survey.</summary>
         Xsec1,
         /// <summary>Menu: cross-section radial survey by coordinates.</summary>
@@ -70,10 +66,14 @@ namespace ObveDex.Mobile.UIParts
         Xsec4,
         /// <summary>Sketch: the instrument.</summary>
         Draw_iTs,
-        /// <summary>Button: pick a point from the list (a value of its own: the count above restarts after the aliases).</summary>
-        NODELIST = 100,
-        /// <summary>Button: pick a point on the map.</summary>
-        NODEMAP = 101,
+        /// <summary>Button: pick a point from the list (as ListPoint).</summary>
+        List = ListPoint,
+        /// <summary>Button: pick a point on the map (as MapPoint).</summary>
+        Map = MapPoint,
+        /// <summary>Button: pick a point from the list (as ListPoint).</summary>
+        NODELIST = ListPoint,
+        /// <summary>Button: pick a point on the map (as MapPoint).</summary>
+        NODEMAP = MapPoint,
     }
 
     /// <summary>The bitmaps the pages show.</summary>

@@ -285,6 +285,8 @@ namespace ObveDex.Mobile.UIParts
                     return "Next";
                 case ButtonOKType.Save:
                     return "Save";
+                case ButtonOKType.None:
+                    return string.Empty;
                 case ButtonOKType.Measure:
                 case ButtonOKType.MEASURE_O:
                     return "Meas";
@@ -310,6 +312,10 @@ namespace ObveDex.Mobile.UIParts
                     return "Back";
                 case ButtonCancelType.Cancel:
                     return "Cancel";
+                case ButtonCancelType.Undo:
+                    return "Undo";
+                case ButtonCancelType.None:
+                    return string.Empty;
                 case ButtonCancelType.Close:
                     return "Close";
                 default:

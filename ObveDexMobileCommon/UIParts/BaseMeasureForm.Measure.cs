@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using ObveDex.Mobile.Common;
@@ -13,8 +14,9 @@ namespace ObveDex.Mobile.UIParts
     /// measures a distance with the instrument from Station. Each reading raises MeasureDataRecv; the
     /// finished observation (TSRawData, with the target height) raises MeasureCompleted, and unless its
     /// handler answers true the page shows it and enables its OK button, which raises ButtonOKClick to
-    /// take it. Cancel raises ButtonCancelClick. Shown as a dialog of its own (ShowFlag), the page is
-    /// loaded when it opens, and CloseOK ends the dialog with OK.
+    /// take it. Cancel raises ButtonCancelClick. Shown as a dialog of its own (ShowFlag), the page opens
+    /// over the window it is shown from, is loaded when it opens, and CloseOK ends the dialog with OK.
+    /// On loading, the labels of the rows get fonts that fit them.
     /// </summary>
     public partial class BaseMeasureForm
     {
@@ -200,6 +202,7 @@ namespace ObveDex.Mobile.UIParts
             if (m_View == null) return;
             m_View.ControlHAReset.Visible = ButtonHAResetClick != null;
             if (m_TargetSetRecordWayVisible) m_View.ComboBox_HT.ReadStack_Height(TargetSetReg.ReadCurrent());
+            FitFonts();
             Clear();
         }
 
@@ -332,6 +335,24 @@ namespace ObveDex.Mobile.UIParts
             raw.TargetHeight = targetHeight.HasValue ? targetHeight : (Distance)0;
             raw.MeasureTime = DateTime.Now;
             return raw;
+        }
+
+        /// <summary>Gives each label of the rows and the message a font no taller than the label, so that its text shows.</summary>
+        private void FitFonts()
+        {
+            List<Label> labels = new List<Label>();
+            foreach (Control control in panel_Back.Controls)
+            {
+                if (control is Label) labels.Add((Label)control);
+            }
+            labels.Add(label_Message);
+            foreach (Label label in labels)
+            {
+                Font font = label.Font;
+                float size = font.SizeInPoints;
+                while (size > 6 && new Font(font.FontFamily, size, font.Style).Height > label.Height - 2) size -= 1;
+                if (size != font.SizeInPoints) label.Font = new Font(font.FontFamily, size, font.Style);
+            }
         }
 
         /// <summary>The page of the page's own results shown, if any.</summary>
