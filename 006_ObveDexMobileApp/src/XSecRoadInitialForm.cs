@@ -2,7 +2,6 @@ using System;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Calculation;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.UIParts;
 
 namespace ObveDex.Mobile.App
 {

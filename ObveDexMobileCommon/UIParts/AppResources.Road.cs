@@ -1,4 +1,4 @@
-namespace ObveDex.Mobile.UIParts
+namespace ObveDex.Mobile.App
 {
     /// <summary>The names of centre stakes.</summary>
     public static partial class AppResources

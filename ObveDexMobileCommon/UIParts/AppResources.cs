@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using ObveDex.Mobile.Common;
 
-namespace ObveDex.Mobile.UIParts
+namespace ObveDex.Mobile.App
 {
-    using ObveDex.Mobile.App;
+    using ObveDex.Mobile.UIParts;
 
     /// <summary>The icons the pages show.</summary>
     public enum IconType
@@ -242,7 +242,7 @@ namespace ObveDex.Mobile.UIParts
         }
 
         /// <summary>An icon of the pages.</summary>
-        public static Icon LoadIcon(ObveDex.Mobile.UIParts.IconType type)
+        public static Icon LoadIcon(ObveDex.Mobile.App.IconType type)
         {
             return LoadBlankIcon(type);
         }
