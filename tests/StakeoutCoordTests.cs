@@ -105,6 +105,43 @@ namespace ObveDex.Tests
         }
 
         [Fact]
+        public void StationSetupFromTheSinglePointPageMovesTheStation()
+        {
+            string hd = null;
+            RunMenu(new[] { m_Job }, "Single point",
+                () => Page() is BaseStakeoutResultForm,
+                () =>
+                {
+                    ComboBox combo = All(Page()).OfType<ComboBoxString>().First();
+                    combo.Text = "P1";
+                    PressEnter(combo);
+                    return true;
+                },
+                () => All(Page()).First(c => c.Name == "label_HDValue").Text.Contains("10.000"),
+                () =>
+                {
+                    Button setup = (Button)typeof(BaseFormNextPrev).GetField("button_First", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Page());
+                    setup.BeginInvoke((MethodInvoker)setup.PerformClick);
+                    return true;
+                },
+                () =>
+                {
+                    Form dialog = Dialog();
+                    if (dialog == null) return false;
+                    All(dialog).First(c => c.Name == "comboBox_Station").Text = "P3";
+                    All(dialog).First(c => c.Name == "textBox_Height").Text = "1.5";
+                    All(dialog).OfType<RadioButton>().First(r => r.Text.StartsWith("Backsight az")).Checked = true;
+                    All(dialog).First(c => c.Name == "textBox_Azimuth").Text = "0";
+                    return Click("OK");
+                },
+                () => Dialog() == null && Page() is BaseStakeoutResultForm && (hd = All(Page()).First(c => c.Name == "label_HDValue").Text).Contains("15.811"),
+                () => Click("Close"));
+
+            Assert.Contains("15.811", hd);
+            Assert.Equal("P3", Scalar("SELECT PointName FROM Station ORDER BY StationID DESC LIMIT 1"));
+        }
+
+        [Fact]
         public void CoordinateListIsCreatedStakedRecordedAndReadBack()
         {
             Observations("0 90 10.0", "0 90 10.0");
