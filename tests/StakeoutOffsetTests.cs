@@ -146,7 +146,7 @@ namespace ObveDex.Tests
         [Fact]
         public void JobPointsSameCoordinateIsRefusedThen3DFromP2()
         {
-            string sameMessage = null, target = null;
+            string sameMessage = null, target = null, sloped = null;
             RunMenu(new[] { m_Job }, Title, new Func<bool>[]
                 {
                     () => OnPage("OffsetInitialForm"),
@@ -163,6 +163,8 @@ namespace ObveDex.Tests
                     () => OnPage("OffsetPrmForm") && Named<CheckBox>("checkBox_3D").Enabled && Offset(true, 1, "5", "2"),
                     () => OnPage("OffsetPrmSelectForm") && Type("comboBox_Height", "0.5") && ClickOK(),
                     () => Page() is OffsetStakeoutMeasureForm && (target = Named<Label>("label_Message").Text) != null && Click("Esc"),
+                    () => OnPage("OffsetPrmSelectForm") && (Named<ComboBox>("comboBox_InputType").SelectedIndex = 1) == 1 && Type("comboBox_Slope", "10") && ClickOK(),
+                    () => Page() is OffsetStakeoutMeasureForm && (sloped = Named<Label>("label_Message").Text) != null && Click("Esc"),
                     () => OnPage("OffsetPrmSelectForm") && Click("Back"),
                     () => OnPage("OffsetPrmForm") && Click("Back"),
                     () => OnPage("OffsetFromDBForm") && Click("Back"),
@@ -171,6 +173,8 @@ namespace ObveDex.Tests
 
             Assert.Equal("P1 and P2 have the same coordinates.", sameMessage);
             Assert.Equal("P0:  N -4.950 E 12.121 Z 2.854", target);
+            // A 10 % slope over the 2 m width rises 0.2 m.
+            Assert.Equal("P0:  N -4.950 E 12.121 Z 2.554", sloped);
         }
 
         [Fact]
