@@ -161,7 +161,7 @@ namespace ObveDex.Tests
                 {
                     () => OnPage("OffsetFromDBForm") && ClickOK(),
                     () => OnPage("OffsetPrmForm") && Named<CheckBox>("checkBox_3D").Enabled && Offset(true, 1, "5", "2"),
-                    () => OnPage("OffsetPrmSelectForm") && Type("comboBox_Height", "0.5") && ClickOK(),
+                    () => OnPage("OffsetPrmSelectForm") && (Named<ComboBox>("comboBox_InputType").SelectedIndex = 0) == 0 && Type("comboBox_Height", "0.5") && ClickOK(),
                     () => Page() is OffsetStakeoutMeasureForm && (target = Named<Label>("label_Message").Text) != null && Click("Esc"),
                     () => OnPage("OffsetPrmSelectForm") && (Named<ComboBox>("comboBox_InputType").SelectedIndex = 1) == 1 && Type("comboBox_Slope", "10") && ClickOK(),
                     () => Page() is OffsetStakeoutMeasureForm && (sloped = Named<Label>("label_Message").Text) != null && Click("Esc"),
