@@ -69,15 +69,6 @@ namespace ObveDex.Mobile.App
             }
         }
 
-        /// <summary>Deletes a section with its points and their poles.</summary>
-        public void DeleteXMeasurePnts(XMeasurePnts pnts)
-        {
-            using (SqlCeCommand command = Command("DELETE FROM XMeasurePnts WHERE XMeasurePntsID = @ID", "@ID", pnts.XMeasurePntsID))
-            {
-                SqlCeCommandTool.ExecuteNonQuery(command);
-            }
-        }
-
         /// <summary>
         /// Stores a point of a section with its observation (made from the station); the observation gets
         /// its TSRawID, the point its XMeasurePntID.
@@ -271,16 +262,7 @@ namespace ObveDex.Mobile.App
         /// <summary>A command on the job (in its transaction) with parameters given as name, value pairs.</summary>
         private SqlCeCommand Command(string sql, params object[] parameters)
         {
-            DBConnection connection = m_DataCenter.DBConnection;
-            SqlCeCommand command = connection.SqlConnection.CreateCommand();
-            SqlTool.SetTransaction(connection, command);
-            command.CommandText = sql;
-            for (int i = 0; i < parameters.Length; i += 2)
-            {
-                command.Parameters.Add(new SqlCeParameter((string)parameters[i], SqlDbType.Variant));
-                SqlTool.SetObject(command, (string)parameters[i], parameters[i + 1]);
-            }
-            return command;
+            return SqlTool.CreateCommand(m_DataCenter.DBConnection, sql, parameters);
         }
 
         /// <summary>The value of a distance for a parameter; no value is NULL.</summary>

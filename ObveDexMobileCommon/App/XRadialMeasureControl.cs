@@ -139,15 +139,8 @@ namespace ObveDex.Mobile.App
         /// <summary>Runs a statement with parameters given as name, value pairs (in the connection's transaction).</summary>
         private static void Execute(DBConnection connection, string sql, params object[] parameters)
         {
-            using (SqlCeCommand command = connection.SqlConnection.CreateCommand())
+            using (SqlCeCommand command = SqlTool.CreateCommand(connection, sql, parameters))
             {
-                SqlTool.SetTransaction(connection, command);
-                command.CommandText = sql;
-                for (int i = 0; i < parameters.Length; i += 2)
-                {
-                    command.Parameters.Add(new SqlCeParameter((string)parameters[i], SqlDbType.Variant));
-                    SqlTool.SetObject(command, (string)parameters[i], parameters[i + 1]);
-                }
                 SqlCeCommandTool.ExecuteNonQuery(command);
             }
         }

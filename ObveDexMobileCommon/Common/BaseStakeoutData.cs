@@ -13,8 +13,14 @@ namespace ObveDex.Mobile.Common
 
         public StationSetup StationSetup { get; set; }
 
-        /// <summary>The station in use: the job's current station while the module runs.</summary>
-        public Station Station { get; private set; }
+        private Station m_Station;
+
+        /// <summary>The station in use: the job's current station while the module runs (also for a module that does not take it in).</summary>
+        public Station Station
+        {
+            get { return m_Station ?? ((DataCenter != null) ? DataCenter.CurrentStation : null); }
+            private set { m_Station = value; }
+        }
 
         public SurveyCoordinate TargetCoordinate { get; set; }
 

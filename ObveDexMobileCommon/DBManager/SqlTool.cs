@@ -20,6 +20,23 @@ namespace ObveDex.Mobile.DBManager
         }
 
         /// <summary>
+        /// A command on the connection (in its current transaction) with parameters given as name, value
+        /// pairs; a null value becomes DBNull.Value.
+        /// </summary>
+        public static SqlCeCommand CreateCommand(DBConnection dbConnection, string sql, params object[] parameters)
+        {
+            SqlCeCommand command = dbConnection.SqlConnection.CreateCommand();
+            SetTransaction(dbConnection, command);
+            command.CommandText = sql;
+            for (int i = 0; i < parameters.Length; i += 2)
+            {
+                command.Parameters.Add(new SqlCeParameter((string)parameters[i], System.Data.SqlDbType.Variant));
+                SetObject(command, (string)parameters[i], parameters[i + 1]);
+            }
+            return command;
+        }
+
+        /// <summary>
         /// Appends " WHERE " + where and " ORDER BY " + orderBy to the SQL text, each when given.
         /// </summary>
         public static string AddSearchCondition(string sql, string where, string orderBy)

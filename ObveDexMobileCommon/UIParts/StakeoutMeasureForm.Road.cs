@@ -1,6 +1,6 @@
 namespace ObveDex.Mobile.UIParts
 {
-    /// <summary>A stakeout page that only records, and one whose module gives no station.</summary>
+    /// <summary>A stakeout page that only records.</summary>
     public partial class StakeoutMeasureForm
     {
         private bool m_IsButtonTypeOnlyRecord;
@@ -18,16 +18,6 @@ namespace ObveDex.Mobile.UIParts
                     Controls.Add(button_Accept);
                     button_Accept.BringToFront();
                 }
-            }
-        }
-
-        /// <summary>A page whose module gave no station (neither set nor taken into its data) works from the job's current station.</summary>
-        internal override void OnDisplaying()
-        {
-            base.OnDisplaying();
-            if (m_Station == null && m_Data != null && m_Data.Station == null && m_Data.DataCenter != null)
-            {
-                m_Station = m_Data.DataCenter.CurrentStation;
             }
         }
     }
