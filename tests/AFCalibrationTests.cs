@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
@@ -77,16 +78,28 @@ namespace ObveDex.Tests
         {
             // 2 m focused at the 3 m count cannot lie on the focus curve with the far point.
             Observations("0 90 2.0", "0 90 150.0");
-            DialogResult result = Run(AFCalibration.LoadCalibrationModule,
+            TSControl.TFocusStatus before = new TSControl.TFocusStatus(), after = new TSControl.TFocusStatus();
+            m_Instrument.FocusToPosition(3.0);
+            m_Instrument.GetFocusStatus(ref before);
+            string shownSD = null;
+            bool msrEnabled = true;
+            Run(AFCalibration.LoadCalibrationModule,
                 OnPage<AFCalibrationMeasureP1Form>(), () => Click("+"), () => Click("MSR"),
                 OnPage<AFCalibrationMeasureP2Form>(), () => Click("+"), () => Click("MSR"),
                 () => Dialog() != null && Dialog().Controls[0].Text.StartsWith("Calibration failed") && Click("Yes"),
                 OnPage<AFCalibrationMeasureP1Form>(),
+                () => { shownSD = All(Page()).Single(c => c.Name == "label_DataSD").Text; msrEnabled = Find(Page(), "MSR").Enabled; return true; },
                 () => Click("Esc"), () => Dialog() != null && Click("No"),
                 OnPage<AFCalibrationMeasureP1Form>(),
                 () => Click("Esc"), () => Dialog() != null && Click("Yes"));
 
-            Assert.Equal(DialogResult.OK, result);
+            // Back on P1 for a new near measurement: no distance shown, MSR waits for the focus to move.
+            Assert.Equal("", shownSD);
+            Assert.False(msrEnabled);
+            // Nothing was written to the instrument: it still focuses along its uncalibrated curve.
+            m_Instrument.FocusToPosition(3.0);
+            m_Instrument.GetFocusStatus(ref after);
+            Assert.Equal(before.nFocusCount, after.nFocusCount);
         }
 
         [Fact]

@@ -106,8 +106,12 @@ namespace ObveDex.Tests
             CadControl cad = new CadControl();
             data.ToCadData(cad);
             Assert.Equal(5, cad.Layers.Count);
-            // Seven entities, the closed polyline's three vertices and its first one again, the other's two.
-            Assert.Equal(7 + 4 + 2, cad.Entities.Count);
+            // The view shows all that is drawn, where the DXF puts it: E 0 to 135 (the closed polyline's
+            // arc bulges past its corners at 130), N 0 to 80 (the other polyline's last vertex; the
+            // hidden layer's line at 90 is not drawn).
+            cad.ClientSize = new System.Drawing.Size(135 + 20, 80 + 20);
+            ObveDex.Mobile.Common.Coordinate[] view = cad.GetCurrentViewport();
+            Assert.Equal(new[] { 0.0, 0.0, 80.0, 135.0 }, new[] { view[0].N, view[0].E, view[1].N, view[1].E }.Select(v => Math.Round((double)v, 6)));
         }
 
         [Fact]
@@ -172,6 +176,10 @@ namespace ObveDex.Tests
             Assert.Equal(DxfErrorCode.MissingSEQEND, ImportFails(0, "SECTION", 2, "ENTITIES", 0, "POLYLINE", 8, "A", 10, "0", 20, "0", 0, "VERTEX", 10, "0", 20, "0", 0, "ENDSEC", 0, "EOF").ErrorCode);
             // A layer may not take its colour from the layer itself.
             Assert.Equal(DxfErrorCode.InvalidPairValue, ImportFails(0, "SECTION", 2, "TABLES", 0, "TABLE", 2, "LAYER", 0, "LAYER", 2, "A", 62, 256, 0, "ENDTAB", 0, "ENDSEC", 0, "EOF").ErrorCode);
+            // A colour that is no number names its line.
+            DxfException colour = ImportFails(0, "SECTION", 2, "TABLES", 0, "TABLE", 2, "LAYER", 0, "LAYER", 2, "A", 62, "red", 0, "ENDTAB", 0, "ENDSEC", 0, "EOF");
+            Assert.Equal(DxfErrorCode.InvalidPairValue, colour.ErrorCode);
+            Assert.Equal(14, colour.LineNumber);
             // A file that fails to parse writes no drawing.
             Assert.False(m_Manager.HasBackGroundImage());
         }

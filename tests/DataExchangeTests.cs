@@ -86,18 +86,6 @@ namespace ObveDex.Tests
         }
 
         [Fact]
-        public void SyncListShowsUploadDownloadConflictAndUnchanged()
-        {
-            LocalDevice local = new LocalDevice(m_Local);
-            List<SyncFileInfo> list = new FileManager().GetSyncList(local, SignInConnect(), null);
-
-            Assert.Equal(new Dictionary<string, SyncAction>
-            {
-                { "a.txt", SyncAction.Upload }, { "b.txt", SyncAction.Download }, { "c.txt", SyncAction.Conflict }, { "d.txt", SyncAction.None },
-            }, Actions(list));
-        }
-
-        [Fact]
         public void SyncWithCloudProjectLeavesBothSidesEqual()
         {
             LocalDevice local = new LocalDevice(m_Local);
@@ -105,8 +93,15 @@ namespace ObveDex.Tests
             FileManager manager = new FileManager();
             List<SyncFileInfo> conflicts;
 
+            // The list shows upload, download, conflict and unchanged.
+            List<SyncFileInfo> list = manager.GetSyncList(local, cloud, null);
+            Assert.Equal(new Dictionary<string, SyncAction>
+            {
+                { "a.txt", SyncAction.Upload }, { "b.txt", SyncAction.Download }, { "c.txt", SyncAction.Conflict }, { "d.txt", SyncAction.None },
+            }, Actions(list));
+
             // A conflict left to the user is handed back, not transferred.
-            Assert.True(manager.Syncfiles(local, cloud, manager.GetSyncList(local, cloud, null), FileManager.ConflictResolution.IndividualPrompt, out conflicts));
+            Assert.True(manager.Syncfiles(local, cloud, list, FileManager.ConflictResolution.IndividualPrompt, out conflicts));
             Assert.Equal(new[] { "c.txt" }, conflicts.Select(f => f.FileName));
             Assert.Equal("changed here", File.ReadAllText(Path.Combine(m_Local, "c.txt")));
 

@@ -49,6 +49,7 @@ namespace ObveDex.Tests
         {
             Observations("45 90 10.02", "45 90 20.0");
             string firstName = null, secondName = null;
+            TargetSetReg.WriteCurrent(1.5);
             RunMenu(new[] { m_Job },
                 () => Page() is BaseFormNextPrevPicture,
                 () => Type("Length", "10") && Type("HA", "45") && Type("Height", "0.5"),
@@ -66,11 +67,12 @@ namespace ObveDex.Tests
 
             Assert.Equal("SO1", firstName);
             Assert.Equal("SO2", secondName);
-            // Not set up: the station stands at 0,0,0; HA 45 degrees, 10.02 m level.
+            // Not set up: the station stands at 0,0,0; HA 45 degrees, 10.02 m level, to a target 1.5 m high.
             Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Coordinate"));
             Assert.Equal("SO1", Scalar("SELECT PointName FROM Coordinate"));
             Assert.Equal(10.02 * Math.Sqrt(0.5), (double)Scalar("SELECT N FROM Coordinate"), 6);
             Assert.Equal(10.02 * Math.Sqrt(0.5), (double)Scalar("SELECT E FROM Coordinate"), 6);
+            Assert.Equal(-1.5, (double)Scalar("SELECT Z FROM Coordinate"), 6);
             Assert.Equal(10.02, (double)Scalar("SELECT SD FROM RawData"), 6);
             Assert.Equal("StkAngldstn", Scalar("SELECT Kind FROM LogRecord"));
         }
@@ -101,6 +103,7 @@ namespace ObveDex.Tests
                 station.SetInstrumentCoordinate(new Coordinate(100, 200, 30));
                 station.SetInstrumentHeight(1.5);
                 StationControl.AddToDBLocalStation(dataCenter, station);
+                dataCenter.CurrentStation.Copy(station);
             }
             RunMenu(new[] { m_Job },
                 () => Page() is BaseFormNextPrevPicture,

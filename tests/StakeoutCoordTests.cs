@@ -30,6 +30,7 @@ namespace ObveDex.Tests
                 station.SetInstrumentCoordinate(new Coordinate(0, 0, 0));
                 station.SetInstrumentHeight(0);
                 StationControl.AddToDBLocalStation(dataCenter, station);
+                dataCenter.CurrentStation.Copy(station);
             }
         }
 

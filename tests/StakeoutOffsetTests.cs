@@ -24,12 +24,14 @@ namespace ObveDex.Tests
             using (DataCenter dataCenter = new DataCenter())
             {
                 dataCenter.OpenJob(m_Job);
+                TargetSetReg.WriteCurrent(0);
                 CoordinateControl.AddToDB_Coordinate(dataCenter, new SurveyCoordinate(new Coordinate(10, 0, 1)) { PointName = "A" });
                 CoordinateControl.AddToDB_Coordinate(dataCenter, new SurveyCoordinate(new Coordinate(0, 10, 2)) { PointName = "B" });
                 Station station = new Station();
                 station.SetInstrumentCoordinate(new Coordinate(0, 0, 0));
                 station.SetInstrumentHeight(0);
                 StationControl.AddToDBLocalStation(dataCenter, station);
+                dataCenter.CurrentStation.Copy(station);
             }
         }
 

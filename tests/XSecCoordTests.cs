@@ -27,11 +27,13 @@ namespace ObveDex.Tests
             using (DataCenter dataCenter = new DataCenter())
             {
                 dataCenter.OpenJob(m_Job);
+                TargetSetReg.WriteCurrent(0);
                 if (!station) return;
                 Station setup = new Station();
                 setup.SetInstrumentCoordinate(new Coordinate(100, 200, 10));
                 setup.SetInstrumentHeight(1.5);
                 StationControl.AddToDBLocalStation(dataCenter, setup);
+                dataCenter.CurrentStation.Copy(setup);
             }
         }
 

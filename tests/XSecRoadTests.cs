@@ -48,6 +48,7 @@ namespace ObveDex.Tests
                 station.SetInstrumentCoordinate(new Coordinate(40, 20, 10));
                 station.SetInstrumentHeight(1.5);
                 StationControl.AddToDBLocalStation(dc, station);
+                dc.CurrentStation.Copy(station);
             }
         }
 
@@ -111,7 +112,9 @@ namespace ObveDex.Tests
         [Fact]
         public void SectionPointsAreMeasuredPoledAndStakedOutFromACentreStake()
         {
-            // The point 3 m right of No.2, 0.04 m below the design; then the offset point 6 m left of it.
+            // The point 3 m right of No.2, 0.04 m below the design; then the offset point 6 m left of it, staked
+            // with the current target height 1.5.
+            TargetSetReg.WriteCurrent(1.5);
             Observations("270 " + (90 + Math.Atan2(1.2, 17) * 180 / Math.PI).ToString("R") + " " + Math.Sqrt(17 * 17 + 1.2 * 1.2).ToString("R"), "270 90 26");
             string warning = null, rows = null;
             double turned = 0;
@@ -147,7 +150,7 @@ namespace ObveDex.Tests
             Assert.Equal("0.000|3.000|-0.040", rows);
             Assert.Equal(270.0, turned, 6);
             Assert.Equal("No.1+20", Scalar(m_Job, "SELECT Name FROM XRadialMeasurePnts WHERE CumulativeDist = 40"));
-            Assert.Equal("1 3.000 10.300 1|2 -6.000 11.500 0", Scalar(m_Job, "SELECT group_concat(c.PointName || printf(' %.3f %.3f ', p.CLLength, p.Height) || p.PoleExist, '|') FROM XRadialMeasurePnt p JOIN Coordinate c ON c.CoordID = p.CoordID"));
+            Assert.Equal("1 3.000 10.300 1|2 -6.000 10.000 0", Scalar(m_Job, "SELECT group_concat(c.PointName || printf(' %.3f %.3f ', p.CLLength, p.Height) || p.PoleExist, '|') FROM XRadialMeasurePnt p JOIN Coordinate c ON c.CoordID = p.CoordID"));
             Assert.Equal("1 1.5 -0.5", Scalar(m_Job, "SELECT PoleNo || ' ' || Width || ' ' || Height FROM XRadialMeasurePole"));
             Assert.Equal("MsrXSection MsrCoord MsrCoord", Scalar(m_Job, "SELECT group_concat(Kind, ' ') FROM LogRecord WHERE Kind LIKE 'Msr%'"));
             Assert.Equal(1, Scalar(m_Job, "SELECT COUNT(*) FROM LogRecord WHERE [Text] LIKE '%CumulativeDist 40.0000 | CenterName No.2 | PT No.2 40.0000,0.0000,10.4000'"));

@@ -138,8 +138,8 @@ namespace ObveDex.Tests
                 Shoot("XSectionMeasureForm", shown),
                 () => On("XSectionPrmForm") && Type("comboBox_HT", "1.5") && ClickOK(),
                 Shoot("XSectionMeasureForm", shown),
-                // The section view draws the three points, the lines between them and their labels.
-                () => On("XSectionPrmForm") && All(Page()).OfType<CadControl>().First().Entities.Count >= 5 && ClickOn("ポール"),
+                // The section view is drawn round the three points, across from 4 m left to 3 m right.
+                () => On("XSectionPrmForm") && All(Page()).OfType<CadControl>().First().GetCurrentViewport().Select(c => Math.Round((double)c.E, 3)).SequenceEqual(new[] { -4.0, 3.0 }) && ClickOn("ポール"),
                 () => On("PoleForm") && Pole("0.5", "-0.2") && ClickOn(Res("View_Button_OK")),
                 () => On("PoleForm") && Named<ListView>("listView").Items.Count == 1 && ClickOK(),
                 () => On("XSectionPrmForm") && ClickOn("次断面"),
@@ -161,6 +161,8 @@ namespace ObveDex.Tests
                 () => Answer("Mes_EndSurvey", "Yes"));
 
             Assert.Equal(DialogResult.OK, result);
+            // The survey's local stations do not become the job's station setup.
+            using (DataCenter dataCenter = Open()) Assert.False(dataCenter.CurrentStation.SetupDone);
             // Across from the start point (right negative, left positive) and height above its ground.
             Assert.Equal(new[] { "-3.000 -0.300", "4.000 0.300", "-3.000 -0.300" }, shown);
             Assert.Equal("9.9 3 1", Scalar(m_Job, "SELECT HeightCenter || ' ' || (SELECT COUNT(*) FROM XMeasurePnt WHERE XMeasurePntsID = 1) || ' ' || "
@@ -175,6 +177,7 @@ namespace ObveDex.Tests
             // A road job with a station set up.
             Scalar(m_Job, "INSERT INTO JobInfo (StructureType, XSectType) VALUES (0, 0)");
             Scalar(m_Job, "INSERT INTO Station (N, E, Z, InstrumentHeight, BackSightAngle) VALUES (0, 0, 0, 0, 0)");
+            Scalar(m_Job, "INSERT INTO StationSetup (StationID) VALUES (1)");
             AnglePrmIO.WriteV0Direction(AngleV0Direction.CounterClockWise);
             bool cleared = false;
             DialogResult result = Run(() =>

@@ -157,7 +157,6 @@ namespace ObveDex.Mobile.App
                 {
                     list.Add(new XMeasureTapeOffset
                     {
-                        XMeasureTapeOffsetID = (int)reader["XMeasureTapeOffsetID"],
                         XMeasurePntID = (int)reader["XMeasurePntID"],
                         OffsetW = (double)reader["OffsetW"],
                         OffsetH = (double)reader["OffsetH"],
@@ -167,7 +166,7 @@ namespace ObveDex.Mobile.App
             return list;
         }
 
-        /// <summary>Stores poles, in order, after those their points have; each gets its ID.</summary>
+        /// <summary>Stores poles, in order, after those their points have.</summary>
         public void AddToDB(List<XMeasureTapeOffset> offsets)
         {
             DBConnection connection = m_DataCenter.DBConnection;
@@ -181,7 +180,6 @@ namespace ObveDex.Mobile.App
                     {
                         SqlCeCommandTool.ExecuteNonQuery(command);
                     }
-                    offset.XMeasureTapeOffsetID = DBEngine.GetLastIndentity(connection);
                 }
                 connection.CommitTransaction();
             }
@@ -217,7 +215,7 @@ namespace ObveDex.Mobile.App
                         ParentID = (reader["ParentID"] is DBNull) ? (int?)null : (int)reader["ParentID"],
                         TSRawID = (int)reader["TSRawID"],
                         BackSight = (bool)reader["BackSight"],
-                        StakeLen = ToDistance(reader["StakeLen"]),
+                        StakeLen = SqlTool.ToDistance(reader["StakeLen"]),
                         PointType = (int)reader["PointType"],
                         TPNumber = (int)reader["TPNumber"],
                         NoSortFlag = (bool)reader["NoSortFlag"],
@@ -236,14 +234,14 @@ namespace ObveDex.Mobile.App
                 XMeasurePntsID = (int)reader["XMeasurePntsID"],
                 Name = (string)reader["Name"],
                 HeightType = (int)reader["HeightType"],
-                HeightCenter = ToDistance(reader["HeightCenter"]),
-                HeightInput = ToDistance(reader["HeightInput"]),
-                HeightRef = ToDistance(reader["HeightRef"]),
-                HeightBuff = ToDistance(reader["HeightBuff"]),
-                Width = ToDistance(reader["Width"]),
-                WidthBuff = ToDistance(reader["WidthBuff"]),
-                WidthInput = ToDistance(reader["WidthInput"]),
-                EccentricDist = ToDistance(reader["EccentricDist"]),
+                HeightCenter = SqlTool.ToDistance(reader["HeightCenter"]),
+                HeightInput = SqlTool.ToDistance(reader["HeightInput"]),
+                HeightRef = SqlTool.ToDistance(reader["HeightRef"]),
+                HeightBuff = SqlTool.ToDistance(reader["HeightBuff"]),
+                Width = SqlTool.ToDistance(reader["Width"]),
+                WidthBuff = SqlTool.ToDistance(reader["WidthBuff"]),
+                WidthInput = SqlTool.ToDistance(reader["WidthInput"]),
+                EccentricDist = SqlTool.ToDistance(reader["EccentricDist"]),
                 WidthType = (int)reader["WidthType"],
             };
         }
@@ -269,11 +267,6 @@ namespace ObveDex.Mobile.App
         private static object Value(Distance distance)
         {
             return distance.HasValue ? (object)(double)distance : null;
-        }
-
-        private static Distance ToDistance(object value)
-        {
-            return (value is DBNull) ? Distance.DataEmpty : (double)value;
         }
     }
 }

@@ -131,8 +131,6 @@ namespace ObveDex.Mobile.App
     /// <summary>A pole taken from a point: OffsetW across and OffsetH up from the end of the pole before.</summary>
     public class XMeasureTapeOffset
     {
-        public int XMeasureTapeOffsetID { get; set; }
-
         /// <summary>The point the pole is taken from.</summary>
         public int XMeasurePntID { get; set; }
 
@@ -155,13 +153,9 @@ namespace ObveDex.Mobile.App
         public Distance Height { get; set; }
     }
 
-    /// <summary>A point drawn in the section view: the point, its TP number and where it was drawn (E across, N height).</summary>
+    /// <summary>A point drawn in the section view: its TP number.</summary>
     public class XSecMapData
     {
-        public int XMeasurePntID { get; set; }
-
         public int TPNumber { get; set; }
-
-        public Coordinate Coordinate { get; set; }
     }
 }

@@ -6,12 +6,10 @@ using ObveDex.Mobile.UIParts;
 
 namespace ObveDex.Mobile.App
 {
-    /// <summary>What a cross-section measuring page works on: the job and the station setup.</summary>
+    /// <summary>What a cross-section measuring page works on: the job.</summary>
     internal class XSecBaseMsrData
     {
         public DataCenter DataCenter { get; set; }
-
-        public Common.StationSetup StationSetup { get; set; }
     }
 
     /// <summary>
@@ -101,9 +99,7 @@ namespace ObveDex.Mobile.App
         private string NextFreeName(string name)
         {
             List<DbCoordinate> points = ListDBCoordinate;
-            string next = PointNameUtility.IncrementPointName(name ?? string.Empty);
-            while (points.Exists(p => p.PointName == next)) next = PointNameUtility.IncrementPointName(next);
-            return next;
+            return PointNameUtility.NextFreePointName(name, next => points.Exists(p => p.PointName == next));
         }
 
         /// <summary>The message line says how many points the section has (kept short: the point name follows on its line).</summary>

@@ -56,7 +56,6 @@ namespace ObveDex.Mobile.App
             {
                 if (m_XSecBaseMsrData == null) m_XSecBaseMsrData = new XSecBaseMsrData();
                 m_XSecBaseMsrData.DataCenter = DataCenter;
-                m_XSecBaseMsrData.StationSetup = StationSetup;
                 return m_XSecBaseMsrData;
             }
         }

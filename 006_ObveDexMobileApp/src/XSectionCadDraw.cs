@@ -68,7 +68,7 @@ namespace ObveDex.Mobile.App
                 if (previous.N.HasValue) cadDraw.DrawLine(previous, at, CadDraw.CadDrawColor.CommonLine);
                 previous = at;
                 DrawPoles(cadDraw, control.GetXMeasureTapeOffsetListFromDB(point.Pnt.XMeasurePntID), at);
-                result.Add(new XSecMapData { XMeasurePntID = point.Pnt.XMeasurePntID, TPNumber = point.Pnt.TPNumber, Coordinate = at });
+                result.Add(new XSecMapData { TPNumber = point.Pnt.TPNumber });
                 if (point == last)
                 {
                     PrevPointID = point.Pnt.XMeasurePntID;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Windows.Forms;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.UIParts;
@@ -69,7 +68,7 @@ namespace ObveDex.Mobile.App
             TSRawData raw = XRadialMeasureControl.GetRawDataFromDB(Data.DataCenter, point.CoordID);
             if (raw != null)
             {
-                text += Environment.NewLine + "HA " + Degrees(raw.HA) + "  VA " + Degrees(raw.VA) + "  SD " + raw.SlopeDistance.ToString("M3");
+                text += Environment.NewLine + "HA " + raw.HA.ToDegrees() + "°  VA " + raw.VA.ToDegrees() + "°  SD " + raw.SlopeDistance.ToString("M3");
             }
             MesBox.Show(text, MessageBoxIcon.Information);
         }
@@ -103,11 +102,6 @@ namespace ObveDex.Mobile.App
             item.SubItems[1].Text = AppResources.ToString(point.Coordinate.N);
             item.SubItems[2].Text = AppResources.ToString(point.Coordinate.E);
             item.SubItems[3].Text = AppResources.ToString(point.Coordinate.Z);
-        }
-
-        private static string Degrees(Angle angle)
-        {
-            return ((double)angle * 180 / Math.PI).ToString("0.0000", CultureInfo.InvariantCulture) + "°";
         }
     }
 }

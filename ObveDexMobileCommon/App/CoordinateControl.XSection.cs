@@ -35,7 +35,7 @@ namespace ObveDex.Mobile.App
                 {
                     while (reader.Read())
                     {
-                        SurveyCoordinate coordinate = new SurveyCoordinate(ToDistance(reader["N"]), ToDistance(reader["E"]), ToDistance(reader["Z"]), (int)reader["PointType"], (string)reader["PointName"], null);
+                        SurveyCoordinate coordinate = new SurveyCoordinate(SqlTool.ToDistance(reader["N"]), SqlTool.ToDistance(reader["E"]), SqlTool.ToDistance(reader["Z"]), (int)reader["PointType"], (string)reader["PointName"], null);
                         coordinate.CoordID = (int)reader["CoordID"];
                         list.Add(coordinate);
                     }
@@ -102,11 +102,6 @@ namespace ObveDex.Mobile.App
                 SqlCeCommandTool.ExecuteNonQuery(command);
             }
             dataCenter.CoordinateControlList.Refresh();
-        }
-
-        private static Distance ToDistance(object value)
-        {
-            return (value is DBNull) ? Distance.DataEmpty : (double)value;
         }
     }
 }

@@ -9,10 +9,5 @@ namespace ObveDex.Mobile.App
             : base(message)
         {
         }
-
-        public DCException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 }

@@ -94,12 +94,12 @@ namespace ObveDex.Mobile.App
             using (SqlCeCommand command = DBConnection.SqlConnection.CreateCommand())
             {
                 SqlTool.SetTransaction(DBConnection, command);
-                command.CommandText = "SELECT VerticalID, Name FROM Vertical ORDER BY VerticalID";
+                command.CommandText = "SELECT VerticalID FROM Vertical ORDER BY VerticalID";
                 using (SqlCeDataReader reader = SqlCeCommandTool.ExecuteReader(command))
                 {
                     if (reader.Read())
                     {
-                        m_Vertical = new DbVertical { VerticalID = (int)reader["VerticalID"], Name = reader["Name"] as string };
+                        m_Vertical = new DbVertical { VerticalID = (int)reader["VerticalID"] };
                     }
                 }
             }

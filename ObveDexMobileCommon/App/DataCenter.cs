@@ -36,11 +36,12 @@ namespace ObveDex.Mobile.App
             CoordinateControlList = new CoordinateControlList(DBConnection);
             using (SqlCeCommand command = DBConnection.SqlConnection.CreateCommand())
             {
-                command.CommandText = "SELECT * FROM Station ORDER BY StationID DESC";
+                command.CommandText = "SELECT Station.* FROM StationSetup JOIN Station ON Station.StationID = StationSetup.StationID";
                 using (SqlCeDataReader reader = SqlCeCommandTool.ExecuteReader(command))
                 {
                     if (reader.Read())
                     {
+                        CurrentStation.StationID = (int)reader["StationID"];
                         CurrentStation.SetInstrumentCoordinate(new Coordinate((double)reader["N"], (double)reader["E"], (reader["Z"] is DBNull) ? Distance.DataEmpty : (double)reader["Z"]));
                         CurrentStation.SetInstrumentHeight((double)reader["InstrumentHeight"]);
                         CurrentStation.SetBackSightAngle((double)reader["BackSightAngle"]);
@@ -50,9 +51,22 @@ namespace ObveDex.Mobile.App
             }
         }
 
+        /// <summary>Closes the job, keeping in it the station setup (none where the setup was cleared).</summary>
         public void Dispose()
         {
-            if (DBConnection != null) DBConnection.Dispose();
+            if (DBConnection == null) return;
+            using (SqlCeCommand command = SqlTool.CreateCommand(DBConnection, "DELETE FROM StationSetup"))
+            {
+                SqlCeCommandTool.ExecuteNonQuery(command);
+            }
+            if (CurrentStation.SetupDone && CurrentStation.StationID != 0)
+            {
+                using (SqlCeCommand command = SqlTool.CreateCommand(DBConnection, "INSERT INTO StationSetup (StationID) VALUES (@StationID)", "@StationID", CurrentStation.StationID))
+                {
+                    SqlCeCommandTool.ExecuteNonQuery(command);
+                }
+            }
+            DBConnection.Dispose();
         }
     }
 }

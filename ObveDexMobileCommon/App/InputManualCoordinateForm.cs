@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Windows.Forms;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.UIParts;
@@ -15,17 +14,15 @@ namespace ObveDex.Mobile.App
     public class InputManualCoordinateForm : BaseFormNextPrev
     {
         private readonly DataCenter m_DataCenter;
-        private readonly bool m_HeightRequired;
         private readonly TextBox textBox_PointName;
         private readonly TextBox textBox_N;
         private readonly TextBox textBox_E;
         private readonly TextBox textBox_Z;
 
-        /// <summary>The page for the data center's job; when the height is required, Z must be given too.</summary>
+        /// <summary>The page for the data center's job; Z may be left empty. heightRequired is not used: every caller passes false.</summary>
         public InputManualCoordinateForm(DataCenter dataCenter, bool heightRequired)
         {
             m_DataCenter = dataCenter;
-            m_HeightRequired = heightRequired;
             CoordinateList = new List<SurveyCoordinate>();
             textBox_PointName = new TextBox();
             textBox_N = new TextBox();
@@ -37,7 +34,7 @@ namespace ObveDex.Mobile.App
             AddRow("Point name", textBox_PointName, "textBox_PointName", 0);
             AddRow("N (m)", textBox_N, "textBox_N", 1);
             AddRow("E (m)", textBox_E, "textBox_E", 2);
-            AddRow(heightRequired ? "Z (m)" : "Z (m, optional)", textBox_Z, "textBox_Z", 3);
+            AddRow("Z (m, optional)", textBox_Z, "textBox_Z", 3);
             ResumeLayout(false);
 
             ButtonCancelType = ButtonCancelType.Back;
@@ -78,8 +75,8 @@ namespace ObveDex.Mobile.App
         {
             try
             {
-                SurveyCoordinate coordinate = ReadInput();
-                if (coordinate == null) return;
+                SurveyCoordinate coordinate;
+                if (!ReadInput(out coordinate)) return;
                 CoordinateControl.AddToDB_Coordinate(m_DataCenter, coordinate);
                 CoordinateList.Clear();
                 CoordinateList.Add(coordinate);
@@ -97,46 +94,31 @@ namespace ObveDex.Mobile.App
             Close();
         }
 
-        /// <summary>The point typed in; null, after telling the user what is missing, when it is not complete.</summary>
-        private SurveyCoordinate ReadInput()
+        /// <summary>The point typed in; false, after telling the user what is missing, when it is not complete.</summary>
+        private bool ReadInput(out SurveyCoordinate coordinate)
         {
+            coordinate = null;
             string name = textBox_PointName.Text.Trim();
-            if (name.Length == 0)
+            if (!BaseInputCoordinateForm.CheckPointNameGiven(name, textBox_PointName) || !BaseInputCoordinateForm.CheckPointNameFree(m_DataCenter, name, textBox_PointName))
             {
-                return Warn("Enter the point name.", textBox_PointName);
-            }
-            if (m_DataCenter.CoordinateControlList.GetAll().Exists(p => p.PointName == name))
-            {
-                return Warn("The job already has a point named " + name + ".", textBox_PointName);
+                return false;
             }
             double n, e, z = double.NaN;
-            if (!TryParse(textBox_N.Text, out n))
+            if (!BaseInputCoordinateForm.TryParse(textBox_N.Text, out n))
             {
-                return Warn("Enter N in metres.", textBox_N);
+                return BaseInputCoordinateForm.Warn("Enter N in metres.", textBox_N);
             }
-            if (!TryParse(textBox_E.Text, out e))
+            if (!BaseInputCoordinateForm.TryParse(textBox_E.Text, out e))
             {
-                return Warn("Enter E in metres.", textBox_E);
+                return BaseInputCoordinateForm.Warn("Enter E in metres.", textBox_E);
             }
-            if ((m_HeightRequired || textBox_Z.Text.Trim().Length > 0) && !TryParse(textBox_Z.Text, out z))
+            if (textBox_Z.Text.Trim().Length > 0 && !BaseInputCoordinateForm.TryParse(textBox_Z.Text, out z))
             {
-                return Warn("Enter Z in metres.", textBox_Z);
+                return BaseInputCoordinateForm.Warn("Enter Z in metres.", textBox_Z);
             }
-            SurveyCoordinate coordinate = new SurveyCoordinate(new Coordinate(n, e, z));
+            coordinate = new SurveyCoordinate(new Coordinate(n, e, z));
             coordinate.PointName = name;
-            return coordinate;
-        }
-
-        private static SurveyCoordinate Warn(string text, Control control)
-        {
-            MesBox.Show(text, MessageBoxIcon.Warning);
-            control.Focus();
-            return null;
-        }
-
-        private static bool TryParse(string text, out double value)
-        {
-            return double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            return true;
         }
     }
 }

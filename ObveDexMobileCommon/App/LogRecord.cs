@@ -76,9 +76,7 @@ namespace ObveDex.Mobile.App
         /// <summary>The azimuth (degrees clockwise from north) from one point to another.</summary>
         public void LogOutAzFrom2Pt(SurveyCoordinate from, SurveyCoordinate to)
         {
-            Coordinate a = from.Coordinate, b = to.Coordinate;
-            Angle azimuth = Angle.Normalization(Math.Atan2((double)b.E - (double)a.E, (double)b.N - (double)a.N));
-            m_Header.Append(" | AZ ").Append(Degrees(azimuth).ToString("F4", CultureInfo.InvariantCulture));
+            m_Header.Append(" | AZ ").Append(from.Coordinate.CalcAzimuth(to.Coordinate).ToDegrees());
         }
 
         /// <summary>Writes the header record begun by LogStart.</summary>
@@ -120,9 +118,9 @@ namespace ObveDex.Mobile.App
         {
             Coordinate t = stakeout.Coordinate, m = measured.Coordinate;
             m_Writer.Write(kind, string.Format(CultureInfo.InvariantCulture,
-                "ST {0} | SO {1} {2} | HA {3:F4} VA {4:F4} SD {5} | PT {6} {7} | dN {8} dE {9} dZ {10}",
+                "ST {0} | SO {1} {2} | HA {3} VA {4} SD {5} | PT {6} {7} | dN {8} dE {9} dZ {10}",
                 Format(m_Station.InstrumentCoordinate), stakeout.PointName, Format(t),
-                Degrees(raw.HA), Degrees(raw.VA), raw.SlopeDistance.ToString("M4"),
+                raw.HA.ToDegrees(), raw.VA.ToDegrees(), raw.SlopeDistance.ToString("M4"),
                 measured.PointName, Format(m),
                 (m.N - t.N).ToString("M4"), (m.E - t.E).ToString("M4"), (m.Z - t.Z).ToString("M4")) + more);
         }
@@ -130,11 +128,6 @@ namespace ObveDex.Mobile.App
         private static string Format(Coordinate c)
         {
             return c.N.ToString("M4") + "," + c.E.ToString("M4") + "," + c.Z.ToString("M4");
-        }
-
-        private static double Degrees(Angle angle)
-        {
-            return (double)angle * 180 / Math.PI;
         }
     }
 }

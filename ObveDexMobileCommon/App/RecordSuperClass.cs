@@ -1,11 +1,8 @@
 using System;
-using System.Data;
-using System.Data.SqlServerCe;
 using System.Drawing;
 using System.Windows.Forms;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.UIParts;
 
 namespace CoordinateControlEx
@@ -18,7 +15,6 @@ namespace CoordinateControlEx
     /// </summary>
     public class RecordSuperClass : Form
     {
-        private readonly DataCenter m_DataCenter;
         private readonly BaseStakeoutInfo m_Info;
         private readonly EventHandler m_OnRecordOK;
         private readonly TextBox textBox_PointName;
@@ -27,7 +23,6 @@ namespace CoordinateControlEx
         public RecordSuperClass(DataCenter dataCenter, BaseStakeoutInfo info, EventHandler onRecordOK)
         {
             CoordinateControlEx = new CoordinateControlEx(dataCenter);
-            m_DataCenter = dataCenter;
             m_Info = info;
             m_OnRecordOK = onRecordOK;
 
@@ -84,7 +79,7 @@ namespace CoordinateControlEx
             try
             {
                 CoordinateControlEx.Record(name, m_Info.MeasureCoordinate.Coordinate, m_Info.TsRawData);
-                SO_ID = FindRecordedCoordID(CoordinateControlEx.RecordedPointName);
+                SO_ID = CoordinateControlEx.RecordedCoordID;
             }
             catch (Exception ex)
             {
@@ -93,19 +88,6 @@ namespace CoordinateControlEx
             }
             DialogResult = DialogResult.OK;
             if (m_OnRecordOK != null) m_OnRecordOK(this, EventArgs.Empty);
-        }
-
-        /// <summary>The point ID of the newest point of the job with the name (the one just recorded).</summary>
-        private int FindRecordedCoordID(string pointName)
-        {
-            using (SqlCeCommand command = m_DataCenter.DBConnection.SqlConnection.CreateCommand())
-            {
-                command.CommandText = "SELECT MAX(CoordID) FROM Coordinate WHERE PointName = @PointName";
-                command.Parameters.Add(new SqlCeParameter("@PointName", SqlDbType.NVarChar, 32));
-                SqlTool.SetObject(command, "@PointName", pointName);
-                object value = command.ExecuteScalar();
-                return (value == null || value is DBNull) ? 0 : Convert.ToInt32(value);
-            }
         }
     }
 }

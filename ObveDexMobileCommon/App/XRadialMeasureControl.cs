@@ -98,7 +98,7 @@ namespace ObveDex.Mobile.App
                             Height = (double)reader["Height"],
                             PoleExist = (bool)reader["PoleExist"],
                         };
-                        SurveyCoordinate coordinate = new SurveyCoordinate(new Coordinate(Value(reader["N"]), Value(reader["E"]), Value(reader["Z"])));
+                        SurveyCoordinate coordinate = new SurveyCoordinate(new Coordinate(SqlTool.ToDistance(reader["N"]), SqlTool.ToDistance(reader["E"]), SqlTool.ToDistance(reader["Z"])));
                         coordinate.PointName = (string)reader["PointName"];
                         coordinate.CoordID = pnt.CoordID;
                         list.Add(new KeyValuePair<XRadialMeasurePnt, SurveyCoordinate>(pnt, coordinate));
@@ -129,11 +129,6 @@ namespace ObveDex.Mobile.App
         {
             Execute(dataCenter.DBConnection, "DELETE FROM Coordinate WHERE CoordID = @CoordID", "@CoordID", pnt.CoordID);
             dataCenter.CoordinateControlList.Refresh();
-        }
-
-        private static Distance Value(object value)
-        {
-            return (value is System.DBNull) ? Distance.DataEmpty : (double)value;
         }
 
         /// <summary>Runs a statement with parameters given as name, value pairs (in the connection's transaction).</summary>

@@ -65,9 +65,7 @@ namespace ObveDex.Mobile.App
         {
             XSecCoordMeasurePrmIO prm = new XSecCoordMeasurePrmIO();
             prm.Read();
-            int number = 1;
-            while (JobCoordinates.FindByName(m_Data.DataCenter, prm.AddString + number) != null) number++;
-            m_PointName = prm.AddString + number;
+            m_PointName = PointNameUtility.NextFreePointName(prm.AddString + "0", name => JobCoordinates.FindByName(m_Data.DataCenter, name) != null);
             label_Message.Text = "Measure the point " + m_PointName + ".";
         }
     }

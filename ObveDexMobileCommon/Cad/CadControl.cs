@@ -154,12 +154,6 @@ namespace ObveDex.Mobile.Cad
             get { return m_Layers.AsReadOnly(); }
         }
 
-        /// <summary>The entities in the order they were added (drawing order).</summary>
-        public ReadOnlyCollection<CadEntity> Entities
-        {
-            get { return m_Entities.AsReadOnly(); }
-        }
-
         protected override CreateParams CreateParams
         {
             get
@@ -176,7 +170,6 @@ namespace ObveDex.Mobile.Cad
         /// <summary>Adds a layer; false, and nothing added, when a layer of that name exists.</summary>
         public virtual bool AddLayer(CadLayer layer)
         {
-            if (layer == null) throw new ArgumentNullException("layer");
             if (FindLayer(layer.Name) != null) return false;
             m_Layers.Add(layer);
             Invalidate();
@@ -186,7 +179,6 @@ namespace ObveDex.Mobile.Cad
         /// <summary>Replaces the layer of the same name; false when there is none.</summary>
         public virtual bool EditLayer(CadLayer layer)
         {
-            if (layer == null) throw new ArgumentNullException("layer");
             int index = m_Layers.FindIndex(l => l.Name == layer.Name);
             if (index < 0) return false;
             m_Layers[index] = layer;
@@ -197,7 +189,6 @@ namespace ObveDex.Mobile.Cad
         /// <summary>Adds an entity, drawn after those added before it.</summary>
         public virtual void AddEntity(CadEntity entity)
         {
-            if (entity == null) throw new ArgumentNullException("entity");
             m_Entities.Add(entity);
             Invalidate();
         }

@@ -1,5 +1,3 @@
-using System;
-
 namespace ObveDex.Mobile.Cad
 {
     /// <summary>Drawing on a plain CAD view (such as a cross-section view).</summary>
@@ -7,7 +5,6 @@ namespace ObveDex.Mobile.Cad
     {
         public CadDraw(CadControl cadControl)
         {
-            if (cadControl == null) throw new ArgumentNullException("cadControl");
             m_CadControl = cadControl;
         }
     }

@@ -78,7 +78,6 @@ namespace ObveDex.Mobile.Cad
 
         public CadDraw(RoadCadControl cadControl)
         {
-            if (cadControl == null) throw new ArgumentNullException("cadControl");
             m_CadControl = cadControl;
         }
 

@@ -78,6 +78,12 @@ namespace ObveDex.Mobile.Common
             return m_HasValue ? new Angle(Normalization(m_Value)) : DataEmpty;
         }
 
+        /// <summary>The angle in degrees with four decimals; empty text for no value.</summary>
+        public string ToDegrees()
+        {
+            return m_HasValue ? (m_Value * 180 / Math.PI).ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture) : string.Empty;
+        }
+
         /// <summary>The same direction within [0, 2π).</summary>
         public static double Normalization(double radians)
         {

@@ -32,5 +32,11 @@ namespace ObveDex.Mobile.Common
             double dN = (double)other.N - (double)N, dE = (double)other.E - (double)E;
             return Math.Sqrt(dN * dN + dE * dE);
         }
+
+        /// <summary>The direction in plan to another point: clockwise from north, within [0, 2π).</summary>
+        public Angle CalcAzimuth(Coordinate other)
+        {
+            return Angle.Normalization(Math.Atan2((double)other.E - (double)E, (double)other.N - (double)N));
+        }
     }
 }

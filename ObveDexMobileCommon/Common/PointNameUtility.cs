@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 
 namespace ObveDex.Mobile.Common
@@ -17,6 +18,14 @@ namespace ObveDex.Mobile.Common
             string digits = name.Substring(start);
             string next = (decimal.Parse(digits, CultureInfo.InvariantCulture) + 1).ToString(CultureInfo.InvariantCulture);
             return name.Substring(0, start) + next.PadLeft(digits.Length, '0');
+        }
+
+        /// <summary>The first name after the name (each the increment of the one before) that is not taken.</summary>
+        public static string NextFreePointName(string name, Predicate<string> taken)
+        {
+            string next = IncrementPointName(name ?? string.Empty);
+            while (taken(next)) next = IncrementPointName(next);
+            return next;
         }
     }
 }

@@ -57,6 +57,7 @@ namespace ObveDex.Mobile.Common
         public void ClearSetup()
         {
             SetupDone = false;
+            StationID = 0;
             InstrumentCoordinate = new Coordinate(0, 0, 0);
             InstrumentHeight = 0;
             BackSightAngle = 0;
@@ -66,6 +67,7 @@ namespace ObveDex.Mobile.Common
         public void Copy(Station source)
         {
             SetupDone = source.SetupDone;
+            StationID = source.StationID;
             InstrumentCoordinate = source.InstrumentCoordinate;
             InstrumentHeight = source.InstrumentHeight;
             BackSightAngle = source.BackSightAngle;

@@ -8,8 +8,6 @@ namespace ObveDex.Mobile.DBManager
     /// </summary>
     public static class DbPointType
     {
-        /// <summary>A user-defined point, typed in.</summary>
-        public const int UDF = 0;
         /// <summary>A control point.</summary>
         public const int CP = 1;
         /// <summary>A bench mark (often a height only).</summary>

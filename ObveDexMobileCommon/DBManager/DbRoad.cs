@@ -57,8 +57,6 @@ namespace ObveDex.Mobile.DBManager
     /// </summary>
     public class DbGmElement
     {
-        public int GmElementID { get; set; }
-
         public GmElementType ElementType { get; set; }
 
         /// <summary>The CoordID of the element point (EM) the element starts at.</summary>
@@ -80,8 +78,6 @@ namespace ObveDex.Mobile.DBManager
     public class DbVertical
     {
         public int VerticalID { get; set; }
-
-        public string Name { get; set; }
     }
 
     /// <summary>A PVI point of the vertical alignment: its cumulative distance and elevation, and the length of the vertical curve round it.</summary>

@@ -21,6 +21,12 @@ CREATE TABLE IF NOT EXISTS Station (
     PointName nvarchar(32) NULL
 );
 
+-- The job's station setup: the Station row of the last station setup or HA 0-set, kept when the job
+-- is closed; no row while the station is not set up.
+CREATE TABLE IF NOT EXISTS StationSetup (
+    StationID int NOT NULL REFERENCES Station (StationID) ON DELETE CASCADE
+);
+
 CREATE TABLE IF NOT EXISTS RawData (
     RawID INTEGER PRIMARY KEY AUTOINCREMENT,
     CoordID int NOT NULL REFERENCES Coordinate (CoordID) ON DELETE CASCADE,

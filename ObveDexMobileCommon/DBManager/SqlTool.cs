@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlServerCe;
+using ObveDex.Mobile.Common;
 
 namespace ObveDex.Mobile.DBManager
 {
@@ -58,6 +59,14 @@ namespace ObveDex.Mobile.DBManager
         public static void SetObject(SqlCeCommand command, string paramName, object value)
         {
             command.Parameters[paramName].Value = value ?? DBNull.Value;
+        }
+
+        /// <summary>
+        /// A distance read from a column: a number of metres, or no value for NULL.
+        /// </summary>
+        public static Distance ToDistance(object value)
+        {
+            return (value is DBNull) ? Distance.DataEmpty : (double)value;
         }
     }
 }

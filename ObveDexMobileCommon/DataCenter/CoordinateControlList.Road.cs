@@ -59,7 +59,6 @@ namespace ObveDex.Mobile.DataCenter
                     {
                         list.Add(new DbGmElement
                         {
-                            GmElementID = (int)reader["GmElementID"],
                             ElementType = (GmElementType)(int)reader["ElementType"],
                             StartCoordID = (int)reader["StartCoordID"],
                             Azimuth = (double)reader["Azimuth"],

@@ -82,7 +82,7 @@ namespace ObveDex.Mobile.DataCenter
                 {
                     while (reader.Read())
                     {
-                        Coordinate value = new Coordinate(ToDistance(reader["N"]), ToDistance(reader["E"]), ToDistance(reader["Z"]));
+                        Coordinate value = new Coordinate(SqlTool.ToDistance(reader["N"]), SqlTool.ToDistance(reader["E"]), SqlTool.ToDistance(reader["Z"]));
                         Add((int)reader["CoordID"], (int)reader["PointType"], (string)reader["PointName"], value);
                     }
                 }
@@ -126,11 +126,6 @@ namespace ObveDex.Mobile.DataCenter
         {
             list.Add(point);
             return point;
-        }
-
-        private static Distance ToDistance(object value)
-        {
-            return (value is DBNull) ? Distance.DataEmpty : (double)value;
         }
     }
 }

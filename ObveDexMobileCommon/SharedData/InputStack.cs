@@ -26,13 +26,18 @@ namespace ObveDex.Mobile.SharedData
             return stack;
         }
 
-        /// <summary>Keeps the values under the key, the newest first.</summary>
-        public static void Write(string key, bool jobDepend, List<string> stack)
+        /// <summary>Puts the value first in the stack kept under the key (no duplicates, at most StackSize) and keeps it; the stack as kept.</summary>
+        public static List<string> Push(string key, bool jobDepend, string value)
         {
+            List<string> stack = Read(key, jobDepend);
+            stack.Remove(value);
+            stack.Insert(0, value);
+            if (stack.Count > StackSize) stack.RemoveRange(StackSize, stack.Count - StackSize);
             for (int i = 0; i < stack.Count; i++)
             {
                 RegistryMgr.SetString(SubKey(key, jobDepend), i.ToString(CultureInfo.InvariantCulture), stack[i]);
             }
+            return stack;
         }
 
         private static string SubKey(string key, bool jobDepend)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace ObveDex.Mobile.StationSetup
@@ -127,9 +126,9 @@ namespace ObveDex.Mobile.StationSetup
                 DbCoordBase stationPoint = FindPoint(comboBox_Station, "station");
                 if (stationPoint == null) return;
                 double height;
-                if (!TryParse(textBox_Height.Text, out height))
+                if (!BaseInputCoordinateForm.TryParse(textBox_Height.Text, out height))
                 {
-                    Warn("Enter the instrument height in metres.", textBox_Height);
+                    BaseInputCoordinateForm.Warn("Enter the instrument height in metres.", textBox_Height);
                     return;
                 }
                 Angle azimuth;
@@ -139,17 +138,17 @@ namespace ObveDex.Mobile.StationSetup
                     if (backSightPoint == null) return;
                     if (stationPoint.CoordValue.CalcHorizontalDistance(backSightPoint.CoordValue) == 0.0)
                     {
-                        Warn("The backsight point lies at the station point.", comboBox_BackSightPoint);
+                        BaseInputCoordinateForm.Warn("The backsight point lies at the station point.", comboBox_BackSightPoint);
                         return;
                     }
-                    azimuth = Azimuth(stationPoint.CoordValue, backSightPoint.CoordValue);
+                    azimuth = stationPoint.CoordValue.CalcAzimuth(backSightPoint.CoordValue);
                 }
                 else
                 {
                     double degrees;
-                    if (!TryParse(textBox_Azimuth.Text, out degrees))
+                    if (!BaseInputCoordinateForm.TryParse(textBox_Azimuth.Text, out degrees))
                     {
-                        Warn("Enter the backsight azimuth in degrees.", textBox_Azimuth);
+                        BaseInputCoordinateForm.Warn("Enter the backsight azimuth in degrees.", textBox_Azimuth);
                         return;
                     }
                     azimuth = Angle.Normalization(degrees * Math.PI / 180);
@@ -184,39 +183,22 @@ namespace ObveDex.Mobile.StationSetup
             string name = box.Text.Trim();
             if (name.Length == 0)
             {
-                Warn("Enter the " + role + " point.", box);
+                BaseInputCoordinateForm.Warn("Enter the " + role + " point.", box);
                 return null;
             }
             List<DbCoordBase> points = m_DataCenter.CoordinateControlList.GetAll();
             DbCoordBase point = points.FindLast(p => p.PointName == name);
             if (point == null)
             {
-                Warn("The job has no point named " + name + ".", box);
+                BaseInputCoordinateForm.Warn("The job has no point named " + name + ".", box);
                 return null;
             }
             if (!point.CoordValue.N.HasValue || !point.CoordValue.E.HasValue)
             {
-                Warn("The point " + name + " has no N/E coordinates.", box);
+                BaseInputCoordinateForm.Warn("The point " + name + " has no N/E coordinates.", box);
                 return null;
             }
             return point;
-        }
-
-        private static void Warn(string text, Control control)
-        {
-            MesBox.Show(text, MessageBoxIcon.Warning);
-            control.Focus();
-        }
-
-        private static bool TryParse(string text, out double value)
-        {
-            return double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-        }
-
-        /// <summary>The azimuth from one point to another: clockwise from north.</summary>
-        private static Angle Azimuth(Coordinate from, Coordinate to)
-        {
-            return Angle.Normalization(Math.Atan2((double)to.E - (double)from.E, (double)to.N - (double)from.N));
         }
     }
 }

@@ -98,12 +98,7 @@ namespace ObveDex.Mobile.UIParts
             T value = Data;
             string text = Format(value);
             if (m_StackKey == null || text.Length == 0) return;
-            List<string> stack = InputStack.Read(m_StackKey, JobDepend);
-            stack.Remove(text);
-            stack.Insert(0, text);
-            if (stack.Count > InputStack.StackSize) stack.RemoveRange(InputStack.StackSize, stack.Count - InputStack.StackSize);
-            InputStack.Write(m_StackKey, JobDepend, stack);
-            FillList(stack);
+            FillList(InputStack.Push(m_StackKey, JobDepend, text));
             Data = value;
         }
 

@@ -9,7 +9,7 @@ namespace ObveDex.Mobile.UIParts
     /// A page with a work area on top, a lower area with the OK and Cancel buttons at its right, and
     /// four function buttons at the right edge. Without the lower area (PanelBottom false) the work
     /// area reaches down to a thin bar holding OK and Cancel side by side; without the function
-    /// buttons (PanelButton false) the page uses their width too. A map (CadControl) on the page gets
+    /// buttons (PanelButton false, or none of them has a text) the page uses their width too. A map (CadControl) on the page gets
     /// a "TS" button, placed as MapTsIcon says, that calls OnButtonTSClicked.
     /// </summary>
     public partial class BaseFormNextPrev : BaseFormPageManage
@@ -36,6 +36,7 @@ namespace ObveDex.Mobile.UIParts
         private ButtonOKType m_ButtonOKType;
         private bool m_PanelBottom = true;
         private bool m_PanelButton = true;
+        private bool m_ButtonColumn;
         private MapTsType m_MapTsIcon;
         private readonly List<Button> m_TSButtons = new List<Button>();
 
@@ -63,6 +64,7 @@ namespace ObveDex.Mobile.UIParts
             for (int i = 0; i < buttons.Length; i++)
             {
                 buttons[i].SetBounds(0, i * 53, ButtonColumnWidth, 50);
+                buttons[i].TextChanged += delegate(object sender, EventArgs e) { if (m_ButtonColumn != (m_PanelButton && HasFunctionButtonText())) LayoutPanels(); };
                 panel_Button.Controls.Add(buttons[i]);
             }
             panel_ButtonOK.Controls.Add(button_OK);
@@ -178,10 +180,11 @@ namespace ObveDex.Mobile.UIParts
             Raise(ButtonMSR1Click, EventArgs.Empty);
         }
 
-        /// <summary>Gives each map of the page its TS button the first time the page is shown.</summary>
+        /// <summary>Lays out a page without function button texts to the full width; gives each map of the page its TS button the first time the page is shown.</summary>
         internal override void OnDisplaying()
         {
             base.OnDisplaying();
+            if (m_PanelButton && !m_ButtonColumn) LayoutPanels();
             if (m_TSButtons.Count == 0)
             {
                 foreach (ObveDex.Mobile.Cad.CadControl map in FindMaps(this))
@@ -241,9 +244,10 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Places the work area, the lower area (or the OK/Cancel bar) and the function buttons.</summary>
         private void LayoutPanels()
         {
-            int width = m_PanelButton ? PageWidth - ButtonColumnWidth : PageWidth;
+            m_ButtonColumn = m_PanelButton && HasFunctionButtonText();
+            int width = m_ButtonColumn ? PageWidth - ButtonColumnWidth : PageWidth;
             panel_Button.SetBounds(PageWidth - ButtonColumnWidth, 0, ButtonColumnWidth, PageHeight);
-            panel_Button.Visible = m_PanelButton;
+            panel_Button.Visible = m_ButtonColumn;
             if (m_PanelBottom)
             {
                 panel_Top.SetBounds(0, 0, width, PageHeight - BottomHeight);
@@ -264,6 +268,15 @@ namespace ObveDex.Mobile.UIParts
                 button_Cancel.SetBounds(59, 1, 56, OKBarHeight - 2);
                 panel_ButtonOK.BringToFront();
             }
+        }
+
+        private bool HasFunctionButtonText()
+        {
+            foreach (Control button in panel_Button.Controls)
+            {
+                if (button.Text.Length > 0) return true;
+            }
+            return false;
         }
 
         private void Raise(EventHandler handler, EventArgs e)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using ObveDex.Mobile.Common;
 
@@ -112,9 +113,9 @@ namespace ObveDex.Mobile.UIParts
         /// </summary>
         public bool CheckInputCoordData(Coordinate coordinate)
         {
-            if (comboBox_Name.Text.Trim().Length == 0)
+            if (!CheckPointNameGiven(comboBox_Name.Text.Trim(), comboBox_Name))
             {
-                return Warn("Enter the point name.", comboBox_Name);
+                return false;
             }
             if (!coordinate.Z.HasValue && !(coordinate.N.HasValue && coordinate.E.HasValue))
             {
@@ -126,12 +127,37 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Whether the job has no point of the point's name yet; when it has, the user is told.</summary>
         public bool CheckSameNameNotExist(SurveyCoordinate coordinate)
         {
-            string name = coordinate.PointName.Trim();
-            if (DataCenter != null && DataCenter.CoordinateControlList != null && DataCenter.CoordinateControlList.GetAll().Exists(p => p.PointName == name))
+            return CheckPointNameFree(DataCenter, coordinate.PointName.Trim(), comboBox_Name);
+        }
+
+        /// <summary>Whether a point name is given; when not, the user is told and the box gets the focus.</summary>
+        internal static bool CheckPointNameGiven(string name, Control box)
+        {
+            return name.Length > 0 || Warn("Enter the point name.", box);
+        }
+
+        /// <summary>Whether the job has no point of that name yet; when it has, the user is told and the box gets the focus.</summary>
+        internal static bool CheckPointNameFree(DataCenter dataCenter, string name, Control box)
+        {
+            if (dataCenter != null && dataCenter.CoordinateControlList != null && dataCenter.CoordinateControlList.GetAll().Exists(p => p.PointName == name))
             {
-                return Warn("The job already has a point named " + name + ".", comboBox_Name);
+                return Warn("The job already has a point named " + name + ".", box);
             }
             return true;
+        }
+
+        /// <summary>Tells the user what is wrong with the input of a box and gives the box the focus; false, for the check that failed.</summary>
+        internal static bool Warn(string text, Control control)
+        {
+            MesBox.Show(text, MessageBoxIcon.Warning);
+            control.Focus();
+            return false;
+        }
+
+        /// <summary>A number typed in a box: blanks around it ignored, a point for decimals.</summary>
+        internal static bool TryParse(string text, out double value)
+        {
+            return double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
 
         /// <summary>Keeps the name, code and note typed in their histories.</summary>
@@ -155,13 +181,6 @@ namespace ObveDex.Mobile.UIParts
             box.SetBounds(88, row * 26 + 2, 150, 24);
             panel_Top.Controls.Add(label);
             panel_Top.Controls.Add(box);
-        }
-
-        private static bool Warn(string text, Control control)
-        {
-            MesBox.Show(text, MessageBoxIcon.Warning);
-            control.Focus();
-            return false;
         }
     }
 }

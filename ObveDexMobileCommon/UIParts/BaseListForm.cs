@@ -95,12 +95,6 @@ namespace ObveDex.Mobile.UIParts
             }
         }
 
-        /// <summary>The data center whose job is listed.</summary>
-        protected DataCenter DataCenter
-        {
-            get { return m_DataCenter; }
-        }
-
         /// <summary>Gives the list its columns (point name, then the three coordinates), once.</summary>
         protected void InitListView()
         {
@@ -176,7 +170,11 @@ namespace ObveDex.Mobile.UIParts
             }
             else if (item.SortType == SortPrmSettingsForm.SortItemData.SortTypeDefine.Distance && setupDone)
             {
-                key = entry => HorizontalDistance(station, ToSurveyCoordinate(entry).Coordinate);
+                key = entry =>
+                {
+                    Distance distance = station.CalcHorizontalDistance(ToSurveyCoordinate(entry).Coordinate);
+                    return distance.HasValue ? (double)distance : double.MaxValue;
+                };
             }
             else
             {
@@ -235,14 +233,6 @@ namespace ObveDex.Mobile.UIParts
         private static SurveyCoordinate ToSurveyCoordinate(CoordinateAllList entry)
         {
             return CoordinateControl.ConvertToSurveyCoordinate(entry.CoordBase);
-        }
-
-        private static double HorizontalDistance(Coordinate from, Coordinate to)
-        {
-            if (!JobCoordinates.Has2D(from) || !JobCoordinates.Has2D(to)) return double.MaxValue;
-            double dN = (double)to.N - (double)from.N;
-            double dE = (double)to.E - (double)from.E;
-            return Math.Sqrt(dN * dN + dE * dE);
         }
 
         private void virtualListView_DrawListViewItem(ListViewItem item, int index)

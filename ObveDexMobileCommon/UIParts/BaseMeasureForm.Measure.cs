@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
@@ -9,7 +8,9 @@ using ObveDex.Mobile.Communications;
 namespace ObveDex.Mobile.UIParts
 {
     /// <summary>
-    /// Measuring on the page itself. The first time the page uses its measuring view (ViewControl,
+    /// Measuring on the page itself. Pages of their own (MeasureForm, StakeoutMeasureForm) measure with
+    /// StartMeasuring, StopMeasuring and ResetHA, and take the finished observation (TSRawData, with the
+    /// target height) in OnMeasureFinished. The first time the page uses its measuring view (ViewControl,
     /// ViewMsrType, Station, ...) the view is put on the page: the MSR button (and the MSR1 key) then
     /// measures a distance with the instrument from Station. Each reading raises MeasureDataRecv; the
     /// finished observation (TSRawData, with the target height) raises MeasureCompleted, and unless its
@@ -129,6 +130,21 @@ namespace ObveDex.Mobile.UIParts
             get { return TopLevel; }
         }
 
+        /// <summary>The instrument the page measures with.</summary>
+        protected TSControl Instrument
+        {
+            get
+            {
+                if (m_TSControl == null)
+                {
+                    m_TSControl = new TSControl(null);
+                    m_TSControl.SynchronizationObject = this;
+                    m_TSControl.MsrDistChanged += tsControl_MsrDistChanged;
+                }
+                return m_TSControl;
+            }
+        }
+
         /// <summary>Whether a measurement is running.</summary>
         public bool IsMeasuring()
         {
@@ -166,7 +182,7 @@ namespace ObveDex.Mobile.UIParts
             if (page == null || m_ViewMsrType == ViewMsrControl.ViewType.Angle)
             {
                 string[] names = { "HA", "VA", "SD", "HD" };
-                string[] values = { Degrees(m_TSRawData.HA), Degrees(m_TSRawData.VA), Metres(m_TSRawData.SlopeDistance), Metres(HorizontalDistance(m_TSRawData)) };
+                string[] values = { m_TSRawData.HA.Normalization().ToDegrees(), m_TSRawData.VA.Normalization().ToDegrees(), Metres(m_TSRawData.SlopeDistance), Metres(HorizontalDistance(m_TSRawData)) };
                 for (int i = 0; i < MeasureDataTool.RowCount; i++)
                 {
                     titles[i].Text = names[i];
@@ -183,7 +199,7 @@ namespace ObveDex.Mobile.UIParts
                     if (string.IsNullOrEmpty(title)) titles[i].Text = string.Empty;
                 }
             }
-            m_View.ControlAngle.Text = m_TSRawData.HA.HasValue ? "HA " + Degrees(m_TSRawData.HA) + "\nVA " + Degrees(m_TSRawData.VA) : string.Empty;
+            m_View.ControlAngle.Text = m_TSRawData.HA.HasValue ? "HA " + m_TSRawData.HA.Normalization().ToDegrees() + "\nVA " + m_TSRawData.VA.Normalization().ToDegrees() : string.Empty;
         }
 
         protected override void OnLoad(EventArgs e)
@@ -219,7 +235,7 @@ namespace ObveDex.Mobile.UIParts
                 base.OnMSR1KeyDown();
                 return;
             }
-            Measure();
+            StartMeasuring();
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
@@ -252,24 +268,23 @@ namespace ObveDex.Mobile.UIParts
             m_View.ControlPointName.BringToFront();
             button_View.Visible = false;
             pictureBox.Visible = false;
-            m_View.ControlMeasure.Click += delegate(object sender, EventArgs e) { Measure(); };
+            m_View.ControlMeasure.Click += delegate(object sender, EventArgs e) { StartMeasuring(); };
             m_View.ControlHAReset.Click += delegate(object sender, EventArgs e) { HAReset(); };
-            m_TSControl = new TSControl(null);
-            m_TSControl.SynchronizationObject = this;
-            m_TSControl.MsrDistChanged += tsControl_MsrDistChanged;
         }
 
-        /// <summary>Starts a distance measurement unless one runs.</summary>
-        private void Measure()
+        /// <summary>Starts a distance measurement unless one runs, dropping the last observation; false when none started.</summary>
+        protected bool StartMeasuring()
         {
-            if (m_Measuring || m_TSControl.MeasureDistStatus.Measuring == TSControl.MeasuringType.MsrDistStatus) return;
-            if (!CommPortTool.AutoConnect(m_TSControl)) return;
+            if (m_Measuring || Instrument.MeasureDistStatus.Measuring == TSControl.MeasuringType.MsrDistStatus) return false;
+            if (!CommPortTool.AutoConnect(m_TSControl)) return false;
             Clear();
             m_Measuring = true;
             TSControl.MeasureStartDist(TSControl.MsrMode.NoPrism, TSControl.MsrTarget.Direct, 1, false);
+            return true;
         }
 
-        private void StopMeasuring()
+        /// <summary>Stops a running measurement.</summary>
+        protected void StopMeasuring()
         {
             if (!m_Measuring) return;
             m_Measuring = false;
@@ -283,14 +298,21 @@ namespace ObveDex.Mobile.UIParts
             {
                 if (m_Measuring) return;
                 if (ButtonHAResetClick != null && !ButtonHAResetClick(this, EventArgs.Empty)) return;
-                if (!CommPortTool.AutoConnect(m_TSControl)) return;
-                m_TSControl.SetHAngle(0);
-                Clear();
+                ResetHA();
             }
             catch (Exception ex)
             {
                 ExceptionMessage.Show(ex);
             }
+        }
+
+        /// <summary>Makes the instrument's HA read 0 and drops the observation; false when the instrument is not reached.</summary>
+        protected bool ResetHA()
+        {
+            if (!CommPortTool.AutoConnect(Instrument)) return false;
+            m_TSControl.SetHAngle(0);
+            Clear();
+            return true;
         }
 
         private void tsControl_MsrDistChanged(object sender, MsrDistEventArgs e)
@@ -301,20 +323,14 @@ namespace ObveDex.Mobile.UIParts
                 if (e.EventType == MsrDistEventType.Measuring)
                 {
                     m_TSRawData = Observation();
-                    if (MeasureDataRecv != null) MeasureDataRecv(this, new MeasureEventArgs(m_TSRawData));
+                    if (MeasureDataRecv != null) MeasureDataRecv(this, new MeasureEventArgs());
                     SetViewItem();
                 }
                 else if (e.EventType == MsrDistEventType.Finished)
                 {
                     m_Measuring = false;
                     m_TSRawData = Observation();
-                    bool handled = (MeasureCompleted != null) && MeasureCompleted(this, new MeasureEventArgs(m_TSRawData));
-                    if (!handled)
-                    {
-                        UserAddPageDataToListDspData();
-                        SetViewItem();
-                        m_View.ControlOK.Enabled = true;
-                    }
+                    OnMeasureFinished();
                 }
                 else if (e.EventType == MsrDistEventType.Stopped)
                 {
@@ -327,11 +343,26 @@ namespace ObveDex.Mobile.UIParts
             }
         }
 
-        /// <summary>The instrument's reading with the target height and the time.</summary>
+        /// <summary>
+        /// The measurement is finished and TSRawData holds it: MeasureCompleted, and unless its handler
+        /// answers true the view shows it and enables OK.
+        /// </summary>
+        protected virtual void OnMeasureFinished()
+        {
+            bool handled = (MeasureCompleted != null) && MeasureCompleted(this, new MeasureEventArgs());
+            if (!handled)
+            {
+                UserAddPageDataToListDspData();
+                SetViewItem();
+                m_View.ControlOK.Enabled = true;
+            }
+        }
+
+        /// <summary>The instrument's reading with the target height (the height box's, or where the page has none the current one) and the time.</summary>
         private TSRawData Observation()
         {
             TSRawData raw = ObveDex.Mobile.TSMeasure.BaseMeasure.GetTSRawData(m_TSControl);
-            Distance targetHeight = m_TargetSetRecordWayVisible ? m_View.ComboBox_HT.Data : TargetSetReg.ReadCurrent();
+            Distance targetHeight = (m_View != null && m_TargetSetRecordWayVisible) ? m_View.ComboBox_HT.Data : TargetSetReg.ReadCurrent();
             raw.TargetHeight = targetHeight.HasValue ? targetHeight : (Distance)0;
             raw.MeasureTime = DateTime.Now;
             return raw;
@@ -365,11 +396,6 @@ namespace ObveDex.Mobile.UIParts
         private static Distance HorizontalDistance(TSRawData raw)
         {
             return raw.SlopeDistance.HasValue && raw.VA.HasValue ? (Distance)((double)raw.SlopeDistance * Math.Sin((double)raw.VA)) : Distance.DataEmpty;
-        }
-
-        private static string Degrees(Angle angle)
-        {
-            return angle.HasValue ? (Angle.Normalization((double)angle) * 180 / Math.PI).ToString("0.0000", CultureInfo.InvariantCulture) : string.Empty;
         }
 
         private static string Metres(Distance distance)

@@ -181,10 +181,9 @@ namespace ObveDex.Mobile.UIParts
         {
             label_HDValue.Text = string.Empty;
             label_VDValue.Text = string.Empty;
-            if (!JobCoordinates.Has2D(station) || !JobCoordinates.Has2D(target)) return;
-            double dN = (double)target.N - (double)station.N;
-            double dE = (double)target.E - (double)station.E;
-            label_HDValue.Text = Format(Math.Sqrt(dN * dN + dE * dE)) + " m";
+            Distance horizontalDistance = station.CalcHorizontalDistance(target);
+            if (!horizontalDistance.HasValue) return;
+            label_HDValue.Text = Format((double)horizontalDistance) + " m";
             if (m_Height && station.Z != Distance.DataEmpty && target.Z != Distance.DataEmpty)
             {
                 label_VDValue.Text = Format((double)target.Z - (double)station.Z) + " m";

@@ -62,7 +62,7 @@ namespace ObveDex.Mobile.UIParts
         /// </summary>
         public void ReadStack(string key, string defaultValue)
         {
-            m_StackKey = key.Replace('/', '\\');
+            m_StackKey = key;
             m_Stack = InputStack.Read(m_StackKey, JobDepend);
             FillList(defaultValue ?? string.Empty);
         }
@@ -75,11 +75,7 @@ namespace ObveDex.Mobile.UIParts
         {
             string text = Text.Trim();
             if (m_StackKey == null || text.Length == 0 || m_AddStrings.Contains(text)) return;
-            m_Stack = InputStack.Read(m_StackKey, JobDepend);
-            m_Stack.Remove(text);
-            m_Stack.Insert(0, text);
-            if (m_Stack.Count > InputStack.StackSize) m_Stack.RemoveRange(InputStack.StackSize, m_Stack.Count - InputStack.StackSize);
-            InputStack.Write(m_StackKey, JobDepend, m_Stack);
+            m_Stack = InputStack.Push(m_StackKey, JobDepend, text);
             FillList(text);
         }
 

@@ -18,15 +18,13 @@ namespace ObveDex.Mobile.UIParts
             WayDirection,
         }
 
-        private readonly Station m_Station;
         private readonly GroupBox groupBox_V0;
         private readonly RadioButton radioButton_ClockWise;
         private readonly RadioButton radioButton_CounterClockWise;
 
-        /// <summary>The settings of the instrument on the station.</summary>
+        /// <summary>The settings of the instrument on the station (the station itself is not kept).</summary>
         public InitialPrmForm(Station station)
         {
-            m_Station = station;
             groupBox_V0 = new GroupBox();
             radioButton_ClockWise = new RadioButton();
             radioButton_CounterClockWise = new RadioButton();

@@ -26,10 +26,7 @@ namespace ObveDex.Mobile.UIParts
         {
             None,
             HA,
-            VA,
-            SD,
             HD,
-            VD,
             /// <summary>An offset or height difference worked out by the page.</summary>
             OffsetH,
         }

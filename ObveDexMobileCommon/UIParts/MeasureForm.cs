@@ -1,9 +1,6 @@
 using System;
-using System.ComponentModel;
-using System.Globalization;
 using System.Windows.Forms;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Communications;
 
 namespace ObveDex.Mobile.UIParts
 {
@@ -24,20 +21,12 @@ namespace ObveDex.Mobile.UIParts
 
         public delegate bool CheckTSRawDataDelegate();
 
-        private readonly DataCenter m_DataCenter;
         private readonly TSRawData m_Target;
-        private readonly IContainer components = new Container();
-        private readonly TSControl m_TSControl;
-        private bool m_Measuring;
         private TSRawData m_Measured;
 
         public MeasureForm(DataCenter dataCenter, TSRawData target)
         {
-            m_DataCenter = dataCenter;
             m_Target = target;
-            m_TSControl = new TSControl(components);
-            m_TSControl.SynchronizationObject = this;
-            m_TSControl.MsrDistChanged += tsControl_MsrDistChanged;
             label_Title1.Text = "HA";
             label_Title2.Text = "VA";
             label_Title3.Text = "SD";
@@ -73,10 +62,8 @@ namespace ObveDex.Mobile.UIParts
                 Accept(m_Measured);
                 return;
             }
-            if (m_Measuring || (CheckStationSetupDone != null && !CheckStationSetupDone())) return;
-            if (!CommPortTool.AutoConnect(m_TSControl)) return;
-            m_Measuring = true;
-            TSControl.MeasureStartDist(TSControl.MsrMode.NoPrism, TSControl.MsrTarget.Direct, 1, false);
+            if (IsMeasuring() || (CheckStationSetupDone != null && !CheckStationSetupDone())) return;
+            StartMeasuring();
         }
 
         protected override void OnButtonCancelClick(EventArgs e)
@@ -89,18 +76,6 @@ namespace ObveDex.Mobile.UIParts
         {
             m_Measured = null;
             OnButtonOKClick(EventArgs.Empty);
-        }
-
-        protected override void OnDeactivate()
-        {
-            base.OnDeactivate();
-            StopMeasuring();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing) components.Dispose();
-            base.Dispose(disposing);
         }
 
         /// <summary>OK on a measurement: it goes into the page's TSRawData and the page goes back.</summary>
@@ -125,56 +100,26 @@ namespace ObveDex.Mobile.UIParts
             {
                 return;
             }
-            if (!CommPortTool.AutoConnect(m_TSControl)) return;
-            m_TSControl.SetHAngle(0);
+            if (!ResetHA()) return;
             if (DataHAReset != null) DataHAReset();
-            m_Measured = null;
-            ButtonOKType = ButtonOKType.MSR;
-            ShowData(m_Target);
+            Restart();
         }
 
-        private void StopMeasuring()
+        /// <summary>The measurement is shown and OK goes back with it.</summary>
+        protected override void OnMeasureFinished()
         {
-            if (!m_Measuring) return;
-            m_Measuring = false;
-            TSControl.MeasureStopDist();
-        }
-
-        private void tsControl_MsrDistChanged(object sender, MsrDistEventArgs e)
-        {
-            if (!m_Measuring) return;
-            try
-            {
-                if (e.EventType == MsrDistEventType.Finished)
-                {
-                    m_Measuring = false;
-                    m_Measured = ObveDex.Mobile.TSMeasure.BaseMeasure.GetTSRawData(m_TSControl);
-                    ShowData(m_Measured);
-                    ButtonOKType = ButtonOKType.OK;
-                }
-                else if (e.EventType == MsrDistEventType.Stopped)
-                {
-                    m_Measuring = false;
-                }
-            }
-            catch (Exception ex)
-            {
-                ExceptionMessage.Show(ex);
-            }
+            m_Measured = TSRawData;
+            ShowData(m_Measured);
+            ButtonOKType = ButtonOKType.OK;
         }
 
         /// <summary>Shows an observation (nothing for one not yet made).</summary>
         protected virtual void ShowData(TSRawData raw)
         {
             bool observed = raw.SlopeDistance.HasValue;
-            label_Data1.Text = observed ? Degrees(raw.HA) : string.Empty;
-            label_Data2.Text = observed ? Degrees(raw.VA) : string.Empty;
+            label_Data1.Text = observed ? raw.HA.ToDegrees() + "°" : string.Empty;
+            label_Data2.Text = observed ? raw.VA.ToDegrees() + "°" : string.Empty;
             label_Data3.Text = observed ? raw.SlopeDistance.ToString("M3") + " m" : string.Empty;
-        }
-
-        private static string Degrees(Angle angle)
-        {
-            return ((double)angle * 180 / Math.PI).ToString("0.0000", CultureInfo.InvariantCulture) + "°";
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
@@ -28,15 +27,11 @@ namespace ObveDex.Mobile.UIParts
     public partial class StakeoutMeasureForm : BaseMeasureForm
     {
         private readonly BaseStakeoutData m_Data;
-        private readonly IContainer components;
-        private readonly TSControl m_TSControl;
         private Station m_Station;
         private Coordinate m_TurnToCoord;
         private bool m_CheckDimention;
         private string m_EndMessage;
-        private bool m_Measuring;
         private bool m_Measured;
-        private TSRawData m_TSRawData = new TSRawData();
         private Coordinate m_MeasureCoordinate;
         private readonly BaseButton button_Accept;
         private string m_LayerName;
@@ -58,10 +53,6 @@ namespace ObveDex.Mobile.UIParts
         public StakeoutMeasureForm(BaseStakeoutData data)
         {
             m_Data = data;
-            components = new Container();
-            m_TSControl = new TSControl(components);
-            m_TSControl.SynchronizationObject = this;
-            m_TSControl.MsrDistChanged += tsControl_MsrDistChanged;
 
             label_Title1.Text = "Turn HA";
             label_Title2.Text = "HD to go";
@@ -132,12 +123,6 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Whether the last OK took the measurement without recording it ("OK").</summary>
         public bool IsOK { get; private set; }
 
-        /// <summary>The page's last measurement (empty before one).</summary>
-        public TSRawData TSRawData
-        {
-            get { return m_TSRawData; }
-        }
-
         /// <summary>
         /// Records the measured point for the info: copies this page's measurement into it, then asks the
         /// point name in the record form, which records the point and calls onRecordOK with itself as
@@ -146,7 +131,7 @@ namespace ObveDex.Mobile.UIParts
         /// </summary>
         protected void Module(BaseStakeoutInfo info, CoordinateControl.StakeoutType type, EventHandler onRecordOK, BaseFormPageManage returnPage)
         {
-            info.TsRawData = new TSRawData(m_TSRawData);
+            info.TsRawData = new TSRawData(TSRawData);
             info.MeasureCoordinate.Coordinate = m_MeasureCoordinate;
             StakeoutInfo = info;
             DialogResult result;
@@ -232,12 +217,6 @@ namespace ObveDex.Mobile.UIParts
             }
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing) components.Dispose();
-            base.Dispose(disposing);
-        }
-
         /// <summary>The station: the one given, else the module's.</summary>
         private Station CurrentStation
         {
@@ -259,7 +238,7 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Turns the instrument to the target: HA the azimuth, VA level or along the height difference.</summary>
         private void TurnToTarget()
         {
-            if (CurrentStation == null || !CommPortTool.AutoConnect(m_TSControl)) return;
+            if (CurrentStation == null || !CommPortTool.AutoConnect(Instrument)) return;
             Coordinate from = CurrentStation.InstrumentCoordinate;
             double dN = (double)m_TurnToCoord.N - (double)from.N, dE = (double)m_TurnToCoord.E - (double)from.E;
             double va = Math.PI / 2;
@@ -268,68 +247,43 @@ namespace ObveDex.Mobile.UIParts
                 double dZ = (double)m_TurnToCoord.Z - ((double)from.Z + InstrumentHeight);
                 va = Math.Atan2(Math.Sqrt(dN * dN + dE * dE), dZ);
             }
-            m_TSControl.TurnTo(Azimuth(from, m_TurnToCoord), va);
+            Instrument.TurnTo(from.CalcAzimuth(m_TurnToCoord), va);
         }
 
         /// <summary>Starts a distance measurement unless one runs.</summary>
         private void Measure()
         {
-            if (CurrentStation == null || m_TSControl.MeasureDistStatus.Measuring == TSControl.MeasuringType.MsrDistStatus) return;
-            if (!CommPortTool.AutoConnect(m_TSControl)) return;
-            m_Measuring = true;
+            if (CurrentStation == null || !StartMeasuring()) return;
             m_Measured = false;
             ButtonOKType = ButtonOKType.MSR;
             ClearData();
-            TSControl.MeasureStartDist(TSControl.MsrMode.NoPrism, TSControl.MsrTarget.Direct, 1, false);
         }
 
-        private void StopMeasuring()
+        /// <summary>Shows the measurement against the target; "Rec" records it.</summary>
+        protected override void OnMeasureFinished()
         {
-            if (!m_Measuring) return;
-            m_Measuring = false;
-            TSControl.MeasureStopDist();
-        }
-
-        private void tsControl_MsrDistChanged(object sender, MsrDistEventArgs e)
-        {
-            if (!m_Measuring) return;
-            try
-            {
-                if (e.EventType == MsrDistEventType.Finished)
-                {
-                    m_TSRawData = ObveDex.Mobile.TSMeasure.BaseMeasure.GetTSRawData(m_TSControl);
-                    m_MeasureCoordinate = CurrentStation.GetTargetCoordinate(m_TSRawData);
-                    m_Measured = true;
-                    HandOverMeasurement();
-                    ShowData();
-                    ButtonOKType = ButtonOKType.OK;
-                    ButtonOK.Text = "Rec";
-                    button_Accept.Visible = true;
-                    DrawMeasureIcon();
-                }
-                else if (e.EventType == MsrDistEventType.Stopped)
-                {
-                    m_Measuring = false;
-                }
-            }
-            catch (Exception ex)
-            {
-                ExceptionMessage.Show(ex);
-            }
+            m_MeasureCoordinate = CurrentStation.GetTargetCoordinate(TSRawData);
+            m_Measured = true;
+            HandOverMeasurement();
+            ShowData();
+            ButtonOKType = ButtonOKType.OK;
+            ButtonOK.Text = "Rec";
+            button_Accept.Visible = true;
+            DrawMeasureIcon();
         }
 
         /// <summary>Shows what is left to the target after the measurement, and the measured point.</summary>
         private void ShowData()
         {
             Coordinate from = CurrentStation.InstrumentCoordinate;
-            double dHA = Angle.Normalization((double)(Azimuth(from, m_TurnToCoord) - m_TSRawData.HA)) * 180 / Math.PI;
+            double dHA = Angle.Normalization((double)(from.CalcAzimuth(m_TurnToCoord) - TSRawData.HA)) * 180 / Math.PI;
             if (dHA > 180) dHA -= 360;
             dHA = Math.Round(dHA, 4);
             label_Data1.Text = Signed(dHA, "0.0000") + "°";
             label_Info1.Text = (dHA > 0) ? "turn right" : (dHA < 0) ? "turn left" : "on line";
 
-            double targetHD = Math.Sqrt(Square((double)m_TurnToCoord.N - (double)from.N) + Square((double)m_TurnToCoord.E - (double)from.E));
-            double dHD = Math.Round(targetHD - (double)m_TSRawData.SlopeDistance * Math.Sin((double)m_TSRawData.VA), 3);
+            double targetHD = (double)from.CalcHorizontalDistance(m_TurnToCoord);
+            double dHD = Math.Round(targetHD - (double)TSRawData.SlopeDistance * Math.Sin((double)TSRawData.VA), 3);
             label_Data2.Text = Signed(dHD, "0.000") + " m";
             label_Info2.Text = (dHD > 0) ? "go farther" : (dHD < 0) ? "come nearer" : "at distance";
 
@@ -353,7 +307,7 @@ namespace ObveDex.Mobile.UIParts
         private void HandOverMeasurement()
         {
             if (m_Data == null) return;
-            m_Data.TSRawData = new TSRawData(m_TSRawData);
+            m_Data.TSRawData = new TSRawData(TSRawData);
             m_Data.MeasureOK = true;
         }
 
@@ -425,17 +379,6 @@ namespace ObveDex.Mobile.UIParts
             {
                 label.Text = string.Empty;
             }
-        }
-
-        /// <summary>The horizontal angle from one point to another: clockwise from north.</summary>
-        private static Angle Azimuth(Coordinate from, Coordinate to)
-        {
-            return Angle.Normalization(Math.Atan2((double)to.E - (double)from.E, (double)to.N - (double)from.N));
-        }
-
-        private static double Square(double value)
-        {
-            return value * value;
         }
 
         private static string Signed(double value, string format)

@@ -9,10 +9,6 @@ namespace ObveDex.Mobile.UIParts
     {
         private Distance m_Data = Distance.DataEmpty;
 
-        public TextBoxDistance()
-        {
-        }
-
         public TextBoxDistance(IContainer container)
         {
             if (container != null) container.Add(this);

@@ -19,13 +19,6 @@ namespace ObveDex.Mobile.UIParts
     /// <summary>An observation has come in on a measuring page.</summary>
     public class MeasureEventArgs : System.EventArgs
     {
-        public MeasureEventArgs(ObveDex.Mobile.Common.TSRawData tsRawData)
-        {
-            TSRawData = tsRawData;
-        }
-
-        /// <summary>The observation.</summary>
-        public ObveDex.Mobile.Common.TSRawData TSRawData { get; private set; }
     }
 
     /// <summary>

@@ -183,6 +183,11 @@ namespace ObveDex.Stubs.Cloud
                     break;
                 case "folders:POST":
                     JObject body = JObject.Parse(ReadText(request));
+                    if (string.IsNullOrEmpty((string)body["name"]))
+                    {
+                        Error(response, 400, "A folder needs a name");
+                        break;
+                    }
                     string created = Path.Combine(ExistingDirectory(root, (string)body["parentId"]), (string)body["name"]);
                     Directory.CreateDirectory(created);
                     Json(response, Item(root, created));

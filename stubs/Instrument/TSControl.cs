@@ -44,7 +44,7 @@ namespace ObveDex.Mobile.Communications
 
     public class TSControl : Component
     {
-        public enum LumiguideSwitch { Off, On }
+        public enum LumiguideSwitch { Off }
         public enum HardwareSwitch { Off, On }
         public enum MeasuringType { None, MsrDistStatus }
         public enum CurrentUsed { Left, Right, External }
@@ -120,7 +120,6 @@ namespace ObveDex.Mobile.Communications
         private static LumiguideSwitch s_Lumiguide = LumiguideSwitch.Off;
         private static int s_FocusCount;
         private static double s_CountOffset = 0, s_Magnify = 1.0;
-        private static bool s_FocusAutoCalibration = true;
         private static bool s_AngleUpdateEnabled = true;
         private static TMeasureDistData s_MeasureDistData;
         private static double s_HA, s_VA = 90, s_SD = 10;
@@ -130,6 +129,7 @@ namespace ObveDex.Mobile.Communications
         private static Measurement s_Measurement;
 
         private EventHandler m_BatteryChanged;
+        private EventHandler m_LaserPointerChanged;
 
         public TSControl(IContainer container)
         {
@@ -140,7 +140,17 @@ namespace ObveDex.Mobile.Communications
         /// <summary>When set, measurement events reach this control's listeners through it (e.g. a form).</summary>
         public ISynchronizeInvoke SynchronizationObject { get; set; }
 
-        public event EventHandler LaserPointerChanged;
+        /// <summary>The instrument reports its laser pointer to each new listener, and again on each change.</summary>
+        public event EventHandler LaserPointerChanged
+        {
+            add
+            {
+                m_LaserPointerChanged += value;
+                value(this, EventArgs.Empty);
+            }
+            remove { m_LaserPointerChanged -= value; }
+        }
+
         public event MsrDistEventHandler MsrDistChanged;
 
         /// <summary>The instrument reports its battery to each new listener, and again on each change.</summary>
@@ -163,7 +173,7 @@ namespace ObveDex.Mobile.Communications
                 s_LaserPointer = value;
                 foreach (TSControl control in Controls())
                 {
-                    if (control.LaserPointerChanged != null) control.LaserPointerChanged(control, EventArgs.Empty);
+                    if (control.m_LaserPointerChanged != null) control.m_LaserPointerChanged(control, EventArgs.Empty);
                 }
             }
         }
@@ -236,9 +246,9 @@ namespace ObveDex.Mobile.Communications
 
         #region focus
 
+        /// <summary>The stand-in focuses only when told to, so the setting is not kept.</summary>
         public void EnableFocusAutoCalibration(bool enable)
         {
-            s_FocusAutoCalibration = enable;
         }
 
         public void FocusToPosition(Distance distance)

@@ -55,14 +55,6 @@ namespace System.Data.SqlServerCe
         /// <summary>
         /// Closes the database file.
         /// </summary>
-        public void Close()
-        {
-            Inner.Close();
-        }
-
-        /// <summary>
-        /// Closes the database file.
-        /// </summary>
         public void Dispose()
         {
             Inner.Dispose();

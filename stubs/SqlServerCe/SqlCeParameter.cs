@@ -20,13 +20,12 @@ namespace System.Data.SqlServerCe
         }
 
         /// <summary>
-        /// Creates a parameter with a size (characters for NVarChar).
+        /// Creates a parameter with a size (characters for NVarChar; SQLite does not limit the length, so it is not kept).
         /// </summary>
         public SqlCeParameter(string name, SqlDbType type, int size)
         {
             ParameterName = name;
             SqlDbType = type;
-            Size = size;
         }
 
         /// <summary>Name as written in the SQL text, e.g. "@Title".</summary>
@@ -34,9 +33,6 @@ namespace System.Data.SqlServerCe
 
         /// <summary>SQL Server type of the value.</summary>
         public SqlDbType SqlDbType { get; private set; }
-
-        /// <summary>Size given at creation (SQLite does not limit the length).</summary>
-        public int Size { get; private set; }
 
         /// <summary>The value; null and DBNull.Value both stand for NULL.</summary>
         public object Value { get; set; }

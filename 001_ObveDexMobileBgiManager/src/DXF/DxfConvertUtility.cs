@@ -110,8 +110,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
 		}
 		public static DxfColorCode GetColorCode(string s, out bool visible, int lineNumber)
 		{
-			// The line number is not passed to GetInteger here, so a parse failure reports -1.
-			int code = GetInteger(s);
+			int code = GetInteger(s, lineNumber);
 			// A negative color number means the layer is hidden. For example, -7 gives color 7
 			// with visible set to false.
 			visible = code >= 0;

@@ -162,7 +162,7 @@ namespace GARTEBEX.DataExchange.Devices
             int foldernamePos = 0;
 
             //create parent folders
-            bool found = false;
+            bool found = true;
             FolderItem folderToCheck = new FolderItem()
             {
                 Identifier = _context.CurrentProject.RootFolderIdentifier,

@@ -18,7 +18,6 @@ namespace GARTEBEX.DataExchange.Models
     /// <summary>The TCC reply to a command that only succeeds or fails.</summary>
     public class Success
     {
-        public bool success { get; set; }
     }
 
     /// <summary>A device registered with the TCC organisation.</summary>

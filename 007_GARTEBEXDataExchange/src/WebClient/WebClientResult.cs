@@ -34,17 +34,14 @@ namespace GARTEBEX.DataExchange.WebClient
         }
     }
 
-    /// <summary>The outcome of a download, with the response's content type and Content-MD5 header.</summary>
+    /// <summary>The outcome of a download, with the response's Content-MD5 header (its content type is not kept).</summary>
     public class DataWebClientResult<T> : WebClientResult<T>
     {
         public DataWebClientResult(T result, ErrorInfo webError, Exception error, bool canceled, bool invokeCallbackOnMainThread, string contentType, string contentMD5)
             : base(result, webError, error, canceled, invokeCallbackOnMainThread)
         {
-            ContentType = contentType;
             ResponseMD5 = contentMD5;
         }
-
-        public string ContentType { get; private set; }
 
         /// <summary>The base64 MD5 of the content the server sent; empty when it sent none.</summary>
         public string ResponseMD5 { get; private set; }
