@@ -393,7 +393,8 @@ namespace ObveDex.Mobile.UIParts
             return m_ListData.Find(t => t.MeasurePageIndex == MeasurePageIndex) ?? m_ListData[0];
         }
 
-        private static Distance HorizontalDistance(TSRawData raw)
+        /// <summary>The horizontal distance of an observation; empty before one.</summary>
+        protected static Distance HorizontalDistance(TSRawData raw)
         {
             return raw.SlopeDistance.HasValue && raw.VA.HasValue ? (Distance)((double)raw.SlopeDistance * Math.Sin((double)raw.VA)) : Distance.DataEmpty;
         }

@@ -283,7 +283,7 @@ namespace ObveDex.Mobile.UIParts
             label_Info1.Text = (dHA > 0) ? "turn right" : (dHA < 0) ? "turn left" : "on line";
 
             double targetHD = (double)from.CalcHorizontalDistance(m_TurnToCoord);
-            double dHD = Math.Round(targetHD - (double)TSRawData.SlopeDistance * Math.Sin((double)TSRawData.VA), 3);
+            double dHD = Math.Round(targetHD - (double)HorizontalDistance(TSRawData), 3);
             label_Data2.Text = Signed(dHD, "0.000") + " m";
             label_Info2.Text = (dHD > 0) ? "go farther" : (dHD < 0) ? "come nearer" : "at distance";
 
