@@ -29,14 +29,24 @@ namespace ObveDex.Tests
         {
             Observations("0 90 3.0021", "0 90 150.1234");
             string offset = null, magnify = null;
+            bool laserIconShown = false;
+            TSControl.HardwareSwitch laserAfterTap = TSControl.HardwareSwitch.Off, laserAfterSecondTap = TSControl.HardwareSwitch.On;
             DialogResult result = Run(AFCalibration.LoadCalibrationModule,
-                OnPage<AFCalibrationMeasureP1Form>(), () => Click("+"), () => Click("MSR"),
+                OnPage<AFCalibrationMeasureP1Form>(),
+                // The laser pointer icon lies in the work area and a tap switches the laser pointer on and off.
+                () => { Control icon = All(Page()).First(c => c.Name == "pictureBox_LaserPointer"); laserIconShown = icon.Visible && icon.Left < icon.Parent.Width; Tap(icon); return true; },
+                () => { laserAfterTap = m_Instrument.LaserPointer; Tap(All(Page()).First(c => c.Name == "pictureBox_LaserPointer")); return true; },
+                () => { laserAfterSecondTap = m_Instrument.LaserPointer; return true; },
+                () => Click("+"), () => Click("MSR"),
                 OnPage<AFCalibrationMeasureP2Form>(), () => Click("+"), () => Click("MSR"),
                 OnPage<AFCalibrationResultForm>(),
                 () => { offset = Find(Page(), "103")?.Text; magnify = Find(Page(), "0.9905")?.Text; return true; },
                 () => Click("OK"));
 
             Assert.Equal(DialogResult.OK, result);
+            Assert.True(laserIconShown);
+            Assert.Equal(TSControl.HardwareSwitch.On, laserAfterTap);
+            Assert.Equal(TSControl.HardwareSwitch.Off, laserAfterSecondTap);
             Assert.Equal("103", offset);
             Assert.Equal("0.9905", magnify);
             // The instrument now focuses along the calibrated curve: 3 m lands on the near count measured.

@@ -78,8 +78,10 @@ namespace ObveDex.Tests
         {
             Observations("0 90 10.0", "45 90 28.0");
             string hdByName = null, hdFromList = null;
+            bool pickersInReach = false;
             RunMenu(new[] { m_Job }, "Single point",
                 () => Page() is BaseStakeoutResultForm,
+                () => (pickersInReach = Unclipped(All(Page()).First(c => c.Name == "button_Map"))) || true,
                 () =>
                 {
                     ComboBox combo = All(Page()).OfType<ComboBoxString>().First();
@@ -99,6 +101,7 @@ namespace ObveDex.Tests
                 () => Page() is BaseStakeoutResultForm && (hdFromList = All(Page()).First(c => c.Name == "label_HDValue").Text) != "",
                 () => Click("Close"));
 
+            Assert.True(pickersInReach);
             Assert.Contains("10.000", hdByName);
             Assert.Contains("28.284", hdFromList);
             Assert.Equal(1, Scalar("SELECT COUNT(*) FROM LogRecord WHERE Kind = 'StkCoord'"));

@@ -149,6 +149,7 @@ namespace ObveDex.Tests
         public void JobPointsSameCoordinateIsRefusedThen3DFromP2()
         {
             string sameMessage = null, target = null, sloped = null;
+            bool sketchWhole = false;
             RunMenu(new[] { m_Job }, Title, new Func<bool>[]
                 {
                     () => OnPage("OffsetInitialForm"),
@@ -163,6 +164,7 @@ namespace ObveDex.Tests
                 {
                     () => OnPage("OffsetFromDBForm") && ClickOK(),
                     () => OnPage("OffsetPrmForm") && Named<CheckBox>("checkBox_3D").Enabled && Offset(true, 1, "5", "2"),
+                    () => OnPage("OffsetPrmSelectForm") && ((sketchWhole = Unclipped(Named<Control>("xSectionCadControl"))) || true),
                     () => OnPage("OffsetPrmSelectForm") && (Named<ComboBox>("comboBox_InputType").SelectedIndex = 0) == 0 && Type("comboBox_Height", "0.5") && ClickOK(),
                     () => Page() is OffsetStakeoutMeasureForm && (target = Named<Label>("label_Message").Text) != null && Click("Esc"),
                     () => OnPage("OffsetPrmSelectForm") && (Named<ComboBox>("comboBox_InputType").SelectedIndex = 1) == 1 && Type("comboBox_Slope", "10") && ClickOK(),
@@ -173,6 +175,7 @@ namespace ObveDex.Tests
                     () => OnPage("OffsetInitialForm") && Click("Back"),
                 }).ToArray());
 
+            Assert.True(sketchWhole);
             Assert.Equal("P1 and P2 have the same coordinates.", sameMessage);
             Assert.Equal("P0:  N -4.950 E 12.121 Z 2.854", target);
             // A 10 % slope over the 2 m width rises 0.2 m.

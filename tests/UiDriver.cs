@@ -105,6 +105,18 @@ namespace ObveDex.Tests
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(Keys.Enter) });
         }
 
+        /// <summary>The user taps the control.</summary>
+        public static void Tap(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Whether the control lies wholly inside its parent, nothing of it cut off or out of reach.</summary>
+        public static bool Unclipped(Control control)
+        {
+            return control.Parent.ClientRectangle.Contains(control.Bounds);
+        }
+
         /// <summary>Writes an observations file for the instrument stand-in and points it there.</summary>
         public static void Observations(params string[] lines)
         {

@@ -64,7 +64,7 @@ namespace ObveDex.Mobile.UIParts
             for (int i = 0; i < buttons.Length; i++)
             {
                 buttons[i].SetBounds(0, i * 53, ButtonColumnWidth, 50);
-                buttons[i].TextChanged += delegate(object sender, EventArgs e) { if (m_ButtonColumn != (m_PanelButton && HasFunctionButtonText())) LayoutPanels(); };
+                buttons[i].TextChanged += delegate(object sender, EventArgs e) { FitButtonColumn(); };
                 panel_Button.Controls.Add(buttons[i]);
             }
             panel_ButtonOK.Controls.Add(button_OK);
@@ -180,11 +180,11 @@ namespace ObveDex.Mobile.UIParts
             Raise(ButtonMSR1Click, EventArgs.Empty);
         }
 
-        /// <summary>Lays out a page without function button texts to the full width; gives each map of the page its TS button the first time the page is shown.</summary>
+        /// <summary>Hides the function button column of a page without function button texts; gives each map of the page its TS button the first time the page is shown.</summary>
         internal override void OnDisplaying()
         {
             base.OnDisplaying();
-            if (m_PanelButton && !m_ButtonColumn) LayoutPanels();
+            FitButtonColumn();
             if (m_TSButtons.Count == 0)
             {
                 foreach (ObveDex.Mobile.Cad.CadControl map in FindMaps(this))
@@ -244,10 +244,10 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Places the work area, the lower area (or the OK/Cancel bar) and the function buttons.</summary>
         private void LayoutPanels()
         {
-            m_ButtonColumn = m_PanelButton && HasFunctionButtonText();
-            int width = m_ButtonColumn ? PageWidth - ButtonColumnWidth : PageWidth;
+            m_ButtonColumn = m_PanelButton;
+            int width = m_PanelButton ? PageWidth - ButtonColumnWidth : PageWidth;
             panel_Button.SetBounds(PageWidth - ButtonColumnWidth, 0, ButtonColumnWidth, PageHeight);
-            panel_Button.Visible = m_ButtonColumn;
+            panel_Button.Visible = m_PanelButton;
             if (m_PanelBottom)
             {
                 panel_Top.SetBounds(0, 0, width, PageHeight - BottomHeight);
@@ -268,6 +268,23 @@ namespace ObveDex.Mobile.UIParts
                 button_Cancel.SetBounds(59, 1, 56, OKBarHeight - 2);
                 panel_ButtonOK.BringToFront();
             }
+        }
+
+        /// <summary>
+        /// Hides the function button column while none of its buttons has a text, and shows it again when one
+        /// gets one: the work area, the lower area and the OK/Cancel place widen (or narrow) by its width; the
+        /// rest of the page's own layout stays.
+        /// </summary>
+        private void FitButtonColumn()
+        {
+            bool column = m_PanelButton && HasFunctionButtonText();
+            if (column == m_ButtonColumn) return;
+            m_ButtonColumn = column;
+            int change = column ? -ButtonColumnWidth : ButtonColumnWidth;
+            panel_Button.Visible = column;
+            panel_Top.Width += change;
+            panel_Bottom.Width += change;
+            panel_ButtonOK.Left += change;
         }
 
         private bool HasFunctionButtonText()
