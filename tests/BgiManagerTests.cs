@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using ObveDex.Mobile.BgiManager;
 using ObveDex.Mobile.BgiManager.DXF;
 using ObveDex.Mobile.Cad;
@@ -71,7 +73,17 @@ namespace ObveDex.Tests
         {
             Assert.False(m_Manager.HasBackGroundImage());
             List<int> progress = new List<int>();
-            Assert.True(m_Manager.ImportFromDXF(Dxf(Site), true, true, progress.Add));
+            // A device whose culture writes decimals with a comma reads the DXF's points all the same.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(m_Manager.ImportFromDXF(Dxf(Site), true, true, progress.Add));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
             Assert.True(m_Manager.HasBackGroundImage());
             Assert.Equal(100, progress.Last());
             Assert.Equal(progress.OrderBy(p => p), progress);

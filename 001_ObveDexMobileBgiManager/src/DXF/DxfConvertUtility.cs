@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 
 namespace ObveDex.Mobile.BgiManager.DXF
 {
@@ -48,7 +49,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
 		{
 			try
 			{
-				return Double.Parse(src);
+				return Double.Parse(src, CultureInfo.InvariantCulture);
 			}
 			catch
 			{
