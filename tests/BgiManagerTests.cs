@@ -197,6 +197,24 @@ namespace ObveDex.Tests
         }
 
         [Fact]
+        public void SplinesWithoutZAndTopAlignedTextKeepTheirPoints()
+        {
+            m_Manager.ImportFromDXF(Dxf(
+                0, "SECTION", 2, "ENTITIES",
+                0, "SPLINE", 8, "0", 70, 8, 71, 1, 40, "0", 40, "0", 40, "1", 40, "1", 10, "0", 20, "0", 10, "10", 20, "5",
+                0, "TEXT", 8, "0", 10, "0", 20, "0", 11, "5", 21, "5", 40, "1", 1, "T", 72, 0, 73, 3,
+                0, "ENDSEC", 0, "EOF"), true, true);
+            BgiData data = m_Manager.ReadBackGroundImage();
+
+            BgiEntityPolyline spline = data.Entities.OfType<BgiEntityPolyline>().Single();
+            Assert.Equal(SrcEntityType.SPLINE, spline.SourceType);
+            Assert.Equal(new[] { 0.0, 0.0, 5.0, 10.0 }, spline.Vertices.SelectMany(v => new[] { (double)v.P.N, (double)v.P.E }));
+            BgiEntityText text = data.Entities.OfType<BgiEntityText>().Single();
+            Assert.Equal(CadTextEntity.AnchorPosition.TopLeft, text.Anchor);
+            Assert.Equal(new[] { 5.0, 5.0 }, new[] { (double)text.BasePoint.N, (double)text.BasePoint.E });
+        }
+
+        [Fact]
         public void BlocksAreExpandedTextOptionalAndEmptyEntitiesDropped()
         {
             object[] drawing =

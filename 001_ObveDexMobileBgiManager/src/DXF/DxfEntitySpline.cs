@@ -80,11 +80,19 @@ namespace ObveDex.Mobile.BgiManager.DXF
             {
                 // A point is open once any of 10, 20 or 30 has been read. A repeated code before
                 // the point completes throws. The point closes when all three have been seen, or,
-                // lacking Z, when the next unrelated code arrives.
+                // lacking Z, when the next X or an unrelated code arrives.
                 if ( isPositionReady)
                 {
                     if ( ( p.Code == 10) || ( p.Code == 20) || ( p.Code == 30))
                     {
+                        if ( p.Code == 10 && isXReady && isYReady && !isZReady)
+                        {
+                            cotrolPoints.Add( position);
+                            position = Value3D.Empty;
+                            isXReady = false;
+                            isYReady = false;
+                        }
+
                         if ( ( p.Code == 10 && isXReady != false ) ||
                              ( p.Code == 20 && isYReady != false ) ||
                              ( p.Code == 30 && isZReady != false ) )
@@ -172,6 +180,11 @@ namespace ObveDex.Mobile.BgiManager.DXF
                         GetCommonParams( p, info, dr.LineNumber);
                         break;
                 }
+            }
+
+            if ( isPositionReady && isXReady && isYReady)
+            {
+                cotrolPoints.Add( position);
             }
 
             if ( !ValidateSplineParameters( degree, cotrolPoints, knots, weights, splineFlags))
