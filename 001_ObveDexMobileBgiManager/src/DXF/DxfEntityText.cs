@@ -87,7 +87,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
 
 			// Values outside the known ranges fall back to 0, which means left or baseline.
 			if (halign < 0 || halign > 5) halign = 0;
-			if (valign < 0 || valign > 2) valign = 0;
+			if (valign < 0 || valign > 3) valign = 0;
 
 			// 位置合わせする場合（HAlign:0「左」かつ VAlign:0「ベースライン」の場合は位置合わせしない）
 			if (halign == 0 && valign == 0)
