@@ -247,5 +247,29 @@ namespace ObveDex.Tests
             Assert.Equal(new[] { "T" }, again.Entities.OfType<BgiEntityText>().Select(t => t.Text));
             Assert.Equal(2, again.Entities.Count);
         }
+
+        [Fact]
+        public void MirroredBlocksKeepTheirArcsAndCircles()
+        {
+            m_Manager.ImportFromDXF(Dxf(
+                0, "SECTION", 2, "BLOCKS",
+                0, "BLOCK", 8, "0", 2, "Round", 70, 0, 10, "0", 20, "0",
+                0, "ARC", 8, "0", 10, "10", 20, "0", 40, "2", 50, "0", 51, "90",
+                0, "CIRCLE", 8, "0", 10, "10", 20, "0", 40, "3",
+                0, "LWPOLYLINE", 8, "0", 70, 0, 10, "0", 20, "0", 42, "0.5", 10, "2", 20, "0",
+                0, "ENDBLK", 0, "ENDSEC",
+                0, "SECTION", 2, "ENTITIES",
+                0, "INSERT", 8, "0", 2, "Round", 10, "0", 20, "0", 41, "-1",
+                0, "ENDSEC", 0, "EOF"), true, true);
+            BgiData data = m_Manager.ReadBackGroundImage();
+
+            // Mirrored in X, the arc from 0 to 90 degrees about E 10 runs from 90 to 180 degrees about E -10,
+            // the circle keeps its radius and the polyline's arc turns the other way.
+            BgiEntityLine arc = data.Entities.OfType<BgiEntityLine>().Single();
+            Assert.Equal(new[] { 2.0, -10.0, 0.0, -12.0 }, new[] { arc.P1.N, arc.P1.E, arc.P2.N, arc.P2.E }.Select(v => Math.Round((double)v, 9)));
+            Assert.Equal(-Math.Tan(Math.PI / 8), arc.Bulge, 9);
+            Assert.Equal(3.0, data.Entities.OfType<BgiEntityCircle>().Single().Radius, 9);
+            Assert.Equal(0.5, data.Entities.OfType<BgiEntityPolyline>().Single().Vertices[0].Bulge, 9);
+        }
     }
 }

@@ -1165,8 +1165,9 @@ namespace ObveDex.Mobile.BgiManager.DXF
                 else if (en.Type == DxfEntityType.POLYLINE)
                 {
                     DxfEntityPolyline ep = (DxfEntityPolyline)en;
-                    // A non-uniform scale means the two axes are scaled differently.
-                    bool nonUniformScaling = (ie.ScaleFactor.X != ie.ScaleFactor.Y);
+                    // A non-uniform scale means the two axes are scaled by different sizes; a
+                    // mirror alone is not one.
+                    bool nonUniformScaling = (Math.Abs(ie.ScaleFactor.X) != Math.Abs(ie.ScaleFactor.Y));
                     foreach (DxfVertex v in ep.Vertices)
                     {
                         v.P = ((v.P - block.BasePoint) * ie.ScaleFactor).Rotate(ie.RotationAngle) +
@@ -1178,6 +1179,11 @@ namespace ObveDex.Mobile.BgiManager.DXF
                             // 0).
                             v.Bulge = 0;  // the calculation is too hard!
                         }
+                        else if (ie.ScaleFactor.X * ie.ScaleFactor.Y < 0)
+                        {
+                            // A single mirrored axis reverses the sweep direction.
+                            v.Bulge = -v.Bulge;
+                        }
                     }
                 }
                 else if (en.Type == DxfEntityType.CIRCLE)
@@ -1186,10 +1192,10 @@ namespace ObveDex.Mobile.BgiManager.DXF
 
                     ec.Center = ((ec.Center - block.BasePoint) * ie.ScaleFactor).Rotate(ie.RotationAngle) +
                         ie.InsertionPoint;
-                    // Under non-uniform scaling the circle keeps the smaller scale factor as its
-                    // radius factor, so it is drawn as a circle and not as an ellipse. For scale
-                    // (2,3), a radius of 5 becomes 10.
-                    ec.Radius *= Math.Min(ie.ScaleFactor.X, ie.ScaleFactor.Y);
+                    // Under non-uniform scaling the circle keeps the smaller scale factor size as
+                    // its radius factor, so it is drawn as a circle and not as an ellipse. For
+                    // scale (2,3), a radius of 5 becomes 10.
+                    ec.Radius *= Math.Min(Math.Abs(ie.ScaleFactor.X), Math.Abs(ie.ScaleFactor.Y));
                 }
                 else if (en.Type == DxfEntityType.ARC)
                 {
@@ -1197,12 +1203,24 @@ namespace ObveDex.Mobile.BgiManager.DXF
 
                     ea.Center = ((ea.Center - block.BasePoint) * ie.ScaleFactor).Rotate(ie.RotationAngle) +
                         ie.InsertionPoint;
+                    // A mirrored insert reflects the arc angles, and a single mirrored axis also
+                    // reverses the sweep direction.
+                    double sx = Math.Sign(ie.ScaleFactor.X);
+                    double sy = Math.Sign(ie.ScaleFactor.Y);
+                    double start = Math.Atan2(sy * Math.Sin(ea.StartAngle), sx * Math.Cos(ea.StartAngle));
+                    double end = Math.Atan2(sy * Math.Sin(ea.EndAngle), sx * Math.Cos(ea.EndAngle));
+                    if (sx * sy < 0)
+                    {
+                        double tmp = start;
+                        start = end;
+                        end = tmp;
+                    }
                     // Arc angles stay in the normalized range after adding the insert rotation.
-                    ea.StartAngle = Angle.Normalization(ie.RotationAngle + ea.StartAngle);
-                    ea.EndAngle = Angle.Normalization(ie.RotationAngle + ea.EndAngle);
-                    // The arc radius follows the same smaller-factor rule as circles. Its angles
-                    // are turned by the insert rotation only, and scale does not move them.
-                    ea.Radius *= Math.Min(ie.ScaleFactor.X, ie.ScaleFactor.Y);
+                    ea.StartAngle = Angle.Normalization(ie.RotationAngle + start);
+                    ea.EndAngle = Angle.Normalization(ie.RotationAngle + end);
+                    // The arc radius follows the same smaller-factor rule as circles. Apart from
+                    // mirroring, its angles are turned by the insert rotation only.
+                    ea.Radius *= Math.Min(Math.Abs(ie.ScaleFactor.X), Math.Abs(ie.ScaleFactor.Y));
                 }
                 else if (en.Type == DxfEntityType.TEXT)
                 {
@@ -1214,7 +1232,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
                     et.RotationAngle = Angle.Normalization(ie.RotationAngle + et.RotationAngle);
                     if (ie.ScaleFactor.X == ie.ScaleFactor.Y)
                     {
-                        et.Height *= ie.ScaleFactor.Y;
+                        et.Height *= Math.Abs(ie.ScaleFactor.Y);
                     }
                     else
                     {
