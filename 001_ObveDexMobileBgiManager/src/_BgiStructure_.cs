@@ -30,10 +30,15 @@ namespace ObveDex.Mobile.BgiManager
 		{
 			// レイヤ
 			Layers = new List<BgiLayer>(rhs.Layers.Count);
-			// Layers are copied one by one, but each copied entity's Layer still references the
-			// source's BgiLayer objects, not these copies.
+			// Layers are copied one by one, and each copied entity's Layer is pointed at the
+			// matching copy.
+			Dictionary<BgiLayer, BgiLayer> layerMap = new Dictionary<BgiLayer, BgiLayer>();
 			foreach (BgiLayer lt in rhs.Layers)
-				Layers.Add(new BgiLayer(lt));
+			{
+				BgiLayer nl = new BgiLayer(lt);
+				layerMap[lt] = nl;
+				Layers.Add(nl);
+			}
 
 			// エンティティ
 			Entities = new List<BgiEntityBase>(rhs.Entities.Count);
@@ -62,6 +67,9 @@ namespace ObveDex.Mobile.BgiManager
 					default:
 						throw new NotSupportedException();
 				}
+				BgiLayer ml;
+				if (t.Layer != null && layerMap.TryGetValue(t.Layer, out ml))
+					t.Layer = ml;
 				Entities.Add(t);
 			}
 		}
