@@ -657,6 +657,10 @@ namespace ObveDex.Mobile.App
 
                         PoleMapData data = null;
                         int index = this.listView.GetSelectedIndex();
+                        if (index < 0)
+                        {
+                            break;
+                        }
                         data = this.m_ListPoleMapData[index];
 
                         this.SelectLine(data);
