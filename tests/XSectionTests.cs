@@ -172,6 +172,33 @@ namespace ObveDex.Tests
         }
 
         [Fact]
+        public void OnTheSectionTheInstrumentHeightIsNotTakenForTheTargetHeight()
+        {
+            DialogResult result = Run(() =>
+            {
+                using (DataCenter dataCenter = Open())
+                using (XSectionPageManage manager = new XSectionPageManage(new XSecData { DataCenter = dataCenter }))
+                {
+                    return manager.ShowDialog();
+                }
+            },
+                () => On("XSectionManageSelectForm") && ClickOn("新規"),
+                () => Dialog() != null && Click("OK"),
+                // On the section, over a bench mark for the centre: target height 1.5 on this page.
+                () => On("XSectionInstrumentForm") && (Named<RadioButton>("radioButton_OnXSection").Checked = true) && Setup(2, ""),
+                () => On("XSectionHeightForm") && Type("comboBox_Name", "C1"),
+                () => Named<TextBox>("textBox_Hgt").Text == "10.000" && ClickOK(),
+                Shoot("XSectionMeasureBMForm", new List<string>()),
+                // The instrument height on the centre page.
+                () => On("XSectionBMCenterForm") && Type("comboBox_HT", "1.62") && ClickOK(),
+                () => On("XSectionFirstPrmForm") && End(),
+                () => Answer("QueMes_EndSurveyUncomplete", "Yes"));
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(1.5, (double)TargetSetReg.ReadCurrent(), 9);
+        }
+
+        [Fact]
         public void TheModuleStartsWithAClockwiseV0AndAClearedStationSetup()
         {
             // A road job with a station set up.

@@ -323,7 +323,10 @@ namespace ObveDex.Mobile.App
                 // they stay saved even though the page does not advance.
                 comboBox_HT.WriteStack();
 
-                TargetSetReg.WriteCurrent(comboBox_HT.Data);
+                if (m_Data.InstrumentPosition == InstrumentPosition.Other)
+                {
+                    TargetSetReg.WriteCurrent(comboBox_HT.Data);
+                }
 
                 comboBox_StakeH.WriteStack();
                 comboBox_LengthEccentric.WriteStack();
