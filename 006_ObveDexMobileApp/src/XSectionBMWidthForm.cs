@@ -156,7 +156,8 @@ namespace ObveDex.Mobile.App
                 this.comboBox_HT.WriteStack();
 
                 // For Other オフセット入力 Store
-                TargetSetReg.WriteCurrent(this.comboBox_HT.Data);
+                if (this.m_Data.InstrumentPosition == InstrumentPosition.Other)
+                    TargetSetReg.WriteCurrent(this.comboBox_HT.Data);
 
                 this.comboBox_StakeH.WriteStack();
                 this.comboBox_LengthWidth.WriteStack();
