@@ -146,7 +146,6 @@ namespace ObveDex.Tests
                 () => Answer("QueMes_StationSetup", "Yes"),
                 () => On("XSectionManageSelectForm") && ClickOn("新規"),
                 () => Dialog() != null && Click("OK"),
-                () => Answer("QueMes_ContinueHeight", "Yes"),
                 () => On("XSectionInstrumentForm") && Named<RadioButton>("radioButton_Other").Checked && !Named<RadioButton>("radioButton_OnXSection").Enabled && Setup(1, "0.2"),
                 Shoot("XSectionMeasureBSForm", shown),
                 () => On("XSectionFirstPrmForm") && Type("comboBox_StakeH", "") && ClickOK(),

@@ -102,9 +102,9 @@ namespace ObveDex.Mobile.App
 			List<XMeasurePnts> listPnts, BaseListView listView, XMeasureControl xMeasureControl )
 		{
 			XMeasurePnts pnts = GetCurrentXMeasurePnts( listPnts, listView );
-			// No selection counts as passing the check, the same as a section that already has
+			// No selection counts as passing the check, the same as a section that has no stored
 			// points.
-			return pnts == null || SearchDbByParentID( pnts, xMeasureControl );
+			return pnts == null || !SearchDbByParentID( pnts, xMeasureControl );
 		}
 
 		private static XMeasurePnts GetCurrentXMeasurePnts(
