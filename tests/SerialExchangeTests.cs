@@ -69,6 +69,8 @@ namespace ObveDex.Tests
                 Assert.Equal(new[] { "Jobs/Job1", "Jobs/Job2" }, jobs.Select(j => j.RelativePath).OrderBy(p => p));
                 Assert.All(jobs, j => Assert.True(j.IsDirectory));
                 SyncFileInfo listed = BTCommon.GetFiles(port, "Jobs/Job1", 10).Single();
+                // A later listing leaves the list handed out before as it was.
+                Assert.Equal(2, jobs.Count);
                 Assert.Equal(("down.bin", "Jobs/Job1/down.bin", 504L, false), (listed.FileName, listed.RelativePath, listed.Size, listed.IsDirectory));
 
                 SyncFileInfo info = new SyncFileInfo { RelativePath = "Jobs/Job1/up.bin", Size = 700, ModifiedOnLocal = modified };
@@ -80,6 +82,10 @@ namespace ObveDex.Tests
                 Assert.True(BTCommon.ReceiveFile(port, "Jobs/Job1/down.bin", 10));
                 Assert.Equal(File.ReadAllBytes(down), File.ReadAllBytes(Path.Combine(host, "Jobs/Job1/down.bin")));
                 Assert.False(BTCommon.ReceiveFile(port, "Jobs/Job1/none.bin", 10));
+                // A file at the top, with no folder in its path.
+                string top = Make("peer/top.bin", 30);
+                Assert.True(BTCommon.ReceiveFile(port, "top.bin", 10));
+                Assert.Equal(File.ReadAllBytes(top), File.ReadAllBytes(Path.Combine(host, "top.bin")));
             }
             finally
             {

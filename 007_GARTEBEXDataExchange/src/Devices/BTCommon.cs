@@ -282,6 +282,10 @@ namespace GARTEBEX.DataExchange.Devices
             {
                 BTCommand com = new BTCommand();
                 string mes = com.GetDirectory(path);
+                lock (_Lock)
+                {
+                    _Filelist = null;
+                }
 
                 if (BTCommon.WaitResponseAsync(serialPort, mes, timeout))
                 {
@@ -311,6 +315,10 @@ namespace GARTEBEX.DataExchange.Devices
             {
                 BTCommand com = new BTCommand();
                 string mes = com.GetFiles(path);
+                lock (_Lock)
+                {
+                    _Filelist = null;
+                }
 
                 if (BTCommon.WaitResponseAsync(serialPort, mes, timeout))
                 {
@@ -444,7 +452,7 @@ namespace GARTEBEX.DataExchange.Devices
                             _IsEnd = true;
                             if (_Filelist != null)
                             {
-                                _Filelist.Clear();
+                                _Filelist = null;
                             }
                         }
                         return false;
@@ -713,11 +721,6 @@ namespace GARTEBEX.DataExchange.Devices
                 case BTCommand.Type.EOF:
                     lock (_Lock)
                     {
-                        if (_Filelist == null)
-                        {
-                            _Filelist = new List<SyncFileInfo>();
-                        }
-                        _Filelist.Clear();
                         _Filelist = SetFileInfo(lines);
                         _IsEnd = true;
                     }
@@ -797,6 +800,7 @@ namespace GARTEBEX.DataExchange.Devices
                                     Thread.Sleep(_WaitTimeSpan);
                                     if (DateTime.Now - start > timeSpan)
                                     {
+                                        isEnd = false;
                                         return false;
                                     }
                                 }
@@ -834,7 +838,7 @@ namespace GARTEBEX.DataExchange.Devices
                 }
                 string directory = Path.GetDirectoryName(_ReceiveFile.RelativePath);
                 string filename = _ReceiveFile.RelativePath;
-                if (!Directory.Exists(directory))
+                if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
                 {
                     Directory.CreateDirectory(directory);
                 }
@@ -912,7 +916,7 @@ namespace GARTEBEX.DataExchange.Devices
                 }
 
                 //ファイルの送信
-                using (FileStream fs = new FileStream(path, FileMode.Open))
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     byte[] dataSize = BitConverter.GetBytes(_BufferSize - 4);
                     byte[] data = new byte[_BufferSize - dataSize.Length];
