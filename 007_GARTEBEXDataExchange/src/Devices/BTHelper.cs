@@ -21,7 +21,7 @@ namespace GARTEBEX.DataExchange.Devices
                 {
                     item = new SyncFileInfo();
                     item.FileName = di.Name;
-                    item.ModifiedOnLocal = di.LastAccessTime;
+                    item.ModifiedOnLocal = di.LastWriteTime;
                     item.IsDirectory = true;
                     item.IsRemoteFile = false;
 
