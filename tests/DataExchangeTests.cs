@@ -124,7 +124,11 @@ namespace ObveDex.Tests
             List<SyncFileInfo> list = manager.GetSyncList(local, cloud, null);
 
             Assert.True(manager.DownloadFile(local, cloud, list.Single(f => f.FileName == "b.txt")));
-            Assert.True(manager.UploadFile(local, cloud, list.Single(f => f.FileName == "a.txt")));
+            // A file another program holds open is read for its upload all the same.
+            using (new FileStream(Path.Combine(m_Local, "a.txt"), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.True(manager.UploadFile(local, cloud, list.Single(f => f.FileName == "a.txt")));
+            }
             Assert.Equal("only in the cloud", File.ReadAllText(Path.Combine(m_Local, "b.txt")));
             Assert.Equal("only here", File.ReadAllText(Path.Combine(m_Project, "a.txt")));
 

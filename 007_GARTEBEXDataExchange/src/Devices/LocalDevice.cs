@@ -47,7 +47,7 @@ namespace GARTEBEX.DataExchange.Devices
         public Stream ReadFile(SyncFileInfo file)
         {
 			// The stream is kept in a field but not disposed by this class; the caller owns it.
-			return _stream = new FileStream( GetFullPath( file), FileMode.Open);
+			return _stream = new FileStream( GetFullPath( file), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         }
 
         public void WriteFile(SyncFileInfo file, Stream reader)
