@@ -427,7 +427,7 @@ namespace GARTEBEX.DataExchange
 
             var abort = false;
 
-            var resolution = ConflictResolution.None;
+            var resolution = conflictResolution;
 
             var counter = 0;
             // Handle conflicts
@@ -543,7 +543,7 @@ namespace GARTEBEX.DataExchange
             }
 
             totalFileSizeRemaining = totalFileSize;
-            hostFreeDiskSpace = host.FreeDiskSpace;
+            hostFreeDiskSpace = remote.FreeDiskSpace;
 
             foreach (SyncFileInfo file in pendingUploads)
             {
