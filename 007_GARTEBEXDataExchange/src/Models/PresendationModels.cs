@@ -76,10 +76,6 @@ namespace GARTEBEX.DataExchange.Models
         /// <returns></returns>
         public byte[] GetFileBytes(int index, int readLength)
         {
-            //Readed length cannot be smaller than the index
-            if (index >= readLength && readLength > 0)
-                throw new ArgumentException("Index cannot be greater than read length.");
-
             if (!File.Exists(DiskFilePath))
                 return new byte[0] { };
 
@@ -87,7 +83,7 @@ namespace GARTEBEX.DataExchange.Models
             byte[] bytesFromFile = null;
 
             //Read the file now
-            using (FileStream fs = new FileStream(DiskFilePath, FileMode.Open))
+            using (FileStream fs = new FileStream(DiskFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 using (MemoryStream ms = new MemoryStream())
                 {
@@ -101,7 +97,7 @@ namespace GARTEBEX.DataExchange.Models
                     //Buffer for read operation
                     byte[] buffer = new byte[8182];
 
-                    bytesFromFile = new byte[fileLength - index];
+                    bytesFromFile = new byte[Math.Max(0L, fileLength - index)];
                     int readerSize = 0;
                     int bytesRead = 0;
 
