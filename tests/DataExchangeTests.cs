@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Threading;
 using System.Windows.Forms;
 using GARTEBEX.DataExchange;
 using GARTEBEX.DataExchange.Devices;
@@ -168,6 +169,10 @@ namespace ObveDex.Tests
         {
             LoginContext.Instance.LoginConnect("surveyor", "secret", Path.GetFileName(m_Project));
             ConnectionStatus up, down;
+            // A monitor never resumed does not keep a caller waiting.
+            Thread waiting = new Thread(() => new ConnectionMonitor().RefreshAndWait()) { IsBackground = true };
+            waiting.Start();
+            Assert.True(waiting.Join(5000));
             using (ConnectionMonitor monitor = new ConnectionMonitor())
             {
                 monitor.Resume();

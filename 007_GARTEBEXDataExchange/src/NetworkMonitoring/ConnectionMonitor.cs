@@ -59,6 +59,7 @@ namespace GARTEBEX.DataExchange.NetworkMonitoring
             _exiting = true;
             _connectionWorkerThreadWakeEvent.Set();
             _networkWorkerThreadWakeEvent.Set();
+            _updateCompleteWakeEvent.Set();
         }
 
         public ConnectionStatus ConnectionStatus
@@ -170,11 +171,13 @@ namespace GARTEBEX.DataExchange.NetworkMonitoring
         }
 
         /// <summary>
-        /// Waits with no timeout. It does not return while the monitor is suspended, because
-        /// suspended passes never signal completion.
+        /// Waits with no timeout for the next worker pass; while the monitor is suspended, until it
+        /// resumes. Returns false at once if the worker was never started or the monitor is disposed.
         /// </summary>
         public bool RefreshAndWait()
         {
+            if (_exiting || _connectionWorkerThread == null)
+                return false;
             Refresh();
             return _updateCompleteWakeEvent.WaitOne();
         }
@@ -187,10 +190,15 @@ namespace GARTEBEX.DataExchange.NetworkMonitoring
                 {
                     if (!_suspended && !_exiting)
                     {
-                        UpdateConnectionStatus();
-                        // Set only after a successful pass; if UpdateConnectionStatus throws,
-                        // waiters keep waiting.
-                        _updateCompleteWakeEvent.Set(); //Let people know the worker thread is done
+                        try
+                        {
+                            UpdateConnectionStatus();
+                        }
+                        finally
+                        {
+                            // Set after every pass that ran, a failed one too, so waiters are released.
+                            _updateCompleteWakeEvent.Set(); //Let people know the worker thread is done
+                        }
                     }
                 }
                 catch (Exception e)
@@ -202,6 +210,7 @@ namespace GARTEBEX.DataExchange.NetworkMonitoring
                 var nextWaitinterval = GetNextWaitInterval();
                 _connectionWorkerThreadWakeEvent.WaitOne(nextWaitinterval, false);
             }
+            _updateCompleteWakeEvent.Set();
         }
 
         private int GetNextWaitInterval()
