@@ -79,7 +79,10 @@ namespace GARTEBEX.DataExchange.Utilities
         {
             if (LogStrings.Count > 20)
             {
-                LogStrings = new BindingList<string>(LogStrings.Reverse().Take(10).Reverse().ToList());
+                while (LogStrings.Count > 10)
+                {
+                    LogStrings.RemoveAt(0);
+                }
             }
             LogStrings.Add(message);
         }
