@@ -60,7 +60,9 @@ namespace GARTEBEX.DataExchange.WebClient
                 this._timeout = timeout.Value;
             }
 
+            this._urlString = filesrequest;
             var request = CreateRequest();
+            request.Method = "DELETE";
             request.KeepAlive = false; //is it necessary yo?
 
             try
@@ -117,7 +119,9 @@ namespace GARTEBEX.DataExchange.WebClient
             }
             this._invokeCallbackOnMainThread = callbackOnMainThread;
 
+            this._urlString = filesrequest;
             var request = CreateRequest();
+            request.Method = "DELETE";
             request.KeepAlive = false; //is it necessary yo?
 
             try
@@ -216,7 +220,7 @@ namespace GARTEBEX.DataExchange.WebClient
         /// <param name="callback">Callback function. </param>
         public void GetFolderItems(string folderID, Action<WebClientResult<List<FolderItem>>> callback, bool callbackOnMainThread, TimeSpan? timeout)
         {
-            var uri = LoginContext.Instance.BaseUrl + "/folders/" + folderID;
+            var uri = LoginContext.Instance.BaseUrl + "/folders/" + folderID + "/items";
             DownloadJsonAsync<List<FolderItem>>(uri, callback, callbackOnMainThread, timeout);
         }
 
