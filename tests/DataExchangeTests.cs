@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -12,6 +13,7 @@ using GARTEBEX.DataExchange.Devices;
 using GARTEBEX.DataExchange.Models;
 using GARTEBEX.DataExchange.NetworkMonitoring;
 using GARTEBEX.DataExchange.Utilities;
+using GARTEBEX.DataExchange.WebClient;
 using ObveDex.Stubs.Cloud;
 using Xunit;
 
@@ -137,6 +139,19 @@ namespace ObveDex.Tests
             Assert.True(local.ValidateMD5(checkedFile));
             checkedFile.MD5AsBase64 = Md5(Path.Combine(m_Local, "a.txt"));
             Assert.False(local.ValidateMD5(checkedFile));
+        }
+
+        [Fact]
+        public void SyncWithoutAHandlerResolvesConflictsAsAskedAndAnUploadTheServerRefusesFails()
+        {
+            LocalDevice local = new LocalDevice(m_Local);
+            new FileManager().Sync(local, SignInConnect(), null, FileManager.ConflictResolution.ReplaceLocalFile);
+            Assert.Equal("cloud", File.ReadAllText(Path.Combine(m_Local, "c.txt")));
+
+            QueryString upload = new QueryString(LoginContext.Instance.BaseUrl, "files");
+            upload.AddValue("parentId", "none");
+            SyncFileInfo file = local.GetFiles().Single(f => f.FileName == "a.txt");
+            Assert.False(new ConnectWebService().UploadFile(upload.ToString(), file, new NameValueCollection(), null).EndedInSuccess);
         }
 
         [Fact]

@@ -160,6 +160,7 @@ namespace GARTEBEX.DataExchange.WebClient
 			{
 				request.Headers.Add (key, _extraRequestHeaders [key]);
 			}
+			_extraRequestHeaders = new WebHeaderCollection ();
 
 			return request;
 		}
@@ -271,7 +272,7 @@ namespace GARTEBEX.DataExchange.WebClient
 				_eventTimer.Start ();
 
 				int bytesRead = 0;
-				Stream fileStream = stream == null ? new FileStream (file.FullPath, FileMode.Open) : stream;
+				Stream fileStream = stream == null ? new FileStream (file.FullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite) : stream;
 				while (!_canceled && (bytesRead = fileStream.Read (buffer, 0, buffer.Length)) > 0) 
 				{
 					rs.Write (buffer, 0, bytesRead);
@@ -304,6 +305,7 @@ namespace GARTEBEX.DataExchange.WebClient
 				ErrorInfo webThingyError;
 				string contentType, contentMD5;
 				var responseBytes = DownloadBytes (httpWebRequest, out webThingyError, out contentType, out contentMD5);
+				webError = webThingyError;
 			
 				if (webThingyError == null && _error == null && !_canceled) 
 				{
@@ -312,7 +314,7 @@ namespace GARTEBEX.DataExchange.WebClient
 					{
 						result = JsonConvert.DeserializeObject<UploadSuccess> (jstring);
 					}
-					catch (JsonSerializationException)
+					catch (JsonException)
 					{
 						result = new UploadSuccess() { JsonStringRaw = jstring };
 					}
@@ -411,7 +413,7 @@ namespace GARTEBEX.DataExchange.WebClient
 				}
 			}
 
-			_eventTimer.Stop ();
+			if (_eventTimer != null) _eventTimer.Stop ();
 			_eventTimer = null;
 
 			if (_error != null) 
@@ -540,7 +542,7 @@ namespace GARTEBEX.DataExchange.WebClient
 					{
 						response = JsonConvert.DeserializeObject<T> (jstring);
 					}
-					catch (JsonSerializationException)
+					catch (JsonException)
 					{
 						response = (T)(object)jstring;
 					}
@@ -603,7 +605,7 @@ namespace GARTEBEX.DataExchange.WebClient
 						{
 							result.Result = JsonConvert.DeserializeObject<T> (resultString);
 						}
-						catch (JsonSerializationException excep)
+						catch (JsonException excep)
 						{
 							Log.Error (excep.Message, excep);
 						}
@@ -756,7 +758,6 @@ namespace GARTEBEX.DataExchange.WebClient
 			_worker = null;
 			_canceled = false;
 			_invokeCallbackOnMainThread = false;
-			_extraRequestHeaders = new WebHeaderCollection ();
 		}
 
 		public WebClientResult<T> DownloadFile<T>(string url, string filePath, TimeSpan? timeout) 
