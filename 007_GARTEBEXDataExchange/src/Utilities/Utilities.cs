@@ -169,7 +169,7 @@ namespace GARTEBEX.DataExchange.Utilities
             {
                 using (MD5 md5 = MD5.Create())
                 {
-                    using (FileStream stream = new FileStream(filePath, FileMode.Open))
+                    using (FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         byte[] streamHash = md5.ComputeHash(stream);
                         stringResult = Convert.ToBase64String(streamHash);
