@@ -223,7 +223,7 @@ namespace GARTEBEX.DataExchange.WebClient
 
 			_eventTimer = new Stopwatch ();
 
-			var stuff = new StringBuilder ();
+			var requestLog = new StringBuilder ();
 
 			Log.WebVerbose (string.Format ("Request string: {0}", _urlString));
 
@@ -253,7 +253,7 @@ namespace GARTEBEX.DataExchange.WebClient
 					var formitembytes = System.Text.Encoding.UTF8.GetBytes (formitem);
 					rs.Write (formitembytes, 0, formitembytes.Length);
 
-					stuff.Append (formitem);
+					requestLog.Append (formitem);
 				}
 
 				string headerTemplate = "\r\n--" + boundary + "\r\nContent-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\nContent-Type: {2}\r\n\r\n";
@@ -262,7 +262,7 @@ namespace GARTEBEX.DataExchange.WebClient
 				var headerbytes = System.Text.Encoding.UTF8.GetBytes (headerString);
 				rs.Write (headerbytes, 0, headerbytes.Length);
 
-				stuff.Append (headerString);
+				requestLog.Append (headerString);
 
 				int debugBytesWritten = 0;
 
@@ -292,22 +292,20 @@ namespace GARTEBEX.DataExchange.WebClient
 					fileStream.Dispose ();
 				}
 
-				stuff.Append(string.Format("-----FILE: Wrote {0}bytes of file {1} to stream.----", debugBytesWritten, file.FileName));
+				requestLog.Append(string.Format("-----FILE: Wrote {0}bytes of file {1} to stream.----", debugBytesWritten, file.FileName));
 
 				var trailer = System.Text.Encoding.ASCII.GetBytes ("\r\n--" + boundary + "--\r\n");
 				rs.Write (trailer, 0, trailer.Length);
 
-				stuff.Append ("\r\n--" + boundary + "--\r\n");
-				Log.WebVerbose (stuff.ToString());
+				requestLog.Append ("\r\n--" + boundary + "--\r\n");
+				Log.WebVerbose (requestLog.ToString());
 
 				rs.Close ();
 
-				ErrorInfo webThingyError;
 				string contentType, contentMD5;
-				var responseBytes = DownloadBytes (httpWebRequest, out webThingyError, out contentType, out contentMD5);
-				webError = webThingyError;
+				var responseBytes = DownloadBytes (httpWebRequest, out webError, out contentType, out contentMD5);
 			
-				if (webThingyError == null && _error == null && !_canceled) 
+				if (webError == null && _error == null && !_canceled) 
 				{
 					var jstring = System.Text.Encoding.UTF8.GetString (responseBytes, 0, responseBytes.Length);
 					try
