@@ -127,12 +127,12 @@ namespace GARTEBEX.DataExchange.Devices
             //connect project path starts with project name
             connectPath = this._context.CurrentProject.Name + "/" + connectPath;
 
-            var rawrQuery = new QueryString(LoginContext.Instance.BaseUrl, "folders/by_path");
-            rawrQuery.AddValue("path", connectPath);
-            rawrQuery.AddValue("projectId", this._context.CurrentProject.Identifier);
+            var folderQuery = new QueryString(LoginContext.Instance.BaseUrl, "folders/by_path");
+            folderQuery.AddValue("path", connectPath);
+            folderQuery.AddValue("projectId", this._context.CurrentProject.Identifier);
 
             var svc = new ConnectWebService();
-            var pathsResult = svc.DownloadJson<List<FolderItem>>(rawrQuery.ToString(), null);
+            var pathsResult = svc.DownloadJson<List<FolderItem>>(folderQuery.ToString(), null);
             ThrowOnWebClientError(pathsResult);
         }
 
@@ -152,8 +152,8 @@ namespace GARTEBEX.DataExchange.Devices
             // root folder itself is returned.
             var newFolderNames = connectPath.Split('\\');
 
-            var smartDeviceRootContents = new ConnectWebService().GetFolderItems(_context.CurrentProject.RootFolderIdentifier, null);
-            if (!smartDeviceRootContents.EndedInSuccess)
+            var folderContents = new ConnectWebService().GetFolderItems(_context.CurrentProject.RootFolderIdentifier, null);
+            if (!folderContents.EndedInSuccess)
             {
                 throw new SyncException("Failed to get rootfolder from project");
             }
@@ -174,7 +174,7 @@ namespace GARTEBEX.DataExchange.Devices
                 if (!String.IsNullOrEmpty(folderName))
                 {
                     found = false;
-                    foreach (var item in smartDeviceRootContents.Result)
+                    foreach (var item in folderContents.Result)
                     {
                         // Names match case-insensitively, so "Docs" locally reuses a remote
                         // "docs".
@@ -192,8 +192,8 @@ namespace GARTEBEX.DataExchange.Devices
 
                     //ok lets find if there are subfolders in this folder that match the requested path
 
-                    smartDeviceRootContents = new ConnectWebService().GetFolderItems(folderToCheck.Identifier, null);
-                    ThrowOnWebClientError(smartDeviceRootContents);
+                    folderContents = new ConnectWebService().GetFolderItems(folderToCheck.Identifier, null);
+                    ThrowOnWebClientError(folderContents);
                     foldernamePos++;
                 }
             }
