@@ -164,14 +164,14 @@ namespace GARTEBEX.DataExchange
             }
 
             var totalFileSizeRemaining = totalFileSize;
-            var hostFreeDiskSpace = host.FreeDiskSpace;
+            var freeDiskSpace = host.FreeDiskSpace;
 
             foreach (SyncFileInfo file in pendingDownloads)
             {
                 if (_cancelled) break;
 
                 // Store some scratch disk space
-                if (hostFreeDiskSpace < file.Size * 2)
+                if (freeDiskSpace < file.Size * 2)
                 {
                     Log.Error("File cannot be downloaded. Not enough free space");
                     success = false;
@@ -222,7 +222,7 @@ namespace GARTEBEX.DataExchange
                     }
                     // Free space and the remaining total are reduced only after the checksum
                     // passes.
-                    hostFreeDiskSpace -= file.Size;
+                    freeDiskSpace -= file.Size;
                     totalFileSizeRemaining -= file.Size;
                 }
                 catch (Exception ex)
@@ -250,14 +250,14 @@ namespace GARTEBEX.DataExchange
             }
 
             totalFileSizeRemaining = totalFileSize;
-            hostFreeDiskSpace = remote.FreeDiskSpace;
+            freeDiskSpace = remote.FreeDiskSpace;
 
             foreach (SyncFileInfo file in pendingUploads)
             {
                 if (_cancelled) break;
 
                 // Store some scratch disk space
-                if (hostFreeDiskSpace < file.Size * 2)
+                if (freeDiskSpace < file.Size * 2)
                 {
                     Log.Error("File cannot be downloaded. Not enough free space");
                     success = false;
@@ -486,14 +486,14 @@ namespace GARTEBEX.DataExchange
             }
 
             var totalFileSizeRemaining = totalFileSize;
-            var hostFreeDiskSpace = host.FreeDiskSpace;
+            var freeDiskSpace = host.FreeDiskSpace;
 
             foreach (SyncFileInfo file in pendingDownloads)
             {
                 if (_cancelled) break;
 
                 // Store some scratch disk space
-                if (hostFreeDiskSpace < file.Size * 2)
+                if (freeDiskSpace < file.Size * 2)
                 {
                     MessageBox.Show("File cannot be downloaded. Not enough free space");
                     break;
@@ -518,7 +518,7 @@ namespace GARTEBEX.DataExchange
                         throw new SyncException("File failed to validate");
                     }
 
-                    hostFreeDiskSpace -= file.Size;
+                    freeDiskSpace -= file.Size;
                     totalFileSizeRemaining -= file.Size;
                 }
                 catch (Exception ex)
@@ -543,14 +543,14 @@ namespace GARTEBEX.DataExchange
             }
 
             totalFileSizeRemaining = totalFileSize;
-            hostFreeDiskSpace = remote.FreeDiskSpace;
+            freeDiskSpace = remote.FreeDiskSpace;
 
             foreach (SyncFileInfo file in pendingUploads)
             {
                 if (_cancelled) break;
 
                 // Store some scratch disk space
-                if (hostFreeDiskSpace < file.Size * 2)
+                if (freeDiskSpace < file.Size * 2)
                 {
                     MessageBox.Show("File cannot be downloaded. Not enough free space");
                     break;
