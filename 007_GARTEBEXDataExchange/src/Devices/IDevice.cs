@@ -18,7 +18,7 @@ namespace GARTEBEX.DataExchange.Devices
         /// <summary>
         /// Called after each file transfer to set dates and release temporary resources.
         /// </summary>
-        void PostCleanup(SyncFileInfo file, bool sucess);
+        void PostCleanup(SyncFileInfo file, bool writeSuccess);
 
         long FreeDiskSpace { get; }
 

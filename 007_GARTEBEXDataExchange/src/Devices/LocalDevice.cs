@@ -127,7 +127,7 @@ namespace GARTEBEX.DataExchange.Devices
         /// Failures are swallowed, so a date that cannot be set never fails the sync. Uploads take
         /// the server date stored in SyncDate by the remote WriteFile.
         /// </summary>
-        public void PostCleanup(SyncFileInfo file, bool sucess)
+        public void PostCleanup(SyncFileInfo file, bool writeSuccess)
         {
             try
             {
