@@ -102,7 +102,7 @@ namespace GARTEBEX.DataExchange.Devices
         /// Flattens nested folder entries into a list of file entries only; folders themselves are
         /// dropped.
         /// </summary>
-        List<SyncFileInfo> GetRecursizeFiles(FileEntry[] entries)
+        List<SyncFileInfo> GetRecursiveFiles(FileEntry[] entries)
         {
             List<SyncFileInfo> results = new List<SyncFileInfo>();
 
@@ -113,7 +113,7 @@ namespace GARTEBEX.DataExchange.Devices
             {
                 if ( entry.isFolder)
                 {
-                    results.AddRange( GetRecursizeFiles( entry.entries));
+                    results.AddRange( GetRecursiveFiles( entry.entries));
                 }
                 else
                 {
@@ -347,7 +347,7 @@ namespace GARTEBEX.DataExchange.Devices
             {
                 if (fileItem.isFolder)
                 {
-                    results.AddRange(GetRecursizeFiles(fileItem.entries));
+                    results.AddRange(GetRecursiveFiles(fileItem.entries));
                 }
                 else
                 {
