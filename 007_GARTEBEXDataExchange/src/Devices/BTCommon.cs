@@ -794,7 +794,7 @@ namespace GARTEBEX.DataExchange.Devices
                         {
                             if (buffer.Length < 4)
                             {
-                                byte[] buffer2 = new byte[_BufferSize - buffer.Length];
+                                byte[] buffer2;
                                 while (buffer.Length + port.BytesToRead < 4)
                                 {
                                     Thread.Sleep(_WaitTimeSpan);
