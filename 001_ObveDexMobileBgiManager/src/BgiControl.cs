@@ -21,10 +21,10 @@ namespace ObveDex.Mobile.BgiManager
 		/// <summary>
 		/// コンストラクタ
 		/// </summary>
-		/// <param name="inptu">inptu</param>
-		public BgiControl(TblBgiManager inptu)
+		/// <param name="input">input</param>
+		public BgiControl(TblBgiManager input)
 		{
-			tblBgiManager = inptu;
+			tblBgiManager = input;
 		}
 
 

@@ -192,8 +192,8 @@ namespace ObveDex.Mobile.BgiManager.DXF
 					this.LayerName = DxfConvertUtility.GetStringValue(pair.Data, true, true, lineNumber);
 					return;
 				case 62:
-					bool isValid;
-					this.ColorCode = DxfConvertUtility.GetColorCode(pair.Data, out isValid, lineNumber);
+					bool visible;
+					this.ColorCode = DxfConvertUtility.GetColorCode(pair.Data, out visible, lineNumber);
 					return;
 			}
 		}
