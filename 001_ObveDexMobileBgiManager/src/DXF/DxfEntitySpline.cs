@@ -62,7 +62,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
             Vertices.Clear();
             polylineHeight_ = Value3D.EmptyValue;
 
-            List<Value3D> cotrolPoints = new List<Value3D>();
+            List<Value3D> controlPoints = new List<Value3D>();
             List<double> knots = new List<double>();
             List<double> weights = new List<double>();
 
@@ -87,7 +87,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
                     {
                         if ( p.Code == 10 && isXReady && isYReady && !isZReady)
                         {
-                            cotrolPoints.Add( position);
+                            controlPoints.Add( position);
                             position = Value3D.Empty;
                             isXReady = false;
                             isYReady = false;
@@ -112,7 +112,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
                             continue;
                         }
 
-                        cotrolPoints.Add( position);
+                        controlPoints.Add( position);
                         position = Value3D.Empty;
                         isPositionReady = false;
                         isXReady = false;
@@ -126,7 +126,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
                         // throws. The current pair is then processed normally below.
                         if ( isXReady && isYReady != false)
                         {
-                            cotrolPoints.Add( position);
+                            controlPoints.Add( position);
                             position = Value3D.Empty;
                             isPositionReady = false;
                             isXReady = false;
@@ -184,17 +184,17 @@ namespace ObveDex.Mobile.BgiManager.DXF
 
             if ( isPositionReady && isXReady && isYReady)
             {
-                cotrolPoints.Add( position);
+                controlPoints.Add( position);
             }
 
-            if ( !ValidateSplineParameters( degree, cotrolPoints, knots, weights, splineFlags))
+            if ( !ValidateSplineParameters( degree, controlPoints, knots, weights, splineFlags))
             {
                 throw DxfErrorUtility.CreateDxfException( DxfErrorCode.InvalidSplineParams, LineOfSignature);
             }
 
-            bool isPlane3D = AdjustmentZ( cotrolPoints);
+            bool isPlane3D = AdjustmentZ( controlPoints);
 
-            Interpolate( degree, cotrolPoints, knots, weights, isPlane3D);
+            Interpolate( degree, controlPoints, knots, weights, isPlane3D);
         }
 
         /// <summary>
