@@ -708,10 +708,7 @@ namespace ObveDex.Mobile.App
 					//アイコンの場合
 					if (entity.Type == CadEntity.EntityType.Icon)
 					{
-						CadIconEntity ic = new CadIconEntity((Icon)null);
-						// The new instances on the line above are overwritten at once; only the
-						// cast result is used.
-						ic = (CadIconEntity)(object)entity;
+						CadIconEntity ic = (CadIconEntity)entity;
 
 						CoordinateAllList soData = FindSureyCoordinate(ic);
 
@@ -728,8 +725,7 @@ namespace ObveDex.Mobile.App
 
 					if (entity.Type == CadEntity.EntityType.Point)
 					{
-						CadPointEntity pt = new CadPointEntity(new Coordinate(), string.Empty);
-						pt = (CadPointEntity)(object)entity;
+						CadPointEntity pt = (CadPointEntity)entity;
 						// Clicking a plain point on the map adds it as a manual point unless its
 						// ID is already listed.
 						if (AddIcon(pt))

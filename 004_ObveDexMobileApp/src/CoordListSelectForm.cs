@@ -764,7 +764,6 @@ namespace ObveDex.Mobile.App
 					// ignored.
 					if (entity == null || entity.Type != CadEntity.EntityType.CadPointEntity)
 						continue;
-					pt = new CadPointEntity(new Coordinate(), "");
 					// 画面上で選択された図に該当する座標リストのデータを取得
 					pt = (CadPointEntity)entity;
 					SurveyCoordinate crd = FindSureyCoordinate(pt);

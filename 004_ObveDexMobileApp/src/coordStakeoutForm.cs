@@ -381,8 +381,7 @@ namespace ObveDex.Mobile.App
 				{
 					if( pt != null && pt.Type == CadEntity.EntityType.POINT )
 					{
-						CadPointEntity point = new CadPointEntity( new Coordinate(), "" );
-						point = (CadPointEntity)pt;
+						CadPointEntity point = (CadPointEntity)pt;
 						SurveyCoordinate coord = FindSureyCoordinate( point );
 						if( coord != null )
 						{

@@ -630,8 +630,7 @@ namespace ObveDex.Mobile.App
                 {
                     if (null != obj && obj.Type == CadEntity.EntityType.Line)
                     {
-                        CadLineEntity line = new CadLineEntity(default(Coordinate), default(Coordinate));
-                        line = (CadLineEntity)obj;
+                        CadLineEntity line = (CadLineEntity)obj;
                         this.SelectEntity_Line(line);
                         break;
                     }

@@ -320,10 +320,8 @@ namespace ObveDex.Mobile.App
             {
                 if (entity.Type == CadEntity.EntityType.POINT)
                 {
-                    CadPointEntity point = new CadPointEntity(new Coordinate(), "");
-                    // The placeholder entity is replaced at once by the cast; only the point's
-                    // Name is used, matched against ComposedPoint.Code.
-                    point = (CadPointEntity)entity;
+                    // Only the point's Name is used, matched against ComposedPoint.Code.
+                    CadPointEntity point = (CadPointEntity)entity;
 
                     int index = GetComposedIndex(point.Name);
 
