@@ -415,24 +415,24 @@ namespace ObveDex.Mobile.App
             switch( m_Data.XSectionPointType)
             {
                 case XSectionPointType.Regular:
-                    // Regular and continued points share PointType 8; Continue differs only in
+                    // Regular and continued points share the Msr point type; Continue differs only in
                     // that NoSortFlag keeps the order in which they were taken.
-                    m_Data.XMeasurePnt.PointType = 8;
+                    m_Data.XMeasurePnt.PointType = (int)XMeasurePointType.Msr;
                     m_Data.XMeasurePnt.NoSortFlag = false;
                     m_Data.XMeasurePnt.TPNumber = -1;
                     break;
                 case XSectionPointType.Continue:
-                    m_Data.XMeasurePnt.PointType = 8;
+                    m_Data.XMeasurePnt.PointType = (int)XMeasurePointType.Msr;
                     m_Data.XMeasurePnt.NoSortFlag = true;
                     m_Data.XMeasurePnt.TPNumber = -1;
                     break;
                 case XSectionPointType.TurningPoint:
-                    m_Data.XMeasurePnt.PointType = 16;
+                    m_Data.XMeasurePnt.PointType = (int)XMeasurePointType.TurningPoint;
                     m_Data.XMeasurePnt.NoSortFlag = false;
                     m_Data.XMeasurePnt.TPNumber = m_Data.TPNumber;
                     break;
                 case XSectionPointType.Center:
-                    m_Data.XMeasurePnt.PointType = 16;
+                    m_Data.XMeasurePnt.PointType = (int)XMeasurePointType.TurningPoint;
                     m_Data.XMeasurePnt.NoSortFlag = false;
                     m_Data.XMeasurePnt.TPNumber = XMeasureCalc.Center;
                     isCenter =true;
