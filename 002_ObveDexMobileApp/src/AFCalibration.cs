@@ -85,7 +85,7 @@ namespace ObveDex.Mobile.App
 		{
 			// This is the inverse scaling, for example 25000 gives 2.5 m. Dividing by 10000.0
 			// keeps the fraction, because integer division would drop it.
-			return (double)(integerDistance / 10000.0);
+			return integerDistance / 10000.0;
 		}
 
 		#region ページの移動

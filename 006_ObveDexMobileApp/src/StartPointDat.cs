@@ -45,7 +45,7 @@ namespace ObveDex.Mobile.App
             set { m_HeightStake = value; }
         }
 
-        private int m_XMeasurePntID = (int)0;
+        private int m_XMeasurePntID = 0;
         public int XMeasurePntID
         {
             get { return m_XMeasurePntID; }
@@ -56,7 +56,7 @@ namespace ObveDex.Mobile.App
         /// Starts at -1 while the other ids start at 0, so code that reads it must treat -1 as its
         /// own starting value.
         /// </summary>
-        private int m_TPNumber = (int)-1;
+        private int m_TPNumber = -1;
         public int TPNumber
         {
             get { return m_TPNumber; }

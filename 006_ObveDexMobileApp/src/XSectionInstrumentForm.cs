@@ -782,7 +782,7 @@ namespace ObveDex.Mobile.App
 			int	data;
 			// A missing value defaults to 1, which means on the cross-section. Any value other
 			// than 1 means Other.
-			data = (int)RegistryMgr.GetValue( SurveyXSection.RegRoot, SurveyXSection.RegInstrumentPosition, (int)1 );
+			data = (int)RegistryMgr.GetValue( SurveyXSection.RegRoot, SurveyXSection.RegInstrumentPosition, 1 );
 			if( data == 1 ){
 				radioButton_OnXSection.Checked = true;
 				m_Data.InstrumentPosition = InstrumentPosition.XSection;

@@ -93,7 +93,7 @@ namespace ObveDex.Mobile.BgiManager.DXF
 
 						// 38 高度
 						case (int)DxfSectionEntities.Code.Height:
-							polylineHeight_ = (double)DxfConvertUtility.GetDouble(pair.Data, dr.LineNumber);
+							polylineHeight_ = DxfConvertUtility.GetDouble(pair.Data, dr.LineNumber);
 							break;
 
 						// 42 角度 直近読み込み済みの頂点データに設定する
