@@ -119,7 +119,7 @@ namespace ObveDex.Mobile.App
             }
         }
 
-        /// <summary>Draws the job's cross-sections: the job holds none yet (they come with part 006), so nothing is drawn.</summary>
+        /// <summary>Makes the cross-section layer anew, shown or hidden as it was; nothing is drawn on it.</summary>
         public void DrawXSectionAll(DataCenter dataCenter)
         {
             string layerName = GetLayerName(LayerType.XSection);
