@@ -282,10 +282,6 @@ namespace GARTEBEX.DataExchange.Devices
             {
                 BTCommand com = new BTCommand();
                 string mes = com.GetDirectory(path);
-                lock (_Lock)
-                {
-                    _Filelist = null;
-                }
 
                 if (BTCommon.WaitResponseAsync(serialPort, mes, timeout))
                 {
@@ -315,10 +311,6 @@ namespace GARTEBEX.DataExchange.Devices
             {
                 BTCommand com = new BTCommand();
                 string mes = com.GetFiles(path);
-                lock (_Lock)
-                {
-                    _Filelist = null;
-                }
 
                 if (BTCommon.WaitResponseAsync(serialPort, mes, timeout))
                 {
@@ -435,6 +427,8 @@ namespace GARTEBEX.DataExchange.Devices
             try
             {
                 _IsEnd = false;
+                // Each request starts from no list, so a listing refused or unanswered gives none.
+                _Filelist = null;
                 serialPort.DiscardInBuffer();
                 if (!string.IsNullOrEmpty(mes))
                 {

@@ -210,7 +210,6 @@ namespace GARTEBEX.DataExchange.NetworkMonitoring
                 var nextWaitinterval = GetNextWaitInterval();
                 _connectionWorkerThreadWakeEvent.WaitOne(nextWaitinterval, false);
             }
-            _updateCompleteWakeEvent.Set();
         }
 
         private int GetNextWaitInterval()
