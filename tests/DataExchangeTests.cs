@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
 using GARTEBEX.DataExchange;
@@ -69,14 +68,6 @@ namespace ObveDex.Tests
             s_Server.Start();
         }
 
-        private static string Md5(string path)
-        {
-            using (MD5 md5 = MD5.Create())
-            {
-                return Convert.ToBase64String(md5.ComputeHash(File.ReadAllBytes(path)));
-            }
-        }
-
         private static Dictionary<string, SyncAction> Actions(List<SyncFileInfo> list)
         {
             return list.ToDictionary(f => f.FileName, f => f.Action);
@@ -112,7 +103,7 @@ namespace ObveDex.Tests
             Assert.True(manager.Syncfiles(local, cloud, manager.GetSyncList(local, cloud, null), FileManager.ConflictResolution.ReplaceLocalFile, out conflicts));
             foreach (string name in new[] { "a.txt", "b.txt", "c.txt", "d.txt" })
             {
-                Assert.Equal(Md5(Path.Combine(m_Project, name)), Md5(Path.Combine(m_Local, name)));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(m_Project, name)), File.ReadAllBytes(Path.Combine(m_Local, name)));
             }
             Assert.Equal("cloud", File.ReadAllText(Path.Combine(m_Local, "c.txt")));
             Assert.All(manager.GetSyncList(local, cloud, null), f => Assert.Equal(SyncAction.None, f.Action));
@@ -137,7 +128,7 @@ namespace ObveDex.Tests
 
             SyncFileInfo checkedFile = local.GetFiles().Single(f => f.FileName == "b.txt");
             Assert.True(local.ValidateMD5(checkedFile));
-            checkedFile.MD5AsBase64 = Md5(Path.Combine(m_Local, "a.txt"));
+            checkedFile.MD5AsBase64 = Utilities.GetMD5AsBase64(Path.Combine(m_Local, "a.txt"));
             Assert.False(local.ValidateMD5(checkedFile));
         }
 
@@ -174,7 +165,7 @@ namespace ObveDex.Tests
             Assert.Equal("User is not logged in for TCC", refused.Message);
             foreach (string name in new[] { "a.txt", "b.txt", "c.txt", "d.txt" })
             {
-                Assert.Equal(Md5(Path.Combine(space, "site", name)), Md5(Path.Combine(m_Local, name)));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(space, "site", name)), File.ReadAllBytes(Path.Combine(m_Local, name)));
             }
             Assert.Equal("changed here", File.ReadAllText(Path.Combine(space, "site", "c.txt")));
         }
