@@ -168,15 +168,8 @@ namespace ObveDex.Stubs.Cloud
                     else Json(response, Project(root, ExistingDirectory(root, id)));
                     break;
                 case "folders:GET":
-                    if (id == "by_path")
-                    {
-                        string folder = Path.Combine(root, request.QueryString["path"].Replace('/', Path.DirectorySeparatorChar));
-                        Json(response, Directory.Exists(folder) ? new JArray(Item(root, folder)) : new JArray());
-                    }
-                    else
-                    {
-                        Json(response, Item(root, ExistingDirectory(root, id)));
-                    }
+                    string folder = Path.Combine(root, request.QueryString["path"].Replace('/', Path.DirectorySeparatorChar));
+                    Json(response, Directory.Exists(folder) ? new JArray(Item(root, folder)) : new JArray());
                     break;
                 case "folders/items:GET":
                     Json(response, new JArray(Directory.GetFileSystemEntries(ExistingDirectory(root, id)).Select(e => (object)Item(root, e))));
@@ -200,10 +193,6 @@ namespace ObveDex.Stubs.Cloud
                     break;
                 case "files/content:GET":
                     Content(response, ToPath(root, id));
-                    break;
-                case "files:DELETE":
-                    File.Delete(ExistingFile(root, id));
-                    Json(response, new JObject());
                     break;
                 default:
                     Error(response, 404, "No such call");
@@ -273,11 +262,6 @@ namespace ObveDex.Stubs.Cloud
                     break;
                 case "getFile":
                     Content(response, target);
-                    break;
-                case "del":
-                    if (!File.Exists(target)) throw new FileNotFoundException();
-                    File.Delete(target);
-                    Json(response, new JObject { { "success", "true" } });
                     break;
                 default:
                     Error(response, 404, "No such call");
@@ -349,13 +333,6 @@ namespace ObveDex.Stubs.Cloud
         {
             string path = ToPath(root, id);
             if (!Directory.Exists(path)) throw new DirectoryNotFoundException();
-            return path;
-        }
-
-        private static string ExistingFile(string root, string id)
-        {
-            string path = ToPath(root, id);
-            if (!File.Exists(path)) throw new FileNotFoundException();
             return path;
         }
 

@@ -10,7 +10,7 @@
 //   started it, and through a control's SynchronizationObject when that is set;
 // - focus motor: a count that follows its own curve count = offset + magnify * FocusScale / distance;
 //   CalcFocusCalibration fits offset and magnify to two (distance, count) pairs against that curve;
-// - laser pointer, Lumiguide, battery, angle updates and AF auto-calibration are plain state.
+// - laser pointer, Lumiguide, battery and angle updates are plain state; AF auto-calibration is not kept.
 // All TSControl components talk to the one instrument: its state is shared and its events reach all.
 using System;
 using System.Collections.Generic;
