@@ -9,20 +9,13 @@ namespace ObveDex.Mobile.Common
         /// <summary>Keeps the height as the current target height; no value is not kept.</summary>
         public static void WriteCurrent(Distance height)
         {
-            if (!height.HasValue) return;
-            RegistryMgr.SetString(Key, CurrentName, height.ToString("R"));
+            if (height.HasValue) RegistryDistance.SetValue(Key, CurrentName, height);
         }
 
         /// <summary>The current target height; 0 when none was kept.</summary>
         public static Distance ReadCurrent()
         {
-            double value;
-            string text = RegistryMgr.GetString(Key, CurrentName, null);
-            if (text != null && double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
-            {
-                return value;
-            }
-            return 0;
+            return RegistryDistance.GetValue(Key, CurrentName, 0);
         }
     }
 }
