@@ -27,7 +27,7 @@ namespace ObveDex.Mobile.App
         /// <summary>Draws a line of a colour and line style from one point of a drawing to another.</summary>
         public CadLineEntity DrawLine(CadDraw cadDraw, Coordinate start, Coordinate end, CadDraw.CadDrawColor color, CadEntity.LineStyle style)
         {
-            return cadDraw.DrawRoadLine(start, end, color, style);
+            return cadDraw.DrawLine(start, end, color, style);
         }
     }
 }

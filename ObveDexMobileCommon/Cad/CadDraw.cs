@@ -76,7 +76,7 @@ namespace ObveDex.Mobile.Cad
             LightGreen,
         }
 
-        public CadDraw(RoadCadControl cadControl)
+        public CadDraw(CadControl cadControl)
         {
             m_CadControl = cadControl;
         }
@@ -277,6 +277,7 @@ namespace ObveDex.Mobile.Cad
                 case CadDrawColor.Blue: return 5;
                 case CadDrawColor.CoordList_Circle: return 6;
                 case CadDrawColor.RedCrayon: return LineColor;
+                case CadDrawColor.LightGreen: return 3;
                 default: return LayerColor;
             }
         }
