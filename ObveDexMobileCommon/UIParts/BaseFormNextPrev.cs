@@ -24,7 +24,6 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>Height of the OK/Cancel bar used without the lower area.</summary>
         private const int OKBarHeight = 26;
 
-        protected Panel panel_Button;
         protected Panel panel_ButtonOK;
         protected BaseButton button_First;
         protected BaseButton button_Second;
@@ -47,7 +46,6 @@ namespace ObveDex.Mobile.UIParts
 
         public BaseFormNextPrev()
         {
-            panel_Button = new Panel();
             panel_ButtonOK = new Panel();
             button_First = new BaseButton();
             button_Second = new BaseButton();

@@ -6,7 +6,7 @@ namespace ObveDex.Mobile.UIParts
     /// <summary>Going back to a page by its number, and on to the page after this one.</summary>
     public partial class BaseFormPageManage
     {
-        /// <summary>The column of function buttons of a page; a page manager keeps it hidden and empty.</summary>
+        /// <summary>The column of function buttons of a page (BaseFormNextPrev fills it); a page manager keeps it hidden and empty.</summary>
         protected Panel panel_Button = new Panel();
 
         /// <summary>Goes back to the page added as the index-th (from 0), as Close(page); nothing when there is none.</summary>
