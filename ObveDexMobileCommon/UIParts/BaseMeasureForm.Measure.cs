@@ -35,7 +35,6 @@ namespace ObveDex.Mobile.UIParts
         private ViewMsrControl.ViewType m_ViewMsrType = ViewMsrControl.ViewType.Angle;
         private bool m_TargetSetRecordWayVisible = true;
         private readonly List<MeasureDataTool> m_ListData = new List<MeasureDataTool>();
-        private bool m_ShowUserPage;
 
         /// <summary>Each reading of a measurement.</summary>
         public event MeasureDataRecvHandler MeasureDataRecv;
@@ -155,7 +154,6 @@ namespace ObveDex.Mobile.UIParts
         public void Clear()
         {
             m_TSRawData = new TSRawData();
-            m_ShowUserPage = false;
             foreach (MeasureDataTool tool in m_ListData)
             {
                 for (int i = 0; i < MeasureDataTool.RowCount; i++) tool.ListMsrF1Data[i] = string.Empty;
@@ -165,10 +163,9 @@ namespace ObveDex.Mobile.UIParts
             SetViewItem();
         }
 
-        /// <summary>The rows show the page's own results from now on.</summary>
+        /// <summary>The rows show the page's own results; they always do, so nothing is left to switch.</summary>
         public void UserAddPageDataToListDspData()
         {
-            m_ShowUserPage = true;
         }
 
         /// <summary>Shows the observation and the page's results in the rows.</summary>
@@ -193,10 +190,8 @@ namespace ObveDex.Mobile.UIParts
             {
                 for (int i = 0; i < MeasureDataTool.RowCount; i++)
                 {
-                    string title = page.ListTitleF1[i];
-                    titles[i].Text = string.IsNullOrEmpty(title) ? MeasureDataTool.TitleText(page.ListTitleF2[i]) : title;
-                    data[i].Text = (observed && m_ShowUserPage) || !string.IsNullOrEmpty(page.ListMsrF1Data[i]) ? page.ListMsrF1Data[i] : string.Empty;
-                    if (string.IsNullOrEmpty(title)) titles[i].Text = string.Empty;
+                    titles[i].Text = page.ListTitleF1[i];
+                    data[i].Text = page.ListMsrF1Data[i];
                 }
             }
             m_View.ControlAngle.Text = m_TSRawData.HA.HasValue ? "HA " + m_TSRawData.HA.Normalization().ToDegrees() + "\nVA " + m_TSRawData.VA.Normalization().ToDegrees() : string.Empty;
@@ -352,7 +347,6 @@ namespace ObveDex.Mobile.UIParts
             bool handled = (MeasureCompleted != null) && MeasureCompleted(this, new MeasureEventArgs());
             if (!handled)
             {
-                UserAddPageDataToListDspData();
                 SetViewItem();
                 m_View.ControlOK.Enabled = true;
             }

@@ -1,8 +1,8 @@
 namespace ObveDex.Mobile.UIParts
 {
     /// <summary>
-    /// A page of results a measuring page shows in its four rows: for each row a title (ListTitleF1, or
-    /// the title ListTitleF2 names), what kind of value it is (ListViewType) and the value as text
+    /// A page of results a measuring page shows in its four rows: for each row a title (ListTitleF1, with
+    /// ListTitleF2 naming it), what kind of value it is (ListViewType) and the value as text
     /// (ListMsrF1Data). The page's own pages (MeasurePageIndex) are filled by the page itself.
     /// </summary>
     public class MeasureDataTool
@@ -18,7 +18,6 @@ namespace ObveDex.Mobile.UIParts
             VerticalAngle,
             SlopeDistance,
             HorizontalDistance,
-            VerticalDistance,
         }
 
         /// <summary>The kind of value of a row.</summary>
@@ -58,7 +57,7 @@ namespace ObveDex.Mobile.UIParts
         /// <summary>The title shown in each row.</summary>
         public string[] ListTitleF1 { get; private set; }
 
-        /// <summary>The title of each row by name (used when ListTitleF1 gives none).</summary>
+        /// <summary>The title of each row by name.</summary>
         public Title[] ListTitleF2 { get; private set; }
 
         /// <summary>The kind of value of each row.</summary>
@@ -82,7 +81,7 @@ namespace ObveDex.Mobile.UIParts
         }
 
         /// <summary>The text of a title.</summary>
-        public static string TitleText(Title title)
+        private static string TitleText(Title title)
         {
             switch (title)
             {
@@ -94,8 +93,6 @@ namespace ObveDex.Mobile.UIParts
                     return "SD";
                 case Title.HorizontalDistance:
                     return "HD";
-                case Title.VerticalDistance:
-                    return "VD";
                 default:
                     return string.Empty;
             }
