@@ -85,7 +85,7 @@ namespace ObveDex.Mobile.App
                 using (SqlCeCommand command = Command("INSERT INTO XMeasurePnt (XMeasurePntsID, ParentID, TSRawID, BackSight, StakeLen, PointType, TPNumber, NoSortFlag, LeftSide, MsrState) "
                     + "VALUES (@PntsID, @ParentID, @TSRawID, @BackSight, @StakeLen, @PointType, @TPNumber, @NoSortFlag, @LeftSide, @MsrState)",
                     "@PntsID", pnt.XMeasurePntsID, "@ParentID", pnt.ParentID, "@TSRawID", pnt.TSRawID, "@BackSight", pnt.BackSight,
-                    "@StakeLen", Value(pnt.StakeLen), "@PointType", pnt.PointType, "@TPNumber", pnt.TPNumber, "@NoSortFlag", pnt.NoSortFlag,
+                    "@StakeLen", SqlTool.ToObject(pnt.StakeLen), "@PointType", pnt.PointType, "@TPNumber", pnt.TPNumber, "@NoSortFlag", pnt.NoSortFlag,
                     "@LeftSide", pnt.LeftSide, "@MsrState", pnt.MsrState))
                 {
                     SqlCeCommandTool.ExecuteNonQuery(command);
@@ -250,10 +250,10 @@ namespace ObveDex.Mobile.App
         {
             return new object[]
             {
-                "@Name", pnts.Name ?? string.Empty, "@HeightType", pnts.HeightType, "@HeightCenter", Value(pnts.HeightCenter),
-                "@HeightInput", Value(pnts.HeightInput), "@HeightRef", Value(pnts.HeightRef), "@HeightBuff", Value(pnts.HeightBuff),
-                "@Width", Value(pnts.Width), "@WidthBuff", Value(pnts.WidthBuff), "@WidthInput", Value(pnts.WidthInput),
-                "@EccentricDist", Value(pnts.EccentricDist), "@WidthType", pnts.WidthType,
+                "@Name", pnts.Name ?? string.Empty, "@HeightType", pnts.HeightType, "@HeightCenter", SqlTool.ToObject(pnts.HeightCenter),
+                "@HeightInput", SqlTool.ToObject(pnts.HeightInput), "@HeightRef", SqlTool.ToObject(pnts.HeightRef), "@HeightBuff", SqlTool.ToObject(pnts.HeightBuff),
+                "@Width", SqlTool.ToObject(pnts.Width), "@WidthBuff", SqlTool.ToObject(pnts.WidthBuff), "@WidthInput", SqlTool.ToObject(pnts.WidthInput),
+                "@EccentricDist", SqlTool.ToObject(pnts.EccentricDist), "@WidthType", pnts.WidthType,
             };
         }
 
@@ -261,12 +261,6 @@ namespace ObveDex.Mobile.App
         private SqlCeCommand Command(string sql, params object[] parameters)
         {
             return SqlTool.CreateCommand(m_DataCenter.DBConnection, sql, parameters);
-        }
-
-        /// <summary>The value of a distance for a parameter; no value is NULL.</summary>
-        private static object Value(Distance distance)
-        {
-            return distance.HasValue ? (object)(double)distance : null;
         }
     }
 }

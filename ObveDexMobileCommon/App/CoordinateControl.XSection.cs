@@ -95,9 +95,9 @@ namespace ObveDex.Mobile.App
                 command.Parameters.Add(new SqlCeParameter("@Z", SqlDbType.Float));
                 command.Parameters.Add(new SqlCeParameter("@CoordID", SqlDbType.Int));
                 SqlTool.SetObject(command, "@PointName", string.IsNullOrEmpty(coordinate.PointName) ? null : coordinate.PointName);
-                SqlTool.SetObject(command, "@N", ToObject(coordinate.Coordinate.N));
-                SqlTool.SetObject(command, "@E", ToObject(coordinate.Coordinate.E));
-                SqlTool.SetObject(command, "@Z", ToObject(coordinate.Coordinate.Z));
+                SqlTool.SetObject(command, "@N", SqlTool.ToObject(coordinate.Coordinate.N));
+                SqlTool.SetObject(command, "@E", SqlTool.ToObject(coordinate.Coordinate.E));
+                SqlTool.SetObject(command, "@Z", SqlTool.ToObject(coordinate.Coordinate.Z));
                 SqlTool.SetObject(command, "@CoordID", coordinate.CoordID);
                 SqlCeCommandTool.ExecuteNonQuery(command);
             }

@@ -48,19 +48,13 @@ namespace ObveDex.Mobile.App
                 command.Parameters.Add(new SqlCeParameter("@Z", SqlDbType.Float));
                 command.Parameters.Add(new SqlCeParameter("@PointType", SqlDbType.Int));
                 SqlTool.SetObject(command, "@PointName", pointName);
-                SqlTool.SetObject(command, "@N", ToObject(coordinate.N));
-                SqlTool.SetObject(command, "@E", ToObject(coordinate.E));
-                SqlTool.SetObject(command, "@Z", ToObject(coordinate.Z));
+                SqlTool.SetObject(command, "@N", SqlTool.ToObject(coordinate.N));
+                SqlTool.SetObject(command, "@E", SqlTool.ToObject(coordinate.E));
+                SqlTool.SetObject(command, "@Z", SqlTool.ToObject(coordinate.Z));
                 SqlTool.SetObject(command, "@PointType", pointType);
                 SqlCeCommandTool.ExecuteNonQuery(command);
             }
             return DBEngine.GetLastIndentity(connection);
-        }
-
-        /// <summary>The value of a distance for a parameter; no value is NULL.</summary>
-        private static object ToObject(Distance distance)
-        {
-            return distance.HasValue ? (object)(double)distance : null;
         }
     }
 }

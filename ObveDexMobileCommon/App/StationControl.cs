@@ -24,7 +24,7 @@ namespace ObveDex.Mobile.App
                 Coordinate c = station.InstrumentCoordinate;
                 SqlTool.SetObject(command, "@N", (double)c.N);
                 SqlTool.SetObject(command, "@E", (double)c.E);
-                SqlTool.SetObject(command, "@Z", c.Z.HasValue ? (object)(double)c.Z : null);
+                SqlTool.SetObject(command, "@Z", SqlTool.ToObject(c.Z));
                 SqlTool.SetObject(command, "@InstrumentHeight", (double)station.InstrumentHeight);
                 SqlTool.SetObject(command, "@BackSightAngle", (double)station.BackSightAngle);
                 SqlTool.SetObject(command, "@PointName", station.PointName);

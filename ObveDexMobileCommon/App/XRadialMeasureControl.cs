@@ -19,7 +19,7 @@ namespace ObveDex.Mobile.App
                 command.CommandText = "INSERT INTO XRadialMeasurePnts (CumulativeDist, Name) VALUES (@CumulativeDist, @Name)";
                 command.Parameters.Add(new SqlCeParameter("@CumulativeDist", SqlDbType.Float));
                 command.Parameters.Add(new SqlCeParameter("@Name", SqlDbType.NVarChar, 32));
-                SqlTool.SetObject(command, "@CumulativeDist", pnts.CumulativeDist.HasValue ? (object)(double)pnts.CumulativeDist : null);
+                SqlTool.SetObject(command, "@CumulativeDist", SqlTool.ToObject(pnts.CumulativeDist));
                 SqlTool.SetObject(command, "@Name", pnts.Name);
                 SqlCeCommandTool.ExecuteNonQuery(command);
             }
@@ -40,7 +40,7 @@ namespace ObveDex.Mobile.App
                         list.Add(new XRadialMeasurePnts
                         {
                             XRadialMeasurePntsID = (int)reader["XRadialMeasurePntsID"],
-                            CumulativeDist = (reader["CumulativeDist"] is System.DBNull) ? Distance.DataEmpty : (double)reader["CumulativeDist"],
+                            CumulativeDist = SqlTool.ToDistance(reader["CumulativeDist"]),
                             Name = reader["Name"] as string,
                         });
                     }

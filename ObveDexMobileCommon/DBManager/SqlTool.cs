@@ -68,5 +68,11 @@ namespace ObveDex.Mobile.DBManager
         {
             return (value is DBNull) ? Distance.DataEmpty : (double)value;
         }
+
+        /// <summary>The value of a distance for a parameter; no value is NULL.</summary>
+        public static object ToObject(Distance distance)
+        {
+            return distance.HasValue ? (object)(double)distance : null;
+        }
     }
 }

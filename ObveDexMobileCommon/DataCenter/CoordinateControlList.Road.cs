@@ -63,7 +63,7 @@ namespace ObveDex.Mobile.DataCenter
                             StartCoordID = (int)reader["StartCoordID"],
                             Azimuth = (double)reader["Azimuth"],
                             Length = (double)reader["Length"],
-                            Radius = (reader["Radius"] is DBNull) ? Distance.DataEmpty : (double)reader["Radius"],
+                            Radius = SqlTool.ToDistance(reader["Radius"]),
                             CumulativeDist = (double)reader["CumulativeDist"],
                         });
                     }
