@@ -50,23 +50,10 @@ namespace ObveDex.Mobile.App
             get { return (JobInfo != null) ? JobInfo.XSectType : XSectType.Plan; }
         }
 
-        /// <summary>
-        /// Whether the job's horizontal alignment can be calculated: it has elements, each starting at an
-        /// element point of the job and with a length (and an arc with a radius).
-        /// </summary>
+        /// <summary>Whether the job's horizontal alignment can be calculated (RoadAlignment.Create makes one of its elements).</summary>
         public bool AlignmentValid
         {
-            get
-            {
-                if (CoordinateControlList == null || CoordinateControlList.ListGM.Count == 0) return false;
-                foreach (DbGmElement element in CoordinateControlList.ListGM)
-                {
-                    if (!CoordinateControlList.ListEM.Exists(p => p.CoordID == element.StartCoordID)) return false;
-                    if (!(element.Length > 0)) return false;
-                    if (element.ElementType == GmElementType.Arc && !(element.Radius.HasValue && (double)element.Radius != 0)) return false;
-                }
-                return true;
-            }
+            get { return Calculation.RoadCalc.GetAlignment(this) != null; }
         }
 
         /// <summary>Reads the road of the job once for the job open.</summary>

@@ -95,7 +95,7 @@ namespace ObveDex.Mobile.Calculation
         /// <summary>The job's alignment; null when it is not valid.</summary>
         internal static RoadAlignment GetAlignment(DataCenter dataCenter)
         {
-            if (!dataCenter.AlignmentValid) return null;
+            if (dataCenter.CoordinateControlList == null) return null;
             return RoadAlignment.Create(dataCenter.CoordinateControlList.ListEM, dataCenter.CoordinateControlList.ListGM);
         }
 
