@@ -13,13 +13,10 @@ namespace ObveDex.Mobile.Common
 
         public StationSetup StationSetup { get; set; }
 
-        private Station m_Station;
-
-        /// <summary>The station in use: the job's current station while the module runs (also for a module that does not take it in).</summary>
+        /// <summary>The station in use: the job's current station (also for a module that does not take it in).</summary>
         public Station Station
         {
-            get { return m_Station ?? ((DataCenter != null) ? DataCenter.CurrentStation : null); }
-            private set { m_Station = value; }
+            get { return (DataCenter != null) ? DataCenter.CurrentStation : null; }
         }
 
         public SurveyCoordinate TargetCoordinate { get; set; }
@@ -30,14 +27,14 @@ namespace ObveDex.Mobile.Common
         /// <summary>The measurement the stakeout page took last.</summary>
         public TSRawData TSRawData { get; set; }
 
+        /// <summary>Takes in the job's station; Station always is the job's current one, so nothing is kept.</summary>
         public void InitStation()
         {
-            Station = DataCenter.CurrentStation;
         }
 
+        /// <summary>Lets the station go; nothing is kept (see InitStation).</summary>
         public void ClearStation()
         {
-            Station = null;
         }
 
         /// <summary>
