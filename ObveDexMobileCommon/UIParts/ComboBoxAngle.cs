@@ -15,7 +15,7 @@ namespace ObveDex.Mobile.UIParts
 
         protected override string Format(Angle value)
         {
-            return value.HasValue ? ((double)value * 180 / Math.PI).ToString("F4", CultureInfo.InvariantCulture) : string.Empty;
+            return value.ToDegrees();
         }
 
         protected override bool TryParse(string text, out Angle value)
