@@ -56,5 +56,17 @@ namespace ObveDex.Mobile.App
             }
             return DBEngine.GetLastIndentity(connection);
         }
+
+        /// <summary>Inserts a measured point as a job point (a side shot) with its observation (in the current transaction) and gives its CoordID.</summary>
+        internal static int InsertMeasuredPoint(DBConnection connection, string pointName, Coordinate coordinate, TSRawData raw)
+        {
+            int coordID = InsertCoordinate(connection, pointName, coordinate, DbPointType.SS);
+            using (SqlCeCommand command = SqlTool.CreateCommand(connection, "INSERT INTO RawData (CoordID, HA, VA, SD) VALUES (@CoordID, @HA, @VA, @SD)",
+                "@CoordID", coordID, "@HA", (double)raw.HA, "@VA", (double)raw.VA, "@SD", (double)raw.SlopeDistance))
+            {
+                SqlCeCommandTool.ExecuteNonQuery(command);
+            }
+            return coordID;
+        }
     }
 }

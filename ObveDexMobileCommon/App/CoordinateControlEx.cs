@@ -32,21 +32,7 @@ namespace CoordinateControlEx
             connection.BeginTransaction();
             try
             {
-                coordID = CoordinateControl.InsertCoordinate(connection, pointName, coordinate, DbPointType.SS);
-                using (SqlCeCommand command = connection.SqlConnection.CreateCommand())
-                {
-                    SqlTool.SetTransaction(connection, command);
-                    command.CommandText = "INSERT INTO RawData (CoordID, HA, VA, SD) VALUES (@CoordID, @HA, @VA, @SD)";
-                    command.Parameters.Add(new SqlCeParameter("@CoordID", SqlDbType.Int));
-                    command.Parameters.Add(new SqlCeParameter("@HA", SqlDbType.Float));
-                    command.Parameters.Add(new SqlCeParameter("@VA", SqlDbType.Float));
-                    command.Parameters.Add(new SqlCeParameter("@SD", SqlDbType.Float));
-                    SqlTool.SetObject(command, "@CoordID", coordID);
-                    SqlTool.SetObject(command, "@HA", (double)raw.HA);
-                    SqlTool.SetObject(command, "@VA", (double)raw.VA);
-                    SqlTool.SetObject(command, "@SD", (double)raw.SlopeDistance);
-                    SqlCeCommandTool.ExecuteNonQuery(command);
-                }
+                coordID = CoordinateControl.InsertMeasuredPoint(connection, pointName, coordinate, raw);
                 connection.CommitTransaction();
             }
             catch

@@ -60,9 +60,7 @@ namespace ObveDex.Mobile.App
             connection.BeginTransaction();
             try
             {
-                coordinate.CoordID = CoordinateControl.InsertCoordinate(connection, coordinate.PointName, coordinate.Coordinate, DbPointType.SS);
-                Execute(connection, "INSERT INTO RawData (CoordID, HA, VA, SD) VALUES (@CoordID, @HA, @VA, @SD)",
-                    "@CoordID", coordinate.CoordID, "@HA", (double)raw.HA, "@VA", (double)raw.VA, "@SD", (double)raw.SlopeDistance);
+                coordinate.CoordID = CoordinateControl.InsertMeasuredPoint(connection, coordinate.PointName, coordinate.Coordinate, raw);
                 Execute(connection, "INSERT INTO XRadialMeasurePnt (XRadialMeasurePntsID, CoordID, CLLength, Height, PoleExist) VALUES (@PntsID, @CoordID, @CLLength, @Height, @PoleExist)",
                     "@PntsID", (pnt.XRadialMeasurePntsID == 0) ? null : (object)pnt.XRadialMeasurePntsID, "@CoordID", coordinate.CoordID,
                     "@CLLength", pnt.CLLength, "@Height", pnt.Height, "@PoleExist", pnt.PoleExist);
