@@ -81,8 +81,8 @@ namespace ObveDex.Mobile.App
             RoadPositionInfoView position = Position;
             if (position == null || m_Data.DataCenter == null) return;
 
-            XRadialMeasurePnts section = XRadialMeasureControl.GetXRadialMeasurePntsListFromDB(m_Data.DataCenter)
-                .Find(s => RoundCalc.Compare(s.CumulativeDist, position.CumulativeDist) == 0);
+            // The section a point is recorded under (found as the measuring page finds it).
+            XRadialMeasurePnts section = XSecRoadMeasureForm.FindXRadialMeasurePnts(m_Data.DataCenter, position.CumulativeDist);
             if (section == null) return;
 
             List<KeyValuePair<XRadialMeasurePnt, SurveyCoordinate>> points = XRadialMeasureControl.GetXRadialMeasurePntListFromDB(m_Data.DataCenter)

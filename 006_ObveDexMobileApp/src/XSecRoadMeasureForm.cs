@@ -477,7 +477,7 @@ namespace ObveDex.Mobile.App
 		/// </summary>
 		/// <param name="cumulativeDist">累加距離</param>
 		/// <returns>成功：XSecレコード、失敗：null</returns>
-		private static XRadialMeasurePnts FindXRadialMeasurePnts( DataCenter dc, Distance cumulativeDist )
+		internal static XRadialMeasurePnts FindXRadialMeasurePnts( DataCenter dc, Distance cumulativeDist )
 		{
 			List<XRadialMeasurePnts> list = XRadialMeasureControl.GetXRadialMeasurePntsListFromDB( dc );
 			if( list != null )
