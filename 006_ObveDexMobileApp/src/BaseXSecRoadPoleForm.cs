@@ -182,7 +182,6 @@ namespace ObveDex.Mobile.App
             pole.XRadialMeasurePntID = (row.XRadialMeasurePnt != null) ? row.XRadialMeasurePnt.XRadialMeasurePntID : row.XRadialMeasurePole.XRadialMeasurePntID;
             SetInput(pole);
             XRadialMeasureControl.AddToDBXRadialMeasurePole(Data.DataCenter, pole);
-            XSecRoadDrawTool.GetXSecData();
         }
 
         /// <summary>Gives the row's pole the width and height given.</summary>
@@ -192,7 +191,6 @@ namespace ObveDex.Mobile.App
             XRadialMeasurePole pole = ListData[index].XRadialMeasurePole;
             SetInput(pole);
             XRadialMeasureControl.UpdateToDBXRadialMeasurePole(Data.DataCenter, pole);
-            XSecRoadDrawTool.GetXSecData();
         }
 
         /// <summary>Deletes the row's pole from the job after asking; true when it was deleted.</summary>
@@ -201,7 +199,6 @@ namespace ObveDex.Mobile.App
             if (index < 0 || index >= listData.Count || listData[index].XRadialMeasurePole == null) return false;
             if (MesBox.Show(Properties.Resources.QueMes_DeletePoleData, MessageBoxIcon.Question) != DialogResult.Yes) return false;
             XRadialMeasureControl.DeleteXRadialMeasurePole(dataCenter, listData[index].XRadialMeasurePole);
-            XSecRoadDrawTool.GetXSecData();
             return true;
         }
 
