@@ -121,12 +121,10 @@ namespace ObveDex.Mobile.App
             virtualListView.AddColumns("Height", FormLocation.GetWidth(70), HorizontalAlignment.Right);
         }
 
-        /// <summary>Draws the section and the road again, with the row chosen marked.</summary>
+        /// <summary>Draws the section and the road again (SelectData marks the row chosen).</summary>
         protected void DrawMap()
         {
-            int index = Index;
             m_DrawTool.DrawMap();
-            m_DrawTool.DrawSelectRow(index);
         }
 
         /// <summary>Marks the row chosen on the drawings again (after a redraw or a change of view).</summary>

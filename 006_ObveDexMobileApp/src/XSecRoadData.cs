@@ -12,8 +12,6 @@ namespace ObveDex.Mobile.App
     /// </summary>
     internal class XSecRoadData
     {
-        private XSecBaseMsrData m_XSecBaseMsrData;
-
         public DataCenter DataCenter { get; set; }
 
         public Common.StationSetup StationSetup { get; set; }
@@ -52,12 +50,7 @@ namespace ObveDex.Mobile.App
         /// <summary>What the measuring page works on: the job and station setup.</summary>
         public XSecBaseMsrData XSecBaseMsrData
         {
-            get
-            {
-                if (m_XSecBaseMsrData == null) m_XSecBaseMsrData = new XSecBaseMsrData();
-                m_XSecBaseMsrData.DataCenter = DataCenter;
-                return m_XSecBaseMsrData;
-            }
+            get { return new XSecBaseMsrData { DataCenter = DataCenter }; }
         }
     }
 }
