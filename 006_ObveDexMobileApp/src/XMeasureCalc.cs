@@ -69,10 +69,15 @@ namespace ObveDex.Mobile.App
         {
             foreach (XMeasurePnt pnt in m_Control.SearchDbByPntsID(pnts.XMeasurePntsID))
             {
-                if (!pnt.BackSight && pnt.TPNumber == Center) return pnt;
-                if (pnt.BackSight && !pnt.ParentID.HasValue && pnt.PointType == (int)XMeasurePointType.CenterSide) return pnt;
+                if (IsCenter(pnt)) return pnt;
             }
             return null;
+        }
+
+        /// <summary>Whether the point is the centre: a centre point measured on the section, or its start at the centre.</summary>
+        private static bool IsCenter(XMeasurePnt pnt)
+        {
+            return (!pnt.BackSight && pnt.TPNumber == Center) || (pnt.BackSight && !pnt.ParentID.HasValue && pnt.PointType == (int)XMeasurePointType.CenterSide);
         }
 
         /// <summary>Whether the section has a centre: the centre point found, or a centre height and width typed in.</summary>
@@ -240,9 +245,7 @@ namespace ObveDex.Mobile.App
         {
             foreach (SolvedPoint point in solved)
             {
-                if (!point.Solved) continue;
-                if (!point.Pnt.BackSight && point.Pnt.TPNumber == Center) return point;
-                if (point.Pnt.BackSight && !point.Pnt.ParentID.HasValue && point.Pnt.PointType == (int)XMeasurePointType.CenterSide) return point;
+                if (point.Solved && IsCenter(point.Pnt)) return point;
             }
             return null;
         }
