@@ -99,11 +99,7 @@ namespace ObveDex.Tests
             using (DataCenter dataCenter = new DataCenter())
             {
                 dataCenter.OpenJob(m_Job);
-                Station station = new Station();
-                station.SetInstrumentCoordinate(new Coordinate(100, 200, 30));
-                station.SetInstrumentHeight(1.5);
-                StationControl.AddToDBLocalStation(dataCenter, station);
-                dataCenter.CurrentStation.Copy(station);
+                SetUpStation(dataCenter, new Coordinate(100, 200, 30), 1.5);
             }
             RunMenu(new[] { m_Job },
                 () => Page() is BaseFormNextPrevPicture,

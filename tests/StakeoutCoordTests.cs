@@ -26,11 +26,7 @@ namespace ObveDex.Tests
                 AddPoint(dataCenter, "P2", 0, 10, 2);
                 AddPoint(dataCenter, "P3", -5, -5, 0);
                 AddPoint(dataCenter, "P4", 20, 20, 3);
-                Station station = new Station();
-                station.SetInstrumentCoordinate(new Coordinate(0, 0, 0));
-                station.SetInstrumentHeight(0);
-                StationControl.AddToDBLocalStation(dataCenter, station);
-                dataCenter.CurrentStation.Copy(station);
+                SetUpStation(dataCenter, new Coordinate(0, 0, 0), 0);
             }
         }
 
@@ -42,14 +38,6 @@ namespace ObveDex.Tests
         private static void AddPoint(DataCenter dataCenter, string name, double n, double e, double z)
         {
             CoordinateControl.AddToDB_Coordinate(dataCenter, new SurveyCoordinate(new Coordinate(n, e, z)) { PointName = name });
-        }
-
-        private static bool ClickOK()
-        {
-            BaseFormNextPrev page = Page() as BaseFormNextPrev;
-            if (page == null || Dialog() != null || !page.ButtonOK.Enabled) return false;
-            page.BeginInvoke((MethodInvoker)page.ButtonOK.Control.PerformClick);
-            return true;
         }
 
         private static bool ClickName(string name)

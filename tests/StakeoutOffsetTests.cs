@@ -27,11 +27,7 @@ namespace ObveDex.Tests
                 TargetSetReg.WriteCurrent(0);
                 CoordinateControl.AddToDB_Coordinate(dataCenter, new SurveyCoordinate(new Coordinate(10, 0, 1)) { PointName = "A" });
                 CoordinateControl.AddToDB_Coordinate(dataCenter, new SurveyCoordinate(new Coordinate(0, 10, 2)) { PointName = "B" });
-                Station station = new Station();
-                station.SetInstrumentCoordinate(new Coordinate(0, 0, 0));
-                station.SetInstrumentHeight(0);
-                StationControl.AddToDBLocalStation(dataCenter, station);
-                dataCenter.CurrentStation.Copy(station);
+                SetUpStation(dataCenter, new Coordinate(0, 0, 0), 0);
             }
         }
 
@@ -55,14 +51,6 @@ namespace ObveDex.Tests
             Button button = Named<Button>(name);
             if (button == null || !button.Enabled) return false;
             button.BeginInvoke((MethodInvoker)button.PerformClick);
-            return true;
-        }
-
-        private static bool ClickOK()
-        {
-            BaseFormNextPrev page = Page() as BaseFormNextPrev;
-            if (page == null || Dialog() != null || !page.ButtonOK.Enabled) return false;
-            page.BeginInvoke((MethodInvoker)page.ButtonOK.Control.PerformClick);
             return true;
         }
 

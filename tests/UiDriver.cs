@@ -5,6 +5,8 @@ using System.Linq;
 using System.Data.SqlServerCe;
 using System.Reflection;
 using System.Windows.Forms;
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Menu;
 using ObveDex.Mobile.UIParts;
@@ -126,6 +128,33 @@ namespace ObveDex.Tests
         }
 
         /// <summary>The dialog on top, if one is open.</summary>
+        /// <summary>Sets up the job's station at the point with the instrument height, as the station setup page does.</summary>
+        public static void SetUpStation(DataCenter dataCenter, Coordinate point, double instrumentHeight)
+        {
+            Station station = new Station();
+            station.SetInstrumentCoordinate(point);
+            station.SetInstrumentHeight(instrumentHeight);
+            StationControl.AddToDBLocalStation(dataCenter, station);
+            dataCenter.CurrentStation.Copy(station);
+        }
+
+        /// <summary>Presses the OK button of the page shown, when it is enabled and no dialog is open.</summary>
+        public static bool ClickOK()
+        {
+            BaseFormNextPrev page = Page() as BaseFormNextPrev;
+            if (page == null || Dialog() != null || !page.ButtonOK.Enabled) return false;
+            page.BeginInvoke((MethodInvoker)page.ButtonOK.Control.PerformClick);
+            return true;
+        }
+
+        /// <summary>Chooses the last entry (End) of the page manager's menu.</summary>
+        public static bool End()
+        {
+            Form manager = (Form)Page().Parent;
+            manager.BeginInvoke((MethodInvoker)manager.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Last().PerformClick);
+            return true;
+        }
+
         public static Form Dialog()
         {
             return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !(f is BaseFormPageManage));

@@ -29,11 +29,7 @@ namespace ObveDex.Tests
                 dataCenter.OpenJob(m_Job);
                 TargetSetReg.WriteCurrent(0);
                 if (!station) return;
-                Station setup = new Station();
-                setup.SetInstrumentCoordinate(new Coordinate(100, 200, 10));
-                setup.SetInstrumentHeight(1.5);
-                StationControl.AddToDBLocalStation(dataCenter, setup);
-                dataCenter.CurrentStation.Copy(setup);
+                SetUpStation(dataCenter, new Coordinate(100, 200, 10), 1.5);
             }
         }
 
@@ -46,14 +42,6 @@ namespace ObveDex.Tests
         private static bool Select(int row)
         {
             All(Page()).OfType<ListView>().Single().Items[row].Selected = true;
-            return true;
-        }
-
-        private static bool End()
-        {
-            Form manager = (Form)Page().TopLevelControl;
-            MenuItem end = manager.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Last();
-            manager.BeginInvoke((MethodInvoker)end.PerformClick);
             return true;
         }
 

@@ -44,11 +44,7 @@ namespace ObveDex.Tests
                 Sql(c, "INSERT INTO XSect (XSectType, CumulativeDist, Name) VALUES (0, 40, 'No.2'), (0, 60, 'No.3')");
                 Sql(c, "INSERT INTO XSectPnt (XSectID, Code, CLLength, Height, LocationType) VALUES (1, 'L2', -6, 10.0, 0), (1, 'L1', -3, 10.34, 0), (1, 'CL', 0, 10.4, 1), (1, 'R1', 3, 10.34, 0), (1, 'R2', 6, 10.0, 0), "
                     + "(2, 'L2', -7, 10.2, 0), (2, 'L1', -3, 10.54, 0), (2, 'CL', 0, 10.6, 1), (2, 'R1', 3, 10.54, 0), (2, 'R2', 7, 10.2, 0)");
-                Station station = new Station();
-                station.SetInstrumentCoordinate(new Coordinate(40, 20, 10));
-                station.SetInstrumentHeight(1.5);
-                StationControl.AddToDBLocalStation(dc, station);
-                dc.CurrentStation.Copy(station);
+                SetUpStation(dc, new Coordinate(40, 20, 10), 1.5);
             }
         }
 
@@ -85,14 +81,6 @@ namespace ObveDex.Tests
                 && (rows < 0 || All(Page()).OfType<ListView>().First(l => l.Visible).Items.Count == rows);
         }
 
-        private static bool ClickOK()
-        {
-            BaseFormNextPrev page = Page() as BaseFormNextPrev;
-            if (page == null || Dialog() != null || !page.ButtonOK.Enabled) return false;
-            page.BeginInvoke((MethodInvoker)page.ButtonOK.Control.PerformClick);
-            return true;
-        }
-
         /// <summary>Types the text into the combo box, or clicks the button until it reads it.</summary>
         private static bool Set(string name, string text)
         {
@@ -100,13 +88,6 @@ namespace ObveDex.Tests
             if (control is Button && control.Text != text) ((Button)control).PerformClick();
             else control.Text = text;
             return control.Text == text;
-        }
-
-        private static bool End()
-        {
-            Form manager = (Form)Page().Parent;
-            manager.BeginInvoke((MethodInvoker)manager.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Last().PerformClick);
-            return true;
         }
 
         [Fact]

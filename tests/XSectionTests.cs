@@ -91,13 +91,6 @@ namespace ObveDex.Tests
                 : Dialog() != null && (Dialog().Controls.OfType<TextBox>().First().Text = value) != null && Click("OK");
         }
 
-        private static bool End()
-        {
-            Form manager = (Form)Page().Parent;
-            manager.BeginInvoke((MethodInvoker)manager.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Last().PerformClick);
-            return true;
-        }
-
         // The instrument page: the start point, target height 1.5 and the stake length.
         private static bool Setup(int start, string stake)
         {
