@@ -191,7 +191,6 @@ namespace ObveDex.Mobile.Calculation
             double cumulative, offset;
             if (!alignment.Project((double)point.CoordValue.N, (double)point.CoordValue.E, double.NaN, double.NaN, false, out cumulative, out offset)) return false;
             cumulative = Math.Round(cumulative + plus, 6);
-            if (cumulative < alignment.Start - 1e-6 || cumulative > alignment.End + 1e-6) return false;
 
             position = RoadCalc.CreatePosition(dataCenter, alignment, cumulative, 0, name, false);
             return position != null;
