@@ -137,6 +137,10 @@ namespace ObveDex.Tests
                 () => On("PoleForm") && Named<ListView>("listView").Items.Count == 1 && ClickOK(),
                 () => On("XSectionPrmForm") && ClickOn("次断面"),
                 () => Answer("QueMes_StationSetup", "Yes"),
+                // Carried on into No.1, which has points: the instrument may stand on the section.
+                () => On("XSectionManageSelectForm") && (Named<ListView>("listView").Items[0].Selected = true) && ClickOK(),
+                () => Answer("QueMes_ContinueHeight", "Yes"),
+                () => On("XSectionInstrumentForm") && Named<RadioButton>("radioButton_OnXSection").Enabled && ClickOn("Back"),
                 () => On("XSectionManageSelectForm") && ClickOn("新規"),
                 () => Dialog() != null && Click("OK"),
                 () => On("XSectionInstrumentForm") && Named<RadioButton>("radioButton_Other").Checked && !Named<RadioButton>("radioButton_OnXSection").Enabled && Setup(1, "0.2"),

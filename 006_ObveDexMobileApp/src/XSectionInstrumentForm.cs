@@ -721,12 +721,12 @@ namespace ObveDex.Mobile.App
 		protected override void OnPageLoad()
 		{
 			try{
-				// Read below may force the Other radio button on when OnXSection is disabled.
-				radioButton_OnXSection.Enabled = IsEnableOnXSection;
 				XSecEditParts	parts = new XSecEditParts( m_Data.DataCenter );
 				// m_ListAllPnt must be loaded before the combo helpers run, because DataExist
 				// depends on it.
 				m_ListAllPnt = parts.ReadXMeasurePnt( m_Data.XMeasurePnts );
+				// Read below may force the Other radio button on when OnXSection is disabled.
+				radioButton_OnXSection.Enabled = IsEnableOnXSection;
 
 				this.comboBox_IH.ReadStack_Height((Distance)0.0);
 				this.comboBox_HT.ReadStack_Height((Distance)0.0);
