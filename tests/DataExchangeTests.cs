@@ -171,10 +171,40 @@ namespace ObveDex.Tests
         }
 
         [Fact]
+        public void ADownloadCancelledFromAnotherThreadFailsAsCancelled()
+        {
+            LocalDevice local = new LocalDevice(m_Local);
+            ConnectDevice cloud = SignInConnect();
+            SyncFileInfo file = new FileManager().GetSyncList(local, cloud, null).Single(f => f.FileName == "b.txt");
+            Exception thrown = null;
+            s_Server.Dispose();
+            // A server that takes the download's connection and never answers.
+            TcpListener silent = new TcpListener(IPAddress.Loopback, s_Port);
+            silent.Start();
+            try
+            {
+                Thread reading = new Thread(() => { try { cloud.ReadFile(file); } catch (Exception ex) { thrown = ex; } });
+                reading.Start();
+                using (silent.AcceptTcpClient())
+                {
+                    cloud.Cancel();
+                    Assert.True(reading.Join(10000));
+                }
+            }
+            finally
+            {
+                silent.Stop();
+                StartServer();
+            }
+            Assert.IsType<SyncException>(thrown);
+        }
+
+        [Fact]
         public void MonitorReportsConnectedWhenSignedInAndNotWhenServerIsDown()
         {
-            LoginContext.Instance.LoginConnect("surveyor", "secret", Path.GetFileName(m_Project));
+            ConnectDevice cloud = SignInConnect();
             ConnectionStatus up, down;
+            List<SyncFileInfo> told = new List<SyncFileInfo>();
             // A monitor never resumed does not keep a caller waiting.
             Thread waiting = new Thread(() => new ConnectionMonitor().RefreshAndWait()) { IsBackground = true };
             waiting.Start();
@@ -189,6 +219,8 @@ namespace ObveDex.Tests
                 {
                     monitor.RefreshAndWait();
                     down = monitor.ConnectionStatus;
+                    // A listing that fails gives no list, to the caller and to the callback.
+                    Assert.Null(new FileManager().GetSyncList(new LocalDevice(m_Local), cloud, list => told = list));
                 }
                 finally
                 {
@@ -197,6 +229,7 @@ namespace ObveDex.Tests
             }
             Assert.Equal(ConnectionStatus.ConnectedAuthorized, up);
             Assert.Equal(ConnectionStatus.NotConnected, down);
+            Assert.Null(told);
         }
     }
 }

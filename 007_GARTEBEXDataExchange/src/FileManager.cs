@@ -419,6 +419,7 @@ namespace GARTEBEX.DataExchange
             if (files == null)
             {
                 files = GetSyncList(host, remote, null);
+                if (files == null) return;
             }
 
             var pendingDownloads = files.Where(s => s.Action == Models.SyncAction.Download).ToList();
@@ -627,8 +628,8 @@ namespace GARTEBEX.DataExchange
 
         /// <summary>
         /// Runs on the caller's thread, or on a worker thread when started by GetSyncListAsync. Any
-        /// exception, including one from SingleOrDefault, returns an empty list, and the callback
-        /// is then not invoked.
+        /// exception, including one from SingleOrDefault, is logged and gives null, to the callback
+        /// too.
         /// </summary>
         public List<SyncFileInfo> GetSyncList(IDevice host, IDevice remote, Action<List<SyncFileInfo>> callback)
         {
@@ -644,7 +645,7 @@ namespace GARTEBEX.DataExchange
                     if (_cancelled) break;
 
                     // SingleOrDefault throws when two remote files share a path under
-                    // ArePathsEqual. The outer catch turns that into an empty result.
+                    // ArePathsEqual. The outer catch turns that into a null result.
                     var remoteFile = remoteFiles
                         .SingleOrDefault(r => ArePathsEqual(r.RelativePath, localFile.RelativePath));
                     if (remoteFile == null)
@@ -700,9 +701,14 @@ namespace GARTEBEX.DataExchange
 
                 return syncList;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return new List<SyncFileInfo>();
+                Log.Error(ex.Message, ex);
+                if (callback != null)
+                {
+                    callback(null);
+                }
+                return null;
             }
         }
 

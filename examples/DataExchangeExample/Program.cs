@@ -75,6 +75,11 @@ namespace ObveDex.Examples
 
         private static void Print(List<SyncFileInfo> list)
         {
+            if (list == null)
+            {
+                Console.WriteLine("  the listing failed");
+                return;
+            }
             foreach (SyncFileInfo file in list)
             {
                 Console.WriteLine("  {0,-10} {1} ({2} bytes)", file.Action, file.RelativePath, file.Size);

@@ -49,18 +49,18 @@ namespace GARTEBEX.DataExchange.Devices
         public Stream ReadFile(SyncFileInfo file)
         {
             var wc = new ConnectWebService();
-            _downloadHelper = new FileDownloaderUploaderHelper<string>(wc, file.Size);
+            var downloadHelper = _downloadHelper = new FileDownloaderUploaderHelper<string>(wc, file.Size);
 
             // The handle is taken before the async call starts so a completion that fires at once
             // is not missed.
-            var handle = _downloadHelper.StartMonitoring();
+            var handle = downloadHelper.StartMonitoring();
 
-            wc.DownloadFileAsync(file.Identifier, _tempDownloadFile, _downloadHelper.DownloadUploadCompleted, false, null);
+            wc.DownloadFileAsync(file.Identifier, _tempDownloadFile, downloadHelper.DownloadUploadCompleted, false, null);
             // Blocks the calling thread until the helper signals completion, turning the async
             // download into a synchronous read.
             handle.WaitOne();
 
-            var result = _downloadHelper.Result;
+            var result = downloadHelper.Result;
 
             if (result == null || !result.EndedInSuccess)
             {
@@ -97,14 +97,14 @@ namespace GARTEBEX.DataExchange.Devices
 
             //start upload
             var client = new ConnectWebService();
-            _uploadHelper = new FileDownloaderUploaderHelper<UploadSuccess>(client, file.Size);
+            var uploadHelper = _uploadHelper = new FileDownloaderUploaderHelper<UploadSuccess>(client, file.Size);
 
-            var handle = _uploadHelper.StartMonitoring();
+            var handle = uploadHelper.StartMonitoring();
 
-            client.UploadFileAsync(uploadQuery.ToString(), file, metaDatum, "filename", _uploadHelper.DownloadUploadCompleted, false, null, readStream);
+            client.UploadFileAsync(uploadQuery.ToString(), file, metaDatum, "filename", uploadHelper.DownloadUploadCompleted, false, null, readStream);
             handle.WaitOne();
 
-            ThrowOnWebClientError(_uploadHelper.Result);
+            ThrowOnWebClientError(uploadHelper.Result);
         }
 
         /// <summary>

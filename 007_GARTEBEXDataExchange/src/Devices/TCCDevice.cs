@@ -165,7 +165,7 @@ namespace GARTEBEX.DataExchange.Devices
 
             var success = _readHelper.Result;
 
-            // If Result is null, the throw line itself fails on the null value.
+            // A cancelled read ends with a cancelled result, whose message the throw carries.
             if (success == null || success.EndedInSuccess == false)
                 throw new SyncException(success.GetErrorMessage());
 

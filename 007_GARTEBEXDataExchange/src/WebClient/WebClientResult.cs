@@ -74,10 +74,11 @@ namespace GARTEBEX.DataExchange.WebClient
             m_Ended.Set();
         }
 
-        /// <summary>Cancels the transfer and releases the wait.</summary>
+        /// <summary>Cancels the transfer and releases the wait; a transfer that has not ended ends as cancelled.</summary>
         public void Cancel()
         {
             m_Client.CancelAsync();
+            Result = Result ?? new WebClientResult<T>(default(T), null, null, true, false);
             m_Ended.Set();
         }
     }
