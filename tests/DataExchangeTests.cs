@@ -217,6 +217,8 @@ namespace ObveDex.Tests
                 s_Server.Dispose();
                 try
                 {
+                    // A pass begun before the server stopped may end first; the next one begins after.
+                    monitor.RefreshAndWait();
                     monitor.RefreshAndWait();
                     down = monitor.ConnectionStatus;
                     // A listing that fails gives no list, to the caller and to the callback.
